@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class ClickBattleEnd : MonoBehaviour 
+{
+	void OnClick()
+	{
+		MainScript.GetAnchor.GetComponent<BattleHandle>().DoEnd();
+	}
+}
