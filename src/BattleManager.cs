@@ -124,7 +124,7 @@ public class BattleManager : MonoBehaviour
 		return time;
 	}
 	
-	public IEnumerator BattleReady(float time)
+	public IEnumerator BattleReady(float time = 1f)
 	{
 		if (LeftPlayer == null || RightPlayer == null)yield break;
 		LeftPlayer.PlayAnim("ready01");

@@ -228,9 +228,9 @@ public class Cache
     }
     public bool IsPacket()
     {
-        Int32 nLength = BitConverter.ToInt32(m_Buffer,m_nHead + 8);
+        Int32 nLength = IPAddress.NetworkToHostOrder(BitConverter.ToInt32(m_Buffer,m_nHead));
 
-        if (m_nCount >= 12 + nLength)
+        if (m_nCount >= nLength)
         {
             return true;
         }

@@ -523,7 +523,7 @@ public class GameSocket
     /// string, plus 4 per int. For example, one int and "abc" give 12 + 5 + 4 = 21. It counts
     /// characters, so non-ASCII text needs more bytes when sent as UTF-8.
     /// </summary>
-    public int GetByteLenght(int nInt, params object[] str)
+    public int GetByteLenght(int nInt = 0, params object[] str)
     {
         int nLenth = 12;
         for (int i = 0; i < str.Length; i++)

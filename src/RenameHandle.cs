@@ -188,10 +188,10 @@ public class RenameHandle : MonoBehaviour {
         }
 
         //检测是否有敏感字
-        List<string> ConvertState = ConversionState.GetValidWords(name);
+        string ConvertState = ConversionState.GetValidWords(name);
 
-        // The name is sent only if the filter returns it unchanged as one of its entries; any
-        // banned word alters or removes it and blocks the request.
+        // The name is sent only if the filter returns it unchanged; any banned word masks part of
+        // it and blocks the request.
         if (!ConvertState.Contains(name))
         {
             MainScript.GetAnchor.GetComponent<UIGamePromptHandle>().ShowPromptWindow("敏感字啊.不要太粗鲁好吧！",null,null);
@@ -231,7 +231,7 @@ public class RenameHandle : MonoBehaviour {
             return;
         }
         //检测是否有敏感字
-        List<string> ConvertState = ConversionState.GetValidWords(name);
+        string ConvertState = ConversionState.GetValidWords(name);
 
         if (!ConvertState.Contains(name))
         {

@@ -1,34 +1,6 @@
 using UnityEngine;
 
 /// <summary>
-/// MAX_TYPE follows Boss and so equals 6.
-/// </summary>
-public enum RoleType
-{
-	NONE	=0,
-	Hero	= 1,	// 主角 
-	Other	= 2,	// 其他玩家信息
-	Monster	= 3,	// 怪物
-	NPC		= 4,	// NPC
-	Boss	= 5,	// Boss
-	MAX_TYPE,
-};
-//角色所处的状态
-public enum RoleState
-{
-    ROLE_ALIVE = 0,//活着
-    ROLE_DEATH = 1,//死亡
-    ROLE_RETURN = 2,//回城
-    ROLE_INTO_RAID = 3,//准备进入副本
-    ROLE_EXIT_RAID = 4,//准备退出副本
-    /// <summary>
-    /// Value 5 is not used; ROLE_MAX is therefore 7.
-    /// </summary>
-    ROLE_TRANSFER = 6, //传送
-    ROLE_MAX,
-};
-
-/// <summary>
 /// Holds the shared data of a role in a scene; its fields are set by other code.
 /// </summary>
 public class ScenceObject : MonoBehaviour

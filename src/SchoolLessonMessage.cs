@@ -36,7 +36,7 @@ public class SchoolLessonMessage {
     /// field order exactly or later fields shift.
     /// </summary>
     public void OnMessage(int nSub) {
-        Client.Cache cache = m_GameSocket.m_RecvCache;
+        Cache cache = m_GameSocket.m_RecvCache;
         Debug.Log("SchoolLessonMessage:" + nSub);
         switch (nSub) {
             // Sub-code 0 stores the open result but raises no UI state.
@@ -89,14 +89,14 @@ public class SchoolLessonMessage {
 public class SchoolLessonOpen {
     public byte result;
 
-    public void ReadInfo(Client.Cache cache) {
+    public void ReadInfo(Cache cache) {
         result = cache.ReadByte();
     }
 }
 public class SchoolLessonTime {
     public int surTime;
 
-    public void ReadInfo(Client.Cache cache) {
+    public void ReadInfo(Cache cache) {
         surTime = cache.ReadInt();
     }
 }
@@ -107,7 +107,7 @@ public class SchoolLessonBuff {
     /// <summary>
     /// Layout is a short count followed by that many int ids; a count of zero gives an empty array.
     /// </summary>
-    public void ReadInfo(Client.Cache cache) {
+    public void ReadInfo(Cache cache) {
         playerLen = cache.ReadShort();
         Debug.Log("playerLen" + +playerLen);
         playerId = new int[playerLen];
@@ -121,7 +121,7 @@ public class SchoolLessonBuff {
 }
 public class SchoolLessonBox {
     public byte result;
-    public void ReadInfo(Client.Cache cache) {
+    public void ReadInfo(Cache cache) {
         result = cache.ReadByte();
     }
 
@@ -135,7 +135,7 @@ public class SchoolLessonJingxiang {
     /// <summary>
     /// Field order is name, career byte, weapon id, clothes id.
     /// </summary>
-    public void ReadInfo(Client.Cache cache) {
+    public void ReadInfo(Cache cache) {
         name = cache.ReadString();
         career = cache.ReadByte();
         weaponId = cache.ReadInt();
@@ -153,7 +153,7 @@ public class SchoolLessonJingxiang {
 }
 public class SchoolLessonState {
     public byte state;
-    public void ReadInfo(Client.Cache cache) {
+    public void ReadInfo(Cache cache) {
         state = cache.ReadByte();
         Debug.LogWarning("state" + state);
     }

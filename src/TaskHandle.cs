@@ -3,22 +3,6 @@ using System.Collections;
 
 public class TaskHandle : MonoBehaviour
 {
-    public enum ReceiveState
-    {
-        None,
-        TaskInfo,
-        TaskAccep,
-        TaskCompleted,
-        TaskSum,
-        WantedInfo,
-        WantedRefresh,
-        WantedFail,
-        ThuggerAnswer,
-        TaskDailyInfo,
-        TaskDailyUpdate,
-        TaskDailySubmit,
-    }
-
    public GameSocket m_GameSocket;
     
     private Transform m_transfrom;

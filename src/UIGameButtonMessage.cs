@@ -1,0 +1,36 @@
+using UnityEngine;
+
+/// <summary>
+/// Button script of the project: on click it calls functionName on target with index as the
+/// argument. Without a target the message goes to the anchor, where the handles live.
+/// </summary>
+public class UIGameButtonMessage : MonoBehaviour
+{
+	public GameObject target;
+	public string functionName;
+	public int index;
+
+	void OnClick()
+	{
+		if (string.IsNullOrEmpty(functionName))
+		{
+			return;
+		}
+		GameObject go = (target != null) ? target : MainScript.GetAnchor;
+		go.SendMessage(functionName, index, SendMessageOptions.DontRequireReceiver);
+	}
+
+	/// <summary>
+	/// Points the button btn (given this script if it has none) at functionName with index.
+	/// </summary>
+	public static void Set(Transform btn, int index, string functionName)
+	{
+		UIGameButtonMessage msg = btn.GetComponent<UIGameButtonMessage>();
+		if (msg == null)
+		{
+			msg = btn.gameObject.AddComponent<UIGameButtonMessage>();
+		}
+		msg.index = index;
+		msg.functionName = functionName;
+	}
+}

@@ -1,0 +1,184 @@
+// Stand-in for the Unity engine: Debug, Application, Input, Screen, PlayerPrefs, enums and attributes.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+namespace UnityEngine
+{
+	public static partial class Debug
+	{
+		static readonly object s_Lock = new object();
+		internal static void Write(string s) { lock (s_Lock) { Console.Out.WriteLine(s); Console.Out.Flush(); } }
+		static string Str(object m) { return m == null ? "Null" : m.ToString(); }
+		public static void Log(object message) { Write(Str(message)); }
+		public static void Log(object message, Object context) { Log(message); }
+		public static void LogWarning(object message) { Write("Warning: " + Str(message)); }
+		public static void LogWarning(object message, Object context) { LogWarning(message); }
+		public static void LogError(object message) { Write("Error: " + Str(message)); }
+		public static void LogError(object message, Object context) { LogError(message); }
+		public static void LogException(Exception exception) { Write("Exception: " + exception); }
+		public static void LogException(Exception exception, Object context) { LogException(exception); }
+		public static bool isDebugBuild { get { return true; } }
+	}
+
+	public static partial class Application
+	{
+		public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
+		public static bool isPlaying { get { return true; } }
+		public static bool isEditor { get { return false; } }
+		public static bool runInBackground { get; set; }
+		public static int targetFrameRate { get; set; }
+		public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
+		public static void Quit() { Engine.s_Quit = true; }
+		public static void OpenURL(string url) { Debug.Write("OpenURL " + url); }
+		public static string persistentDataPath
+		{
+			get
+			{
+				string d = Environment.GetEnvironmentVariable("UNITY_DATA");
+				if (string.IsNullOrEmpty(d)) d = Path.Combine(Directory.GetCurrentDirectory(), ".unitydata");
+				Directory.CreateDirectory(d);
+				return d;
+			}
+		}
+		public static string dataPath { get { return Path.GetDirectoryName(Resources.Folder); } }
+		public static string loadedLevelName { get { return Engine.s_Level; } }
+		public static int loadedLevel { get { return Engine.s_LevelIndex; } }
+		public static bool isLoadingLevel { get { return Engine.s_LevelOp != null; } }
+		public static void LoadLevel(string name) { Engine.LoadLevel(name, -1); }
+		public static void LoadLevel(int index) { Engine.LoadLevel(null, index); }
+		public static AsyncOperation LoadLevelAsync(string levelName) { return Engine.LoadLevel(levelName, -1); }
+		public static AsyncOperation LoadLevelAsync(int index) { return Engine.LoadLevel(null, index); }
+	}
+
+	// No input device: nothing is pressed, the pointer rests at the origin.
+	public static partial class Input
+	{
+		public static Vector3 mousePosition { get { return Vector3.zero; } }
+		public static bool GetMouseButton(int button) { return false; }
+		public static bool GetMouseButtonDown(int button) { return false; }
+		public static bool GetMouseButtonUp(int button) { return false; }
+		public static bool GetKey(KeyCode key) { return false; }
+		public static bool GetKey(string name) { return false; }
+		public static bool GetKeyDown(KeyCode key) { return false; }
+		public static bool GetKeyDown(string name) { return false; }
+		public static bool GetKeyUp(KeyCode key) { return false; }
+		public static bool GetKeyUp(string name) { return false; }
+		public static bool anyKey { get { return false; } }
+		public static bool anyKeyDown { get { return false; } }
+		public static float GetAxis(string axisName) { return 0; }
+		public static float GetAxisRaw(string axisName) { return 0; }
+		public static int touchCount { get { return 0; } }
+		public static Touch[] touches { get { return new Touch[0]; } }
+		public static Touch GetTouch(int index) { return touches[index]; }
+		public static bool multiTouchEnabled { get; set; }
+	}
+	public partial struct Touch
+	{
+		public int fingerId { get; set; }
+		public Vector2 position { get; set; }
+		public Vector2 deltaPosition { get; set; }
+		public TouchPhase phase { get; set; }
+		public int tapCount { get; set; }
+	}
+
+	public static partial class Screen
+	{
+		public static int width { get; internal set; }
+		public static int height { get; internal set; }
+		public static int sleepTimeout { get; set; }
+		public static float dpi { get { return 96; } }
+		static Screen() { width = 960; height = 640; }
+	}
+	public static partial class SleepTimeout { public const int NeverSleep = -1, SystemSetting = -2; }
+
+	// Kept in a plain file (key, type, value per line) under persistentDataPath, written at each change.
+	public static partial class PlayerPrefs
+	{
+		static Dictionary<string, object> s_Prefs;
+		static string FilePath { get { return Path.Combine(Application.persistentDataPath, "playerprefs.txt"); } }
+		static Dictionary<string, object> Prefs
+		{
+			get
+			{
+				if (s_Prefs != null) return s_Prefs;
+				s_Prefs = new Dictionary<string, object>();
+				if (File.Exists(FilePath))
+					foreach (string l in File.ReadAllLines(FilePath))
+					{
+						string[] p = l.Split(new[] { '\t' }, 3);
+						if (p.Length < 3) continue;
+						string k = Unescape(p[0]), v = Unescape(p[2]);
+						s_Prefs[k] = p[1] == "i" ? (object)int.Parse(v, CultureInfo.InvariantCulture) : p[1] == "f" ? (object)float.Parse(v, CultureInfo.InvariantCulture) : v;
+					}
+				return s_Prefs;
+			}
+		}
+		static string Escape(string s) { return s.Replace("\\", "\\\\").Replace("\t", "\\t").Replace("\n", "\\n").Replace("\r", "\\r"); }
+		static string Unescape(string s)
+		{
+			System.Text.StringBuilder b = new System.Text.StringBuilder();
+			for (int i = 0; i < s.Length; i++)
+				if (s[i] == '\\' && i + 1 < s.Length) { char c = s[++i]; b.Append(c == 't' ? '\t' : c == 'n' ? '\n' : c == 'r' ? '\r' : c); }
+				else b.Append(s[i]);
+			return b.ToString();
+		}
+		static void Set(string key, object v) { lock (typeof(PlayerPrefs)) { Prefs[key] = v; Save(); } }
+		static T Get<T>(string key, T def) { lock (typeof(PlayerPrefs)) { object v; return Prefs.TryGetValue(key, out v) && v is T ? (T)v : def; } }
+		public static void SetInt(string key, int value) { Set(key, value); }
+		public static void SetFloat(string key, float value) { Set(key, value); }
+		public static void SetString(string key, string value) { Set(key, value ?? ""); }
+		public static int GetInt(string key, int defaultValue = 0) { return Get(key, defaultValue); }
+		public static float GetFloat(string key, float defaultValue = 0f) { return Get(key, defaultValue); }
+		public static string GetString(string key, string defaultValue = "") { return Get(key, defaultValue); }
+		public static bool HasKey(string key) { lock (typeof(PlayerPrefs)) return Prefs.ContainsKey(key); }
+		public static void DeleteKey(string key) { lock (typeof(PlayerPrefs)) { Prefs.Remove(key); Save(); } }
+		public static void DeleteAll() { lock (typeof(PlayerPrefs)) { Prefs.Clear(); Save(); } }
+		public static void Save()
+		{
+			lock (typeof(PlayerPrefs))
+				File.WriteAllLines(FilePath, Prefs.Select(kv => Escape(kv.Key) + "\t" + (kv.Value is int ? "i" : kv.Value is float ? "f" : "s") + "\t" +
+					Escape(kv.Value is float ? ((float)kv.Value).ToString("R", CultureInfo.InvariantCulture) : Convert.ToString(kv.Value, CultureInfo.InvariantCulture))).ToArray());
+		}
+	}
+
+	public partial class ScriptableObject : Object
+	{
+		public static ScriptableObject CreateInstance(Type type) { ScriptableObject o = (ScriptableObject)Activator.CreateInstance(type, true); o.m_Name = ""; return o; }
+		public static T CreateInstance<T>() where T : ScriptableObject { return (T)CreateInstance(typeof(T)); }
+	}
+
+	public partial class UnityException : Exception
+	{
+		public UnityException() { }
+		public UnityException(string message) : base(message) { }
+		public UnityException(string message, Exception inner) : base(message, inner) { }
+	}
+	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
+	public enum Space { World, Self }
+	public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSaveInEditor = 4, NotEditable = 8, DontSaveInBuild = 16, DontUnloadUnusedAsset = 32, DontSave = 52, HideAndDontSave = 61 }
+	public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
+	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum KeyCode
+	{
+		None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32, Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
+		A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z, Delete = 127,
+		UpArrow = 273, DownArrow, RightArrow, LeftArrow, Home = 278, End = 279, F1 = 282, Mouse0 = 323, Mouse1, Mouse2
+	}
+
+	public sealed partial class HideInInspector : Attribute { }
+	[AttributeUsage(AttributeTargets.Field)] public sealed partial class SerializeField : Attribute { }
+	[AttributeUsage(AttributeTargets.Class)] public sealed partial class ExecuteInEditMode : Attribute { }
+	[AttributeUsage(AttributeTargets.Class)] public sealed partial class AddComponentMenu : Attribute { public AddComponentMenu(string menuName) { } public AddComponentMenu(string menuName, int order) { } }
+	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
+	public sealed partial class RequireComponent : Attribute
+	{
+		internal Type m_Type0, m_Type1, m_Type2;
+		public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
+		public RequireComponent(Type requiredComponent, Type requiredComponent2) : this(requiredComponent) { m_Type1 = requiredComponent2; }
+		public RequireComponent(Type requiredComponent, Type requiredComponent2, Type requiredComponent3) : this(requiredComponent, requiredComponent2) { m_Type2 = requiredComponent3; }
+	}
+}
+namespace UnityEngine.UI { internal static class Namespace { } }
