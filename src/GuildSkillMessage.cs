@@ -8,7 +8,6 @@ public class GuildSkillMessage
     public GameSocket m_GameSocket;
     public List<int> m_SkillList = new List<int>();  //每个帮派技能当前等级的模板id (schoolSkill表)
     public byte m_bUpResult;        //升级结果 0成功 1贡献不足 2已达建筑等级上限
-    public int m_nUpSkillId;        //升级后的技能id
 
     public void OnMessage(int nSub)
     {
@@ -42,11 +41,11 @@ public class GuildSkillMessage
         Cache cache = m_GameSocket.m_RecvCache;
         m_bUpResult = cache.ReadByte();
         int oldId = cache.ReadInt();
-        m_nUpSkillId = cache.ReadInt();
+        int newId = cache.ReadInt();
         int index = m_SkillList.IndexOf(oldId);
         if (m_bUpResult == 0 && index >= 0)
         {
-            m_SkillList[index] = m_nUpSkillId;
+            m_SkillList[index] = newId;
         }
         ReceiveTest.LockMsgMethod(ReceiveState.GuildSkillUp);
     }

@@ -17,7 +17,10 @@ namespace UnityEngine
 		public static void LogWarning(object message, Object context) { LogWarning(message); }
 		public static void LogError(object message) { Write("Error: " + Str(message)); }
 		public static void LogError(object message, Object context) { LogError(message); }
-		public static void LogException(Exception exception) { Write("Exception: " + exception); }
+		public static void LogException(Exception exception)
+		{
+			Write("Exception: " + string.Join("\n", exception.ToString().Split('\n').Where(l => !l.Contains(" System.Reflection.") && !l.Contains("(wrapper managed-to-native)") && !l.Contains(" UnityEngine.Engine.")).ToArray()));
+		}
 		public static void LogException(Exception exception, Object context) { LogException(exception); }
 		public static bool isDebugBuild { get { return true; } }
 	}

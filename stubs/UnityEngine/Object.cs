@@ -138,17 +138,18 @@ namespace UnityEngine
 		public void SendMessageUpwards(string methodName, SendMessageOptions options) { Engine.Send(Up(), methodName, null, false, options); }
 		public void SendMessageUpwards(string methodName, object value, SendMessageOptions options = SendMessageOptions.RequireReceiver) { Engine.Send(Up(), methodName, value, true, options); }
 
-		// A path with '/' goes from a root (a leading '/' too); a plain name is searched among all active objects.
+		// A plain name: any active object. A path "a/b" names b under an object a anywhere; "/a/b" starts at a root.
+		// The first pass finds what exists; the second lets a blank object on the way make the missing rest.
 		public static GameObject Find(string name)
 		{
-			if (name.IndexOf('/') < 0) return Engine.s_All.FirstOrDefault(g => g.m_Name == name && !g.m_Destroyed && g.activeInHierarchy);
 			string[] p = name.TrimStart('/').Split(new[] { '/' }, 2);
-			foreach (GameObject r in Engine.Roots())
-			{
-				if (r.m_Name != p[0] || !r.activeInHierarchy) continue;
-				Transform t = p.Length > 1 ? r.m_Transform.Find(p[1]) : r.m_Transform;
-				if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
-			}
+			for (int pass = 0; pass < p.Length; pass++)
+				foreach (GameObject g in name.StartsWith("/") ? Engine.Roots() : Engine.s_All.ToArray())
+				{
+					if (g.m_Name != p[0] || g.m_Destroyed || !g.activeInHierarchy) continue;
+					Transform t = p.Length > 1 ? g.m_Transform.Find(p[1], pass == 1) : g.m_Transform;
+					if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
+				}
 			return null;
 		}
 		public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
@@ -275,7 +276,8 @@ namespace UnityEngine
 		public void SetAsFirstSibling() { if (m_Parent != null) { m_Parent.m_Children.Remove(this); m_Parent.m_Children.Insert(0, this); } }
 		public void SetAsLastSibling() { if (m_Parent != null) { m_Parent.m_Children.Remove(this); m_Parent.m_Children.Add(this); } }
 		// Path with '/'; under a blank object a missing name makes a blank child (never a "(Clone)").
-		public Transform Find(string name)
+		public Transform Find(string name) { return Find(name, true); }
+		internal Transform Find(string name, bool make)
 		{
 			Transform t = this;
 			foreach (string part in name.Split('/'))
@@ -284,7 +286,7 @@ namespace UnityEngine
 				Transform c = t.m_Children.FirstOrDefault(x => x.m_GameObject.m_Name == part && !x.m_Destroyed);
 				if (c == null)
 				{
-					if (!t.m_GameObject.m_Blank || part.EndsWith("(Clone)")) return null;
+					if (!make || !t.m_GameObject.m_Blank || part.EndsWith("(Clone)")) return null;
 					GameObject g = new GameObject(part, t.m_GameObject.m_InScene) { m_Blank = true, layer = t.m_GameObject.layer };
 					g.m_Live = false; c = g.m_Transform; c.SetParent(t, false);
 				}
