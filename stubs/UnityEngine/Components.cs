@@ -16,12 +16,11 @@ namespace UnityEngine
 		public RenderTexture targetTexture;
 		float m_Aspect = -1;
 		public float aspect { get { return m_Aspect > 0 ? m_Aspect : pixelWidth / (float)pixelHeight; } set { m_Aspect = value; } }
-		public void ResetAspect() { m_Aspect = -1; }
 		public RenderingPath renderingPath = RenderingPath.UsePlayerSettings;
 		public Rect pixelRect { get { return new Rect(rect.x * Screen.width, rect.y * Screen.height, rect.width * Screen.width, rect.height * Screen.height); } }
 		public float pixelWidth { get { return pixelRect.width; } }
 		public float pixelHeight { get { return pixelRect.height; } }
-		public static Camera main { get { return allCameras.FirstOrDefault(c => c.CompareTag("MainCamera")); } }
+		public static Camera main { get { return allCameras.FirstOrDefault(c => c.tag == "MainCamera"); } }
 		public static Camera[] allCameras { get { return Engine.s_All.Where(g => g.m_Live).SelectMany(g => g.m_Comps.OfType<Camera>()).Where(c => c.enabled && !c.m_Destroyed).ToArray(); } }
 		// Plain projection: camera space has +z forward; z of a screen point is the distance from the camera.
 		Vector3 Half(float z) { float h = orthographic ? orthographicSize : z * Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad); return new Vector3(h * aspect, h, 1); }
@@ -40,7 +39,6 @@ namespace UnityEngine
 			Vector3 a = ScreenToWorldPoint(new Vector3(p.x, p.y, nearClipPlane)), b = ScreenToWorldPoint(new Vector3(p.x, p.y, nearClipPlane + 1));
 			return new Ray(a, b - a);
 		}
-		public Ray ViewportPointToRay(Vector3 v) { return ScreenPointToRay(ViewportToScreenPoint(v)); }
 	}
 	public enum RenderingPath { UsePlayerSettings = -1, VertexLit = 0, Forward = 1, DeferredLighting = 2 }
 	public enum CameraClearFlags { Skybox = 1, Color = 2, SolidColor = 2, Depth = 3, Nothing = 4 }
@@ -53,11 +51,10 @@ namespace UnityEngine
 		public static bool Raycast(Ray ray, float distance = float.PositiveInfinity, int layerMask = -1) { return false; }
 		public static bool Raycast(Vector3 origin, Vector3 direction, float distance = float.PositiveInfinity, int layerMask = -1) { return false; }
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance = float.PositiveInfinity, int layerMask = -1) { hitInfo = new RaycastHit(); return false; }
-		public static RaycastHit[] RaycastAll(Ray ray, float distance = float.PositiveInfinity, int layerMask = -1) { return new RaycastHit[0]; }
 	}
 	public partial class Collider : Component
 	{
-		public bool enabled = true, isTrigger;
+		public bool enabled = true;
 		public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
 	}
 	public partial class BoxCollider : Collider
@@ -68,23 +65,20 @@ namespace UnityEngine
 	public partial class Rigidbody : Component
 	{
 		public bool isKinematic, useGravity = true;
-		public float mass = 1, drag, angularDrag = 0.05f;
-		public Vector3 velocity, angularVelocity;
 	}
 
 	public partial class Renderer : Component
 	{
-		public bool enabled = true, castShadows = true, receiveShadows = true;
+		public bool enabled = true;
 		Material[] m_Materials = new Material[0];
-		public Material[] sharedMaterials { get { return m_Materials; } set { m_Materials = value ?? new Material[0]; } }
-		public Material[] materials { get { return m_Materials; } set { sharedMaterials = value; } }
-		public Material sharedMaterial { get { return m_Materials.Length > 0 ? m_Materials[0] : null; } set { if (m_Materials.Length == 0) m_Materials = new Material[1]; m_Materials[0] = value; } }
-		public Material material
-		{
-			get { if (sharedMaterial == null && m_Blank) sharedMaterial = new Material((Shader)null) { name = "Default" }; return sharedMaterial; }
-			set { sharedMaterial = value; }
-		}
-		public bool isVisible { get { return false; } }
+		bool m_Own;
+		// A blank renderer has one default material.
+		Material[] Mats { get { if (m_Materials.Length == 0 && (m_Blank || m_GameObject.m_Blank)) m_Materials = new[] { new Material((Shader)null) { name = "Default" } }; return m_Materials; } }
+		public Material[] sharedMaterials { get { return Mats; } set { m_Materials = value ?? new Material[0]; m_Own = false; } }
+		public Material sharedMaterial { get { return Mats.Length > 0 ? m_Materials[0] : null; } set { sharedMaterials = new[] { value }; } }
+		// The first use of material/materials gives this renderer its own copies.
+		public Material[] materials { get { if (!m_Own) { m_Materials = Mats.Select(m => m != null ? Instantiate(m) : null).ToArray(); m_Own = true; } return m_Materials; } set { sharedMaterials = value; } }
+		public Material material { get { return materials.Length > 0 ? m_Materials[0] : null; } set { sharedMaterial = value; } }
 		public Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
 	}
 	public partial class MeshRenderer : Renderer { }
@@ -93,36 +87,23 @@ namespace UnityEngine
 	public partial class Shader : Object
 	{
 		public static Shader Find(string name) { return new Shader { m_Name = name }; }
-		public int renderQueue { get { return 2000; } }
 	}
 	public partial class Material : Object
 	{
 		Dictionary<string, object> m_Props = new Dictionary<string, object>();
 		public Shader shader { get; set; }
-		public int renderQueue { get; set; }
-		public Material(Shader shader) { this.shader = shader; renderQueue = 2000; }
-		public Material(Material source) { shader = source.shader; renderQueue = source.renderQueue; m_Props = new Dictionary<string, object>(source.m_Props); m_Name = source.m_Name; }
-		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
+		public Material(Shader shader) { this.shader = shader; }
+		public Color color { get { object v; return m_Props.TryGetValue("_Color", out v) ? (Color)v : Color.white; } set { m_Props["_Color"] = value; } }
 		public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
-		T Get<T>(string n, T def) { object v; return m_Props.TryGetValue(n, out v) ? (T)v : def; }
-		public void SetColor(string name, Color c) { m_Props[name] = c; }
-		public Color GetColor(string name) { return Get(name, Color.white); }
-		public void SetFloat(string name, float f) { m_Props[name] = f; }
-		public float GetFloat(string name) { return Get(name, 0f); }
 		public void SetTexture(string name, Texture t) { m_Props[name] = t; }
-		public Texture GetTexture(string name) { return Get<Texture>(name, null); }
-		public void SetTextureScale(string name, Vector2 scale) { m_Props[name + "_ST_scale"] = scale; }
-		public Vector2 GetTextureScale(string name) { return Get(name + "_ST_scale", Vector2.one); }
-		public void SetTextureOffset(string name, Vector2 offset) { m_Props[name + "_ST_offset"] = offset; }
-		public Vector2 GetTextureOffset(string name) { return Get(name + "_ST_offset", Vector2.zero); }
-		public bool HasProperty(string name) { return m_Props.ContainsKey(name); }
+		public Texture GetTexture(string name) { object v; return m_Props.TryGetValue(name, out v) ? (Texture)v : null; }
+		public void SetTextureScale(string name, Vector2 scale) { m_Props[name + "/scale"] = scale; }
+		public void SetTextureOffset(string name, Vector2 offset) { m_Props[name + "/offset"] = offset; }
 	}
 	public partial class Texture : Object
 	{
 		public virtual int width { get; set; }
 		public virtual int height { get; set; }
-		public FilterMode filterMode { get; set; }
-		public TextureWrapMode wrapMode { get; set; }
 	}
 	public partial class Texture2D : Texture
 	{
@@ -137,34 +118,26 @@ namespace UnityEngine
 		public RenderTexture(int width, int height, int depth, RenderTextureFormat format = RenderTextureFormat.Default, RenderTextureReadWrite readWrite = RenderTextureReadWrite.Default)
 		{ this.width = width; this.height = height; this.depth = depth; this.format = format; this.readWrite = readWrite; }
 		public bool Create() { return true; }
-		public void Release() { }
 	}
 	public enum RenderTextureReadWrite { Default, Linear, sRGB }
 	public enum RenderTextureFormat { ARGB32 = 0, Depth = 1, Default = 7 }
-	public enum FilterMode { Point, Bilinear, Trilinear }
-	public enum TextureWrapMode { Repeat, Clamp }
 
 	public enum WrapMode { Default = 0, Once = 1, Clamp = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
 	public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
 	public enum QueueMode { CompleteOthers = 0, PlayNow = 5 }
-	public enum AnimationBlendMode { Blend, Additive }
 	public sealed partial class AnimationEvent
 	{
 		public string functionName = "", stringParameter = "";
 		public float floatParameter, time;
 		public int intParameter;
-		public Object objectReferenceParameter;
-		public AnimationState animationState { get; internal set; }
 	}
 	public sealed partial class AnimationClip : Object
 	{
 		internal List<AnimationEvent> m_Events = new List<AnimationEvent>();
 		public float length { get; set; }
-		public float frameRate { get; set; }
 		public WrapMode wrapMode { get; set; }
 		public AnimationEvent[] events { get { return m_Events.ToArray(); } set { m_Events = value.ToList(); } }
 		public void AddEvent(AnimationEvent evt) { m_Events.Add(evt); m_Events.Sort((a, b) => a.time.CompareTo(b.time)); }
-		internal Object Copy() { AnimationClip c = (AnimationClip)CloneShallow(); c.m_Events = new List<AnimationEvent>(m_Events); return c; }
 	}
 	public sealed partial class AnimationState
 	{
@@ -173,13 +146,9 @@ namespace UnityEngine
 		public bool enabled { get; set; }
 		public float time { get; set; }
 		public float speed { get; set; }
-		public float weight { get; set; }
 		public int layer { get; set; }
 		public WrapMode wrapMode { get; set; }
-		public AnimationBlendMode blendMode { get; set; }
 		public float length { get { return clip != null ? clip.length : 0; } }
-		public float normalizedTime { get { return length > 0 ? time / length : 0; } set { time = value * length; } }
-		public float normalizedSpeed { get { return length > 0 ? speed / length : 0; } set { speed = value * length; } }
 		public AnimationState() { speed = 1; }
 	}
 	// Legacy animation: states keep their time and stop at the end of a clip that does not loop; events fire as time passes.
@@ -188,7 +157,7 @@ namespace UnityEngine
 		List<AnimationState> m_States = new List<AnimationState>();
 		List<KeyValuePair<string, AnimationState>> m_Queue = new List<KeyValuePair<string, AnimationState>>();
 		public AnimationClip clip;
-		public bool playAutomatically = true, animatePhysics;
+		public bool playAutomatically = true;
 		public WrapMode wrapMode;
 		public AnimationState this[string name]
 		{
@@ -201,7 +170,6 @@ namespace UnityEngine
 		}
 		public bool isPlaying { get { return m_States.Any(s => s.enabled); } }
 		public bool IsPlaying(string name) { AnimationState s = m_States.FirstOrDefault(x => x.name == name); return s != null && s.enabled; }
-		public int GetClipCount() { return m_States.Count; }
 		public AnimationClip GetClip(string name) { AnimationState s = m_States.FirstOrDefault(x => x.name == name); return s != null ? s.clip : null; }
 		public AnimationState AddClip(AnimationClip clip, string newName)
 		{
@@ -213,7 +181,6 @@ namespace UnityEngine
 		public void RemoveClip(string clipName) { m_States.RemoveAll(s => s.name == clipName); }
 		public void RemoveClip(AnimationClip clip) { m_States.RemoveAll(s => s.clip == clip); }
 		public bool Play() { return clip != null && Play(clip.name); }
-		public bool Play(PlayMode mode) { return clip != null && Play(clip.name, mode); }
 		public bool Play(string animation, PlayMode mode = PlayMode.StopSameLayer)
 		{
 			if (animation == null) return false;
@@ -222,11 +189,10 @@ namespace UnityEngine
 			if (s == null) { Debug.LogWarning("The animation state " + animation + " could not be played because it couldn't be found!"); return false; }
 			foreach (AnimationState o in m_States) if (o != s && (mode == PlayMode.StopAll || o.layer == s.layer)) { o.enabled = false; o.time = 0; }
 			if (!s.enabled) s.time = 0;
-			s.enabled = true; s.weight = 1;
+			s.enabled = true;
 			return true;
 		}
 		public void CrossFade(string animation, float fadeLength = 0.3f, PlayMode mode = PlayMode.StopSameLayer) { Play(animation, mode); }
-		public void Blend(string animation, float targetWeight = 1, float fadeLength = 0.3f) { AnimationState s = this[animation]; if (s != null) { s.enabled = true; s.weight = targetWeight; } }
 		public AnimationState PlayQueued(string animation, QueueMode queue = QueueMode.CompleteOthers, PlayMode mode = PlayMode.StopSameLayer)
 		{
 			AnimationState s = this[animation];
@@ -234,12 +200,8 @@ namespace UnityEngine
 			if (queue == QueueMode.PlayNow || !isPlaying) Play(animation, mode); else m_Queue.Add(new KeyValuePair<string, AnimationState>(animation, s));
 			return s;
 		}
-		public AnimationState CrossFadeQueued(string animation, float fadeLength = 0.3f, QueueMode queue = QueueMode.CompleteOthers, PlayMode mode = PlayMode.StopSameLayer) { return PlayQueued(animation, queue, mode); }
 		public void Stop() { m_Queue.Clear(); foreach (AnimationState s in m_States) { s.enabled = false; s.time = 0; } }
 		public void Stop(string name) { AnimationState s = this[name]; if (s != null) { s.enabled = false; s.time = 0; } }
-		public void Rewind() { foreach (AnimationState s in m_States) s.time = 0; }
-		public void Rewind(string name) { AnimationState s = this[name]; if (s != null) s.time = 0; }
-		public void Sample() { }
 		public IEnumerator GetEnumerator() { return m_States.ToArray().GetEnumerator(); }
 		void Start() { if (playAutomatically && clip != null) Play(); }
 		void Update()
@@ -256,7 +218,7 @@ namespace UnityEngine
 					{
 						float et = e.time;
 						bool hit = loops && len > 0 ? Passed(from, s.time, et, len) : from < et && et <= s.time || from == 0 && et == 0;
-						if (hit) { e.animationState = s; FireEvent(e); }
+						if (hit) FireEvent(e);
 					}
 				if (!loops && w != WrapMode.ClampForever && s.time >= len) { s.enabled = false; s.time = 0; }
 			}
@@ -275,7 +237,7 @@ namespace UnityEngine
 				System.Reflection.MethodInfo m = Engine.Methods(c.GetType(), e.functionName).FirstOrDefault();
 				if (m == null) continue;
 				Type pt = m.GetParameters().Length > 0 ? m.GetParameters()[0].ParameterType : null;
-				arg = pt == null ? null : pt == typeof(string) ? e.stringParameter : pt == typeof(float) ? e.floatParameter : pt == typeof(int) ? (object)e.intParameter : pt == typeof(AnimationEvent) ? e : (object)e.objectReferenceParameter;
+				arg = pt == null ? null : pt == typeof(string) ? e.stringParameter : pt == typeof(float) ? e.floatParameter : pt == typeof(int) ? (object)e.intParameter : (object)e;
 				Engine.Call(c, e.functionName, arg, pt != null);
 				has = false;
 			}
@@ -286,24 +248,18 @@ namespace UnityEngine
 	public sealed partial class AudioClip : Object
 	{
 		public float length { get; set; }
-		public int samples { get; set; }
-		public int frequency { get; set; }
-		public int channels { get; set; }
 	}
 	// Keeps the playing state on the clock: a clip that does not loop stops when its length has passed.
 	public sealed partial class AudioSource : Behaviour
 	{
 		public AudioClip clip;
-		public float volume = 1, pitch = 1, time, minDistance = 1, maxDistance = 500;
+		public float volume = 1, pitch = 1, time;
 		public bool loop, mute, playOnAwake = true;
 		bool m_Playing;
 		public bool isPlaying { get { return m_Playing; } }
 		public void Play() { m_Playing = clip != null; time = 0; }
-		public void Play(ulong delay) { Play(); }
 		public void Stop() { m_Playing = false; time = 0; }
-		public void Pause() { m_Playing = false; }
 		public void PlayOneShot(AudioClip clip, float volumeScale = 1) { }
-		public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume = 1) { }
 		void Awake() { if (playOnAwake && clip != null) Play(); }
 		void Update()
 		{
@@ -316,31 +272,21 @@ namespace UnityEngine
 	// Moves in a straight line toward the destination at its speed.
 	public sealed partial class NavMeshAgent : Behaviour
 	{
-		public float speed = 3.5f, angularSpeed = 120, acceleration = 8, stoppingDistance, radius = 0.5f, height = 2, baseOffset;
-		public bool updatePosition = true, updateRotation = true, autoBraking = true;
+		public float speed = 3.5f, angularSpeed = 120, acceleration = 8, stoppingDistance;
+		public bool updateRotation = true;
 		public ObstacleAvoidanceType obstacleAvoidanceType = ObstacleAvoidanceType.HighQualityObstacleAvoidance;
-		public int avoidancePriority = 50;
 		Vector3 m_Destination; bool m_HasPath, m_Stopped;
 		public Vector3 destination { get { return m_Destination; } set { SetDestination(value); } }
 		public bool SetDestination(Vector3 target) { m_Destination = target; m_HasPath = true; m_Stopped = false; return true; }
 		public bool hasPath { get { return m_HasPath; } }
-		public bool pathPending { get { return false; } }
-		public bool isStopped { get { return m_Stopped; } set { m_Stopped = value; } }
 		public float remainingDistance { get { return m_HasPath ? Vector3.Distance(transform.position, m_Destination) : 0; } }
-		public Vector3 velocity { get; set; }
-		public void Stop() { m_Stopped = true; velocity = Vector3.zero; }
-		public void Stop(bool stopUpdates) { Stop(); }
-		public void Resume() { m_Stopped = false; }
-		public void ResetPath() { m_HasPath = false; velocity = Vector3.zero; }
-		public bool Warp(Vector3 newPosition) { transform.position = newPosition; m_HasPath = false; return true; }
+		public void Stop() { m_Stopped = true; }
 		void Update()
 		{
 			if (!m_HasPath || m_Stopped) return;
 			Vector3 p = transform.position, d = m_Destination - p;
-			if (d.magnitude <= Math.Max(stoppingDistance, 1e-4f)) { m_HasPath = false; velocity = Vector3.zero; return; }
-			Vector3 n = Vector3.MoveTowards(p, m_Destination, speed * Time.deltaTime);
-			velocity = (n - p) / Math.Max(Time.deltaTime, 1e-6f);
-			if (updatePosition) transform.position = n;
+			if (d.magnitude <= Math.Max(stoppingDistance, 1e-4f)) { m_HasPath = false; return; }
+			transform.position = Vector3.MoveTowards(p, m_Destination, speed * Time.deltaTime);
 			Vector3 flat = new Vector3(d.x, 0, d.z);
 			if (updateRotation && flat.sqrMagnitude > 1e-8f) transform.rotation = Quaternion.LookRotation(flat);
 		}

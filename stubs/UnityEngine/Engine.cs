@@ -10,12 +10,9 @@ namespace UnityEngine
 	{
 		public static float time { get { return (float)Engine.s_Time; } }
 		public static float deltaTime { get; internal set; }
-		public static float unscaledDeltaTime { get; internal set; }
 		public static float realtimeSinceStartup { get { return (float)Engine.s_RealTime; } }
-		public static float timeSinceLevelLoad { get { return (float)(Engine.s_Time - Engine.s_LevelTime); } }
 		public static float timeScale { get; set; }
 		public static int frameCount { get; internal set; }
-		public static float fixedDeltaTime { get { return Engine.Step; } set { } }
 		static Time() { timeScale = 1; }
 	}
 
@@ -27,13 +24,10 @@ namespace UnityEngine
 	}
 	public sealed partial class WaitForSeconds : YieldInstruction { internal float m_Seconds; public WaitForSeconds(float seconds) { m_Seconds = seconds; } }
 	public sealed partial class WaitForEndOfFrame : YieldInstruction { }
-	public sealed partial class WaitForFixedUpdate : YieldInstruction { }
 	public partial class AsyncOperation : YieldInstruction
 	{
 		public bool isDone { get; internal set; }
 		public float progress { get { return isDone ? 1 : 0; } }
-		public bool allowSceneActivation { get; set; }
-		public int priority { get; set; }
 	}
 
 	internal static class Engine
@@ -44,7 +38,7 @@ namespace UnityEngine
 		internal class Invocation { public MonoBehaviour owner; public string name; public double at; public float rate; }
 		internal static List<Invocation> s_Invokes = new List<Invocation>();
 		internal static List<Coroutine> s_Coroutines = new List<Coroutine>();
-		internal static double s_Time, s_RealTime, s_LevelTime;
+		internal static double s_Time, s_RealTime;
 		internal static bool s_MakingAsset, s_Quit, s_InEndPhase;
 		internal static string s_Level = ""; internal static int s_LevelIndex; internal static AsyncOperation s_LevelOp;
 		internal static List<string> s_Levels = new List<string>();
@@ -68,7 +62,7 @@ namespace UnityEngine
 		internal static bool Has(object target, string name) { return Methods(target.GetType(), name).Length > 0; }
 		internal static object Call(object target, string name) { return Call(target, name, null, false); }
 		internal static readonly object NoReceiver = new object();
-		// Calls the method; a returned IEnumerator is started as a coroutine (as Unity does for Start and messages).
+		// Calls the method that fits the argument; an exception is printed and the caller goes on, as in Unity.
 		internal static object Call(object target, string name, object arg, bool hasArg)
 		{
 			MethodInfo[] ms = Methods(target.GetType(), name);
@@ -86,6 +80,7 @@ namespace UnityEngine
 			catch (Exception e) { Debug.LogException(e); }
 			return null;
 		}
+		// As Call; a returned IEnumerator is started as a coroutine (as Unity does for Start and messages).
 		static object CallRun(Behaviour b, string name, object arg = null, bool hasArg = false)
 		{
 			object r = Call(b, name, arg, hasArg);
@@ -215,7 +210,7 @@ namespace UnityEngine
 		internal static void Frame()
 		{
 			Time.frameCount++;
-			Time.unscaledDeltaTime = Step; Time.deltaTime = Step * Time.timeScale;
+			Time.deltaTime = Step * Time.timeScale;
 			s_Time += Time.deltaTime; s_RealTime += Step;
 			List<Behaviour> list = new List<Behaviour>();
 			foreach (GameObject g in s_All.ToArray()) if (g.m_Live) foreach (Component c in g.m_Comps) if (c is Behaviour) list.Add((Behaviour)c);
@@ -246,9 +241,7 @@ namespace UnityEngine
 			AsyncOperation op = s_LevelOp; s_LevelOp = null;
 			foreach (GameObject r in Roots()) if (!r.m_Keep) DestroyNow(r);
 			new GameObject("Scene") { m_Blank = true };
-			s_LevelTime = s_Time;
 			op.isDone = true;
-			foreach (GameObject g in s_All.ToArray()) if (g.m_Live) foreach (Component c in g.m_Comps.ToArray()) if (c is Behaviour && !c.m_Destroyed) CallRun((Behaviour)c, "OnLevelWasLoaded", s_LevelIndex, true);
 		}
 		internal static AsyncOperation LoadLevel(string name, int index)
 		{
@@ -261,9 +254,9 @@ namespace UnityEngine
 		{
 			foreach (GameObject r in Roots()) DestroyNow(r);
 			s_All.Clear(); s_Destroys.Clear(); s_Invokes.Clear(); s_Coroutines.Clear();
-			s_Time = s_RealTime = s_LevelTime = 0; Time.frameCount = 0; Time.timeScale = 1; Time.deltaTime = 0;
+			s_Time = s_RealTime = 0; Time.frameCount = 0; Time.timeScale = 1; Time.deltaTime = 0;
 			s_Quit = false; s_LevelOp = null; s_Level = ""; s_LevelIndex = 0; s_Levels.Clear();
-			Random.seed = 12345; Resources.s_Cache.Clear();
+			Random.s_Rng = new System.Random(12345); Resources.s_Cache.Clear(); Resources.s_Dir = null;
 		}
 
 		// Instantiate: a deep copy of the tree; fields that Unity serializes are copied, references inside the tree remapped.
@@ -271,8 +264,8 @@ namespace UnityEngine
 		{
 			if (!original) throw new ArgumentException("The Object you want to instantiate is null.");
 			GameObject src = original as GameObject ?? (original is Component ? ((Component)original).m_GameObject : null);
-			if (src == null) { Object o = original.CloneShallow(); o.m_Name = original.m_Name + "(Clone)"; return o; }
 			Dictionary<object, object> map = new Dictionary<object, object>();
+			if (src == null) { Object o = original.CloneShallow(); CopyFields(original, o, o.GetType(), map, 0); o.m_Name = original.m_Name + "(Clone)"; return o; }
 			List<KeyValuePair<Component, Component>> pairs = new List<KeyValuePair<Component, Component>>();
 			GameObject copy = CloneTree(src, map, pairs);
 			foreach (KeyValuePair<Component, Component> p in pairs) CopyFields(p.Key, p.Value, p.Key.GetType(), map, 0);
@@ -362,6 +355,7 @@ namespace UnityEngine
 				foreach (object x in s) { object e = CopyValue(x, t.GetGenericArguments()[0], map, stub, depth + 1); if (e == Skip) return Skip; l.Add(e); }
 				return l;
 			}
+			if (stub && v is IDictionary) return Activator.CreateInstance(t, v);
 			bool own = IsStubType(t) || t.IsSerializable && t.Assembly != typeof(object).Assembly && !t.Assembly.GetName().Name.StartsWith("System");
 			if (own && t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null)
 			{
@@ -376,8 +370,6 @@ namespace UnityEngine
 	// The player: runs frames and the commands of a run (click, send, type, wait, dump, quit).
 	public static partial class Player
 	{
-		public static float FrameTime { get { return Engine.Step; } }
-		public static bool Quitting { get { return Engine.s_Quit; } }
 		public static void Frame() { Engine.Frame(); }
 		public static void Wait(float seconds)
 		{
@@ -463,7 +455,8 @@ namespace UnityEngine
 			foreach (Component c in g.m_Comps)
 				foreach (string m in new[] { "text", "spriteName" })
 				{
-					object v = c is Transform ? null : GetMember(c, m);
+					object v = null;
+					try { if (!(c is Transform)) v = GetMember(c, m); } catch (Exception) { }
 					if (v != null) sb.Append(" [" + c.GetType().Name + " " + m + "=\"" + v + "\"]");
 				}
 			Debug.Log(sb.ToString());

@@ -22,16 +22,13 @@ namespace UnityEngine
 			Write("Exception: " + string.Join("\n", exception.ToString().Split('\n').Where(l => !l.Contains(" System.Reflection.") && !l.Contains("(wrapper managed-to-native)") && !l.Contains(" UnityEngine.Engine.")).ToArray()));
 		}
 		public static void LogException(Exception exception, Object context) { LogException(exception); }
-		public static bool isDebugBuild { get { return true; } }
 	}
 
 	public static partial class Application
 	{
 		public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
 		public static bool isPlaying { get { return true; } }
-		public static bool isEditor { get { return false; } }
 		public static bool runInBackground { get; set; }
-		public static int targetFrameRate { get; set; }
 		public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
 		public static void Quit() { Engine.s_Quit = true; }
 		public static void OpenURL(string url) { Debug.Write("OpenURL " + url); }
@@ -45,10 +42,8 @@ namespace UnityEngine
 				return d;
 			}
 		}
-		public static string dataPath { get { return Path.GetDirectoryName(Resources.Folder); } }
 		public static string loadedLevelName { get { return Engine.s_Level; } }
 		public static int loadedLevel { get { return Engine.s_LevelIndex; } }
-		public static bool isLoadingLevel { get { return Engine.s_LevelOp != null; } }
 		public static void LoadLevel(string name) { Engine.LoadLevel(name, -1); }
 		public static void LoadLevel(int index) { Engine.LoadLevel(null, index); }
 		public static AsyncOperation LoadLevelAsync(string levelName) { return Engine.LoadLevel(levelName, -1); }
@@ -62,28 +57,7 @@ namespace UnityEngine
 		public static bool GetMouseButton(int button) { return false; }
 		public static bool GetMouseButtonDown(int button) { return false; }
 		public static bool GetMouseButtonUp(int button) { return false; }
-		public static bool GetKey(KeyCode key) { return false; }
-		public static bool GetKey(string name) { return false; }
-		public static bool GetKeyDown(KeyCode key) { return false; }
-		public static bool GetKeyDown(string name) { return false; }
-		public static bool GetKeyUp(KeyCode key) { return false; }
-		public static bool GetKeyUp(string name) { return false; }
-		public static bool anyKey { get { return false; } }
-		public static bool anyKeyDown { get { return false; } }
 		public static float GetAxis(string axisName) { return 0; }
-		public static float GetAxisRaw(string axisName) { return 0; }
-		public static int touchCount { get { return 0; } }
-		public static Touch[] touches { get { return new Touch[0]; } }
-		public static Touch GetTouch(int index) { return touches[index]; }
-		public static bool multiTouchEnabled { get; set; }
-	}
-	public partial struct Touch
-	{
-		public int fingerId { get; set; }
-		public Vector2 position { get; set; }
-		public Vector2 deltaPosition { get; set; }
-		public TouchPhase phase { get; set; }
-		public int tapCount { get; set; }
 	}
 
 	public static partial class Screen
@@ -91,7 +65,6 @@ namespace UnityEngine
 		public static int width { get; internal set; }
 		public static int height { get; internal set; }
 		public static int sleepTimeout { get; set; }
-		public static float dpi { get { return 96; } }
 		static Screen() { width = 960; height = 640; }
 	}
 	public static partial class SleepTimeout { public const int NeverSleep = -1, SystemSetting = -2; }
@@ -146,11 +119,7 @@ namespace UnityEngine
 		}
 	}
 
-	public partial class ScriptableObject : Object
-	{
-		public static ScriptableObject CreateInstance(Type type) { ScriptableObject o = (ScriptableObject)Activator.CreateInstance(type, true); o.m_Name = ""; return o; }
-		public static T CreateInstance<T>() where T : ScriptableObject { return (T)CreateInstance(typeof(T)); }
-	}
+	public partial class ScriptableObject : Object { }
 
 	public partial class UnityException : Exception
 	{
@@ -160,10 +129,8 @@ namespace UnityEngine
 	}
 	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 	public enum Space { World, Self }
-	public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSaveInEditor = 4, NotEditable = 8, DontSaveInBuild = 16, DontUnloadUnusedAsset = 32, DontSave = 52, HideAndDontSave = 61 }
 	public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
 	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 	public enum KeyCode
 	{
 		None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32, Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,

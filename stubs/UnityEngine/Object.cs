@@ -12,8 +12,6 @@ namespace UnityEngine
 		[NonSerialized] int m_Id = ++s_Ids;
 		static int s_Ids;
 		public virtual string name { get { return m_Name; } set { m_Name = value; } }
-		public HideFlags hideFlags { get; set; }
-		public int GetInstanceID() { return m_Id; }
 		static bool Dead(Object o) { return (object)o == null || o.m_Destroyed; }
 		public static bool operator ==(Object a, Object b) { bool da = Dead(a), db = Dead(b); return da || db ? da && db : ReferenceEquals(a, b); }
 		public static bool operator !=(Object a, Object b) { return !(a == b); }
@@ -36,7 +34,6 @@ namespace UnityEngine
 		public static T Instantiate<T>(T original) where T : Object { return (T)Engine.Clone(original, null, null); }
 		internal Object CloneShallow() { Object o = (Object)MemberwiseClone(); o.m_Id = ++s_Ids; return o; }
 		public static Object FindObjectOfType(Type t) { return FindObjectsOfType(t).FirstOrDefault(); }
-		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
 		public static T[] FindObjectsOfType<T>() where T : Object { return FindObjectsOfType(typeof(T)).Cast<T>().ToArray(); }
 		public static Object[] FindObjectsOfType(Type t)
 		{
@@ -72,11 +69,9 @@ namespace UnityEngine
 		public GameObject gameObject { get { return this; } }
 		public string tag { get { return m_Tag; } set { m_Tag = value; } }
 		public int layer { get; set; }
-		public bool CompareTag(string t) { return m_Tag == t; }
 		public bool activeSelf { get { return m_Active; } }
 		public bool activeInHierarchy { get { return m_Active && (m_Transform.m_Parent == null || m_Transform.m_Parent.gameObject.activeInHierarchy); } }
 		public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
-		public bool isStatic { get; set; }
 		public void SetActive(bool value) { if (m_Active == value) return; m_Active = value; Engine.Refresh(this); }
 		public void SetActiveRecursively(bool state) { m_Active = state; foreach (Transform t in m_Transform.GetComponentsInChildren<Transform>(true)) t.gameObject.m_Active = state; Engine.Refresh(this); }
 
@@ -117,7 +112,7 @@ namespace UnityEngine
 		public Component[] GetComponentsInChildren(Type t, bool includeInactive = false) { return Tree(includeInactive).SelectMany(g => g.GetComponents(t)).ToArray(); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return GetComponentsInChildren(typeof(T), includeInactive).Cast<T>().ToArray(); }
 		// On a blank object a missing stand-in type is made on the object itself, as GetComponent does.
-		public Component GetComponentInChildren(Type t) { return GetComponentsInChildren(t).FirstOrDefault() ?? (activeInHierarchy || !m_InScene ? GetComponent(t, true) : null); }
+		public Component GetComponentInChildren(Type t) { return GetComponentsInChildren(t).FirstOrDefault() ?? (activeInHierarchy ? GetComponent(t, true) : null); }
 		public T GetComponentInChildren<T>() { return (T)(object)GetComponentInChildren(typeof(T)); }
 		public Component[] GetComponentsInParent(Type t, bool includeInactive = false)
 		{
@@ -152,15 +147,13 @@ namespace UnityEngine
 				}
 			return null;
 		}
-		public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
-		public static GameObject FindGameObjectWithTag(string tag) { return FindGameObjectsWithTag(tag).FirstOrDefault(); }
+		public static GameObject FindWithTag(string tag) { return FindGameObjectsWithTag(tag).FirstOrDefault(); }
 		public static GameObject[] FindGameObjectsWithTag(string tag) { return Engine.s_All.Where(g => g.m_Tag == tag && !g.m_Destroyed && g.activeInHierarchy).ToArray(); }
 		public Animation animation { get { return GetComponent<Animation>(); } }
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 		public Collider collider { get { return GetComponent<Collider>(); } }
 		public Camera camera { get { return GetComponent<Camera>(); } }
 		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
-		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
 	}
 
 	public partial class Component : Object
@@ -171,7 +164,6 @@ namespace UnityEngine
 		public Transform transform { get { return m_GameObject != null ? m_GameObject.m_Transform : null; } }
 		public override string name { get { return m_GameObject.name; } set { m_GameObject.name = value; } }
 		public string tag { get { return m_GameObject.tag; } set { m_GameObject.tag = value; } }
-		public bool CompareTag(string t) { return m_GameObject.CompareTag(t); }
 		public Component GetComponent(Type type) { return m_GameObject.GetComponent(type); }
 		public T GetComponent<T>() { return m_GameObject.GetComponent<T>(); }
 		public Component GetComponent(string type) { return m_GameObject.GetComponent(type); }
@@ -196,7 +188,6 @@ namespace UnityEngine
 		public Collider collider { get { return GetComponent<Collider>(); } }
 		public Camera camera { get { return GetComponent<Camera>(); } }
 		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
-		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
 	}
 
 	public partial class Behaviour : Component
@@ -212,12 +203,10 @@ namespace UnityEngine
 				if (m_Awoken && m_GameObject.m_Live && !m_Destroyed) Engine.Call(this, value ? "OnEnable" : "OnDisable");
 			}
 		}
-		public bool isActiveAndEnabled { get { return m_Enabled && m_GameObject.activeInHierarchy; } }
 	}
 
 	public partial class MonoBehaviour : Behaviour
 	{
-		public bool useGUILayout { get; set; }
 		public static void print(object message) { Debug.Log(message); }
 		public void Invoke(string methodName, float time) { Engine.s_Invokes.Add(new Engine.Invocation { owner = this, name = methodName, at = Engine.s_Time + time, rate = -1 }); }
 		public void InvokeRepeating(string methodName, float time, float repeatRate) { Engine.s_Invokes.Add(new Engine.Invocation { owner = this, name = methodName, at = Engine.s_Time + time, rate = repeatRate }); }
@@ -272,9 +261,6 @@ namespace UnityEngine
 		public IEnumerator GetEnumerator() { return m_Children.ToArray().GetEnumerator(); }
 		public bool IsChildOf(Transform p) { for (Transform t = this; t != null; t = t.m_Parent) if (t == p) return true; return false; }
 		public void DetachChildren() { foreach (Transform c in m_Children.ToArray()) c.parent = null; }
-		public int GetSiblingIndex() { return m_Parent != null ? m_Parent.m_Children.IndexOf(this) : 0; }
-		public void SetAsFirstSibling() { if (m_Parent != null) { m_Parent.m_Children.Remove(this); m_Parent.m_Children.Insert(0, this); } }
-		public void SetAsLastSibling() { if (m_Parent != null) { m_Parent.m_Children.Remove(this); m_Parent.m_Children.Add(this); } }
 		// Path with '/'; under a blank object a missing name makes a blank child (never a "(Clone)").
 		public Transform Find(string name) { return Find(name, true); }
 		internal Transform Find(string name, bool make)
@@ -313,23 +299,19 @@ namespace UnityEngine
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
 		public Vector3 lossyScale { get { return m_Parent != null ? Vector3.Scale(m_Parent.lossyScale, m_LocalScale) : m_LocalScale; } }
 		public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation(value); } }
-		public Vector3 right { get { return rotation * Vector3.right; } set { rotation = Quaternion.FromToRotation(Vector3.right, value); } }
-		public Vector3 up { get { return rotation * Vector3.up; } set { rotation = Quaternion.FromToRotation(Vector3.up, value); } }
+		public Vector3 right { get { return rotation * Vector3.right; } }
+		public Vector3 up { get { return rotation * Vector3.up; } }
 		public Vector3 TransformPoint(Vector3 p)
 		{
 			Vector3 v = m_LocalPosition + m_LocalRotation * Vector3.Scale(m_LocalScale, p);
 			return m_Parent != null ? m_Parent.TransformPoint(v) : v;
 		}
-		public Vector3 TransformPoint(float x, float y, float z) { return TransformPoint(new Vector3(x, y, z)); }
 		public Vector3 InverseTransformPoint(Vector3 p)
 		{
 			Vector3 v = Quaternion.Inverse(m_LocalRotation) * ((m_Parent != null ? m_Parent.InverseTransformPoint(p) : p) - m_LocalPosition);
 			return new Vector3(D(v.x, m_LocalScale.x), D(v.y, m_LocalScale.y), D(v.z, m_LocalScale.z));
 		}
-		public Vector3 InverseTransformPoint(float x, float y, float z) { return InverseTransformPoint(new Vector3(x, y, z)); }
 		public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
-		public Vector3 TransformDirection(float x, float y, float z) { return TransformDirection(new Vector3(x, y, z)); }
-		public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
 		public void Translate(Vector3 t, Space relativeTo = Space.Self) { position += relativeTo == Space.World ? t : TransformDirection(t); }
 		public void Translate(float x, float y, float z, Space relativeTo = Space.Self) { Translate(new Vector3(x, y, z), relativeTo); }
 		public void Translate(Vector3 t, Transform relativeTo) { position += relativeTo != null ? relativeTo.TransformDirection(t) : t; }
@@ -342,11 +324,6 @@ namespace UnityEngine
 		public void Rotate(Vector3 axis, float angle, Space relativeTo = Space.Self)
 		{
 			if (relativeTo == Space.Self) m_LocalRotation = m_LocalRotation * Quaternion.AngleAxis(angle, axis); else rotation = Quaternion.AngleAxis(angle, axis) * rotation;
-		}
-		public void RotateAround(Vector3 point, Vector3 axis, float angle)
-		{
-			Quaternion q = Quaternion.AngleAxis(angle, axis);
-			position = point + q * (position - point); rotation = q * rotation;
 		}
 		public void LookAt(Transform target) { LookAt(target.position, Vector3.up); }
 		public void LookAt(Transform target, Vector3 worldUp) { LookAt(target.position, worldUp); }

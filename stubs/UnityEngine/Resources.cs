@@ -20,7 +20,7 @@ namespace UnityEngine
 	public static partial class Resources
 	{
 		internal static Dictionary<string, Object> s_Cache = new Dictionary<string, Object>();
-		static string s_Dir;
+		internal static string s_Dir;
 		static readonly string[] TextExts = { ".txt", ".csv", ".xml", ".bytes", ".json", ".htm", ".html", ".yaml", ".fnt", ".tsv" };
 		// UNITY_RESOURCES, else the first folder "Resources" walking up from the current directory, then from this assembly's.
 		internal static string Folder
