@@ -4,8 +4,8 @@
 set -euo pipefail
 cd "$(dirname "$0")/.."
 script=${1:-example/start.script}
-dotnet build example/Example.csproj -o .build/example -v q -nologo >&2
-dotnet build stubs/GameServer/GameServer.csproj -o .build/server -v q -nologo >&2
+dotnet build example/Example.csproj -o .build/example -v q -nologo >/dev/null || dotnet build example/Example.csproj -o .build/example -v q -nologo >&2
+dotnet build stubs/GameServer/GameServer.csproj -o .build/server -v q -nologo >/dev/null || dotnet build stubs/GameServer/GameServer.csproj -o .build/server -v q -nologo >&2
 mono .build/server/GameServer.exe "$script" &
 server=$!
 trap 'kill $server 2>/dev/null' EXIT

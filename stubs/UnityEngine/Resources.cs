@@ -101,6 +101,10 @@ namespace UnityEngine
 					Type t = Engine.FindType(w[0]);
 					if (t == null) { Debug.LogWarning(path + ".prefab: no component type '" + w[0] + "'"); continue; }
 					Component c = stack[depth - 1].AddComponent(t);
+					// As Unity's serializer does, a described component's public lists and arrays are never null.
+					foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public))
+						if (f.GetValue(c) == null && (f.FieldType.IsArray || f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>)))
+							f.SetValue(c, f.FieldType.IsArray ? Array.CreateInstance(f.FieldType.GetElementType(), 0) : Activator.CreateInstance(f.FieldType));
 					foreach (string kv in w.Skip(1)) { int i = kv.IndexOf('='); if (i > 0) SetField(c, kv.Substring(0, i), kv.Substring(i + 1), path); }
 					continue;
 				}
