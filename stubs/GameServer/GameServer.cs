@@ -3,7 +3,8 @@
 //
 // Script lines (# starts a comment):
 //   on connect login|game          packets below go out when a client connects to that port
-//   on login|game MAIN SUB         packets below go out when the client sends MAIN/SUB on that port
+//   on login|game MAIN SUB [once]  packets below go out when the client sends MAIN/SUB on that port
+//                                  (with "once": only the first time)
 //   send MAIN SUB [type:value ...] one packet; types as Cache reads them: int short byte long float string
 //                                  (string:"two words" keeps spaces; float is sent as Cache's WriteFloatNew, x100)
 //   close                          closes the connection (after the packets above it)
@@ -18,33 +19,59 @@ using System.Threading;
 
 public static class GameServer
 {
-	class Rule { public string Port, Key; public List<string> Actions = new List<string>(); }
+	class Rule { public string Port, Key; public bool Once, Done; public List<string> Actions = new List<string>(); }
 	static readonly List<Rule> rules = new List<Rule>();
 	static readonly object printLock = new object();
 
 	public static int Main(string[] args)
 	{
 		if (args.Length < 1) { Console.Error.WriteLine("usage: GameServer.exe SCRIPT [LOGIN_PORT [GAME_PORT]]"); return 2; }
+		Start(File.ReadAllLines(args[0]), args.Length > 1 ? int.Parse(args[1]) : 4321, args.Length > 2 ? int.Parse(args[2]) : 7777);
+		Thread.Sleep(Timeout.Infinite);
+		return 0;
+	}
+
+	/// <summary>Every packet the clients sent, as "port main sub payload-hex" (tests read it).</summary>
+	public static readonly List<string> Received = new List<string>();
+	static readonly List<TcpListener> listeners = new List<TcpListener>();
+	static readonly Dictionary<string, Socket> lastClient = new Dictionary<string, Socket>();
+
+	public static void Start(IEnumerable<string> script, int loginPort, int gamePort)
+	{
 		Rule cur = null;
-		foreach (string raw in File.ReadAllLines(args[0]))
+		foreach (string raw in script)
 		{
 			string line = raw.Trim();
 			if (line.Length == 0 || line.StartsWith("#")) continue;
 			string[] w = line.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
 			if (w[0] == "on")
 			{
-				cur = new Rule { Port = w[1] == "connect" ? w[2] : w[1], Key = w[1] == "connect" ? "connect" : w[2] + " " + w[3] };
+				cur = new Rule { Port = w[1] == "connect" ? w[2] : w[1], Key = w[1] == "connect" ? "connect" : w[2] + " " + w[3], Once = w[w.Length - 1] == "once" };
 				rules.Add(cur);
 			}
 			else if (cur == null) throw new InvalidDataException("an action before any 'on' line: " + line);
 			else { Encode(line); cur.Actions.Add(line); }
 		}
-		int loginPort = args.Length > 1 ? int.Parse(args[1]) : 4321, gamePort = args.Length > 2 ? int.Parse(args[2]) : 7777;
 		Listen("login", loginPort);
 		Listen("game", gamePort);
 		Print("listening on 127.0.0.1: login " + loginPort + ", game " + gamePort);
-		Thread.Sleep(Timeout.Infinite);
-		return 0;
+	}
+
+	/// <summary>Closes the ports and the connections and forgets the script.</summary>
+	public static void Stop()
+	{
+		lock (listeners) { foreach (var l in listeners) l.Stop(); listeners.Clear(); }
+		lock (lastClient) { foreach (var s in lastClient.Values) s.Close(); lastClient.Clear(); }
+		lock (rules) rules.Clear();
+		lock (Received) Received.Clear();
+	}
+
+	/// <summary>Sends one action line ("send MAIN SUB ..." or "close") to the newest client of a port.</summary>
+	public static void Push(string port, string action)
+	{
+		Socket s;
+		lock (lastClient) lastClient.TryGetValue(port, out s);
+		if (s != null) Act(port, action, s);
 	}
 
 	static void Print(string s) { lock (printLock) Console.WriteLine("[server] " + s); }
@@ -52,8 +79,15 @@ public static class GameServer
 	static void Listen(string port, int number)
 	{
 		var listener = new TcpListener(IPAddress.Loopback, number);
+		listener.Server.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, true);
 		listener.Start();
-		new Thread(() => { while (true) { Socket s = listener.AcceptSocket(); new Thread(() => Serve(port, s)) { IsBackground = true }.Start(); } }) { IsBackground = true }.Start();
+		lock (listeners) listeners.Add(listener);
+		new Thread(() =>
+		{
+			try { while (true) { Socket s = listener.AcceptSocket(); lock (lastClient) lastClient[port] = s; new Thread(() => Serve(port, s)) { IsBackground = true }.Start(); } }
+			catch (SocketException) { }
+			catch (ObjectDisposedException) { }
+		}) { IsBackground = true }.Start();
 	}
 
 	static void Serve(string port, Socket s)
@@ -79,7 +113,9 @@ public static class GameServer
 						len = buf.Count;
 					}
 					int main = ReadInt(buf, 4), sub = ReadInt(buf, 8);
-					Print(port + ": recv main=" + main + " sub=" + sub + " payload=" + BitConverter.ToString(buf.GetRange(12, len - 12).ToArray()));
+					string hex = BitConverter.ToString(buf.GetRange(12, len - 12).ToArray());
+					lock (Received) Received.Add(port + " " + main + " " + sub + " " + hex);
+					Print(port + ": recv main=" + main + " sub=" + sub + " payload=" + hex);
 					buf.RemoveRange(0, len);
 					if (!Answer(port, main + " " + sub, s)) return;
 				}
@@ -95,16 +131,19 @@ public static class GameServer
 	// Sends what the matching rules say; false once a rule closed the connection.
 	static bool Answer(string port, string key, Socket s)
 	{
-		foreach (Rule r in rules)
-		{
-			if (r.Port != port || r.Key != key) continue;
+		List<Rule> hits;
+		lock (rules) { hits = rules.FindAll(r => r.Port == port && r.Key == key && !r.Done); hits.ForEach(r => r.Done = r.Once); }
+		foreach (Rule r in hits)
 			foreach (string a in r.Actions)
-			{
-				if (a == "close") { Print(port + ": closing"); s.Close(); return false; }
-				s.Send(Encode(a));
-				Print(port + ": sent " + a);
-			}
-		}
+				if (!Act(port, a, s)) return false;
+		return true;
+	}
+
+	static bool Act(string port, string a, Socket s)
+	{
+		if (a == "close") { Print(port + ": closing"); s.Close(); return false; }
+		lock (s) s.Send(Encode(a));
+		Print(port + ": sent " + a);
 		return true;
 	}
 

@@ -1,0 +1,74 @@
+// Test helper: runs the program as example/ starts it, against the server stand-in run in this process
+// with example/start.script and a test's own lines, and drives it with the player's commands.
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+[CollectionDefinition("engine", DisableParallelization = true)]
+public class EngineCollection { }
+
+static class Game
+{
+	public static readonly string Root = FindRoot(AppDomain.CurrentDomain.BaseDirectory);
+	const string Anchor = "System/UICamera/Anchor";
+
+	static string FindRoot(string dir)
+	{
+		while (!File.Exists(Path.Combine(dir, "example", "start.script"))) dir = Path.GetDirectoryName(dir);
+		return dir;
+	}
+
+	/// <summary>Starts the server with the start script plus extra lines (or those alone), and the client up to its login panel.</summary>
+	public static void Start(string extraScript = "", bool alone = false)
+	{
+		GameServer.Stop();
+		Player.Reset();
+		string[] start = alone ? new string[0] : File.ReadAllLines(Path.Combine(Root, "example", "start.script"));
+		GameServer.Start(start.Concat(extraScript.Split('\n')), 4321, 7777);
+		LoginSocket.m_szIp = "127.0.0.1";
+		new GameObject("Main").AddComponent<Main>();
+		Player.Wait(0.2f);
+	}
+
+	public static void Run(params string[] commands)
+	{
+		foreach (string c in commands) Player.Execute(c.Replace("ANCHOR", Anchor));
+	}
+
+	public static void LogIn(string account = "alice", string password = "123456")
+	{
+		Run("type ANCHOR/LoginPanel/Login_Register/Acc_Input " + account, "type ANCHOR/LoginPanel/Login_Register/Pass_Input " + password,
+			"send ANCHOR SendLongin", "wait 1");
+	}
+
+	/// <summary>Logs in, chooses the first server, creates a role with a random name and enters the game.</summary>
+	public static void EnterGame(string extraScript = "")
+	{
+		Start(extraScript);
+		LogIn();
+		Run("click ANCHOR/LoginPanel/ChooseServer/AllChooseGameServer/ChooseGameServer(Clone)", "wait 2",
+			"send ANCHOR ClickRandomName", "send ANCHOR ClickIntoGame", "wait 4");
+	}
+
+	/// <summary>The server pushes one packet ("send MAIN SUB fields...") to the game client; the client runs a while.</summary>
+	public static void Push(string action, float seconds = 1f)
+	{
+		GameServer.Push("game", action);
+		Player.Wait(seconds);
+	}
+
+	public static GameObject Find(string path) { return GameObject.Find(path.Replace("ANCHOR", Anchor)); }
+
+	public static string Text(string path) { return Find(path).GetComponent<UILabel>().text; }
+
+	public static T Handle<T>() where T : Component { return GameObject.Find(Anchor).GetComponent<T>(); }
+
+	/// <summary>The payloads (hex) of what the client sent under main/sub.</summary>
+	public static string[] Sent(int main, int sub)
+	{
+		lock (GameServer.Received)
+			return GameServer.Received.Select(r => r.Split(' ')).Where(w => w[1] == main.ToString() && w[2] == sub.ToString()).Select(w => w[3]).ToArray();
+	}
+}

@@ -1,0 +1,71 @@
+using System.Text;
+using UnityEngine;
+using Xunit;
+
+[Collection("engine")]
+public class LoginTests
+{
+	static string Hex(string s) { return System.BitConverter.ToString(Encoding.UTF8.GetBytes(s)); }
+
+	[Fact]
+	public void StartShowsLoginPanelWithRememberedAccountAndLoadsTables()
+	{
+		PlayerPrefs.SetString("saveAcc", "bob");
+		Game.Start();
+		Assert.True(Game.Find("ANCHOR/LoginPanel").activeInHierarchy);
+		Assert.Equal("bob", Game.Find("ANCHOR/LoginPanel/Login_Register/Acc_Input").GetComponent<UIInput>().text);
+		Assert.Equal(236, MainScript.GetDataBase.randomName.Count);
+	}
+
+	[Fact]
+	public void LoginSendsAccountAndShowsServersGroupedByArea()
+	{
+		Game.Start(@"
+on login 10 20
+send 10 2 short:2 int:1 string:""North 1"" string:North string:127.0.0.1 int:7777 int:1 byte:0 long:7 int:0 string:"""" int:0 int:0 int:0 int:2 string:""South 1"" string:South string:127.0.0.1 int:7777 int:1 byte:0 long:7 int:0 string:"""" int:0 int:0 int:0", alone: true);
+		Game.LogIn("carol", "42");
+		Assert.Contains(Hex("carol"), Game.Sent(10, 20)[0]);
+		Assert.Equal("North 1", Game.Text("ANCHOR/LoginPanel/ChooseServer/AllChooseGameServer/ChooseGameServer(Clone)/ServerName"));
+		Assert.Equal("South", Game.Text("ANCHOR/LoginPanel/ChooseServer/AllArea/Area1(Clone)/Label"));
+		Game.Run("click ANCHOR/LoginPanel/ChooseServer/AllArea/Area1(Clone)", "wait 0.1");
+		Assert.Equal("South 1", Game.Text("ANCHOR/LoginPanel/ChooseServer/AllChooseGameServer/ChooseGameServer(Clone)/ServerName"));
+		Assert.Equal("carol", PlayerPrefs.GetString("saveAcc"));
+	}
+
+	[Fact]
+	public void EmptyPasswordIsRefusedWithoutSending()
+	{
+		Game.Start();
+		Game.LogIn("dave", "");
+		Assert.Equal("平台密码不能为空", Game.Text("PromptPanel/Label"));
+		Assert.Empty(Game.Sent(10, 20));
+	}
+
+	[Fact]
+	public void PlatformKitCallbacksLogIn()
+	{
+		Game.Start();
+		Game.Run("type ANCHOR/LoginPanel/Login_Register/Acc_Input erin", "type ANCHOR/LoginPanel/Login_Register/Pass_Input 777",
+			"send Main U3D_loginCallBack token", "wait 1");
+		Assert.Empty(Game.Sent(10, 20));
+		Game.Run("send Main U3D_currentUserName Erin", "wait 1");
+		Assert.Contains(Hex("erin"), Game.Sent(10, 20)[0]);
+	}
+
+	[Fact]
+	public void ChoosingServerCreatingRoleAndEnteringShowsMainInterface()
+	{
+		Game.Start();
+		Game.LogIn();
+		Game.Run("click ANCHOR/LoginPanel/ChooseServer/AllChooseGameServer/ChooseGameServer(Clone)", "wait 2", "send ANCHOR ClickRandomName");
+		string name = Game.Find("ANCHOR/LoginPanel/CreateRole/InputName/Input").GetComponent<UIInput>().text;
+		Game.Run("send ANCHOR ClickIntoGame", "wait 4");
+		Assert.Contains(MainScript.GetDataBase.randomName.Values, r => name.StartsWith(r.m_surname));
+		Assert.EndsWith(Hex(name), Game.Sent(10, 3)[0]);
+		Assert.NotEmpty(Game.Sent(10, 4));
+		Assert.Equal("Hero", Game.Text("ANCHOR/MainPanel(Clone)/M_TopLeft/MainPanel_name_Label"));
+		Assert.Equal("5000", Game.Text("ANCHOR/MainPanel(Clone)/M_TopLeft/money/MainPanel_money_Label"));
+		Assert.Equal("1", Game.Text("ANCHOR/MainPanel(Clone)/M_TopLeft/MainPanel_level_Label"));
+		Assert.NotNull(Game.Handle<UIGameBagHandle>());
+	}
+}
