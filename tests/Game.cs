@@ -43,13 +43,13 @@ static class Game
 			"send ANCHOR SendLongin", "wait 1");
 	}
 
-	/// <summary>Logs in, chooses the first server, creates a role with a random name and enters the game.</summary>
-	public static void EnterGame(string extraScript = "")
+	/// <summary>Runs example/start.cmds: logs in, chooses the first server, creates a role with a random name
+	/// and enters the game; the server runs example/start.script with a job's script (example/jobs/NAME.script) or lines.</summary>
+	public static void EnterGame(string jobScript = "")
 	{
-		Start(extraScript);
-		LogIn();
-		Run("click ANCHOR/LoginPanel/ChooseServer/AllChooseGameServer/ChooseGameServer(Clone)", "wait 2",
-			"send ANCHOR ClickRandomName", "send ANCHOR ClickIntoGame", "wait 4");
+		string file = Path.Combine(Root, "example", "jobs", jobScript + ".script");
+		Start(jobScript.Length > 0 && File.Exists(file) ? File.ReadAllText(file) : jobScript);
+		Run(File.ReadAllLines(Path.Combine(Root, "example", "start.cmds")));
 	}
 
 	/// <summary>The server pushes one packet ("send MAIN SUB fields...") to the game client; the client runs a while.</summary>

@@ -8,10 +8,11 @@
 //   send MAIN SUB [type:value ...] one packet; types as Cache reads them: int short byte long float string
 //                                  (string:"two words" keeps spaces; float is sent as Cache's WriteFloatNew, x100)
 //   close                          closes the connection (after the packets above it)
-// Usage: GameServer.exe SCRIPT [LOGIN_PORT [GAME_PORT]]   (defaults 4321 and 7777)
+// Usage: GameServer.exe SCRIPT [SCRIPT...]   (the scripts are read as one; login port 4321, game port 7777)
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
@@ -25,8 +26,8 @@ public static class GameServer
 
 	public static int Main(string[] args)
 	{
-		if (args.Length < 1) { Console.Error.WriteLine("usage: GameServer.exe SCRIPT [LOGIN_PORT [GAME_PORT]]"); return 2; }
-		Start(File.ReadAllLines(args[0]), args.Length > 1 ? int.Parse(args[1]) : 4321, args.Length > 2 ? int.Parse(args[2]) : 7777);
+		if (args.Length < 1) { Console.Error.WriteLine("usage: GameServer.exe SCRIPT [SCRIPT...]"); return 2; }
+		Start(args.SelectMany(File.ReadAllLines), 4321, 7777);
 		Thread.Sleep(Timeout.Infinite);
 		return 0;
 	}
