@@ -56,8 +56,7 @@ public class EmailMessage {
 	//收到邮件
 	public void EmailInit_Event(){		
 		Debug.Log("EmailInit_Event");
-		// MailNode.Read appends to mailList without clearing it, so a second list message adds to
-		// the old mails unless MailNode.Clear is called first.
+		m_mail.Clear();
 		m_mail.Read(m_GameSocket.m_RecvCache);
 		
 

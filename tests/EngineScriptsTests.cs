@@ -61,6 +61,20 @@ public class EngineScriptsTests
 	}
 
 	[Fact]
+	public void FlyCamPassesEachWaypointInTurn()
+	{
+		UnityEngine.Player.Reset();
+		Transform path = new GameObject("Waypoints").transform, far = Child("1", path);
+		far.position = new Vector3(60, 0, 20);
+		path.gameObject.AddComponent<WaypointCam>();
+		FlyCam fly = new GameObject("Fly").AddComponent<FlyCam>();
+		fly.transform.position = new Vector3(0, 0, -20);
+		float nearest = float.MaxValue;
+		for (int i = 0; i < 500; i++) { Frames(1); nearest = System.Math.Min(nearest, Vector3.Distance(fly.transform.position, far.position)); }
+		Assert.True(nearest < 10f);
+	}
+
+	[Fact]
 	public void CameraShakeJittersWithinItsAmplitudeThenSettlesAtRest()
 	{
 		UnityEngine.Player.Reset();
@@ -82,23 +96,35 @@ public class EngineScriptsTests
 	}
 
 	[Fact]
-	public void AutoHideAndAutoDestroyActOnTime()
+	public void AutoDestroyRemovesItsObjectAfterItsTimeOrWhenDisabled()
 	{
 		UnityEngine.Player.Reset();
-		GameObject fx = new GameObject("fx"), tmp = new GameObject("tmp"), off = new GameObject("off");
-		AutoHide hide = fx.AddComponent<AutoHide>();
+		GameObject tmp = new GameObject("tmp"), off = new GameObject("off");
 		tmp.AddComponent<AutoDestroy>().Time = 0.3f;
 		off.AddComponent<AutoDestroy>().Time = 10f;
 		Frames(10);
 		Assert.True(tmp != null);
-		hide.Hide();
 		off.SetActive(false);
 		Frames(10);
 		Assert.True(tmp == null);
-		Assert.True(off == null);	// disabling destroys at once
+		Assert.True(off == null);
+	}
+
+	[Fact]
+	public void SceneShakeHangsItsEffectUnderEffectPosAndHidesItTwoSecondsAfterShowingIt()
+	{
+		UnityEngine.Player.Reset();
+		GameObject m = (GameObject)Object.Instantiate(Resources.Load("Scene/mushroom"));	// a blank scene object
+		m.AddComponent<sceneShake>();
+		Frames(1);
+		GameObject fx = m.transform.Find("effectPos/mushroomEffect01(Clone)").gameObject;
+		fx.SetActive(false);
+		m.SendMessage("PlaySocketEffect");	// the shake clip's event
 		Assert.True(fx.activeSelf);
 		Frames(95);
-		Assert.False(fx.activeSelf);	// 2 s after Hide
+		Assert.True(fx.activeSelf);
+		Frames(10);
+		Assert.False(fx.activeSelf);
 	}
 
 	[Fact]

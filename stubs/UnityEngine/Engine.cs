@@ -403,7 +403,7 @@ namespace UnityEngine
 					float s;
 					if (float.TryParse(rest, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out s)) Wait(s); else Debug.Log("wait: bad number '" + rest + "'");
 					break;
-				case "click": if ((g = Obj(rest)) != null) g.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver); break;
+				case "click": if ((g = Obj(rest)) != null) { Hit(g); g.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver); } break;
 				case "send":
 					string[] a = rest.Split(new[] { ' ' }, 3);
 					if (a.Length < 2) { Debug.Log("send: usage send PATH METHOD [ARG]"); break; }
@@ -424,6 +424,13 @@ namespace UnityEngine
 				default: Debug.Log("unknown command: " + cmd); break;
 			}
 			return !Engine.s_Quit;
+		}
+		// As NGUI's camera does before OnClick: UICamera.lastHit holds the hit of its ray on the object's collider.
+		static void Hit(GameObject g)
+		{
+			Type t = Engine.FindType("UICamera");
+			Collider c = g.GetComponent<Collider>() ?? g.GetComponent<BoxCollider>();
+			if (t != null && c != null) t.GetField("lastHit").SetValue(null, new RaycastHit { collider = c });
 		}
 		static GameObject Obj(string path)
 		{

@@ -138,6 +138,8 @@ namespace UnityEngine
 		public static GameObject Find(string name)
 		{
 			string[] p = name.TrimStart('/').Split(new[] { '/' }, 2);
+			// Unity compares a name with the path char by char, so an object named "A/B" is found by "A/B".
+			if (p.Length > 1) foreach (GameObject g in Engine.s_All.ToArray()) if (g.m_Name == name && !g.m_Destroyed && g.activeInHierarchy) return g;
 			for (int pass = 0; pass < p.Length; pass++)
 				foreach (GameObject g in name.StartsWith("/") ? Engine.Roots() : Engine.s_All.ToArray())
 				{
