@@ -171,6 +171,16 @@ public class BattleHandle : MonoBehaviour
     /// <param name="MonsterID"></param>
     public void SendGuildBossBattleRequest(int MonsterID, BattleComeFormType type)
     {
+        m_bStartBattle = true;
+        m_bBattleState = true;
+
+        m_BattleComeFormType = type;
+
+        Debug.Log("帮派BOSS    战斗的怪物是" + MonsterID);
+        m_GameSocket.m_SendCache.BeginWrite(m_GameSocket.GetByteLenght(1), (short)ProtocalType.SMSG_Battle, (short)GAMEMESSAGE.BATTLE_MESSAGE.GUILDBOSSBATTLE);
+        m_GameSocket.m_SendCache.WriteInt(MonsterID);
+        m_GameSocket.m_SendCache.EndWrite();
+        m_GameSocket.Send();
     }
 
     /// <summary>

@@ -305,8 +305,7 @@ public class DrawUI : MonoBehaviour
             && m_drawMessage.m_infoNode.m_todayFreeMoneyNum < maxFreeMoneyDraw) 
         //计时，需要开协程  这个协程里计时结束后，要免费 并重新请求抽卡信息 刷新（有特效）
         {
-            // Started without stopping first. If a CountDown is already running, a second copy
-            // runs alongside it.
+            StopCoroutine("CountDown");
             StartCoroutine("CountDown");
             m_drawUIInfo.m_labMoneyDrawCost.text = "20000";
             m_drawUIInfo.m_labMoneyDrawCost2.text = "20000";

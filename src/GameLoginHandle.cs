@@ -915,6 +915,10 @@ public class GameLoginHandle : MonoBehaviour {
             if (cc.m_nVerifyResults == 1) {
                 MainScript.GetAnchor.GetComponent<UIGamePromptHandle>().ShowPromptWindow("平台验证错误", null, null);
             }
+            else if (MainScript.m_IsBreakLine) {
+                // Logged in again after the game connection was lost: reconnect to the game server.
+                MainScript.GetInstance.GameBreakLine();
+            }
 
         }
 

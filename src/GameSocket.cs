@@ -226,6 +226,7 @@ public class GameSocket
                     // The first 4 bytes are a big-endian total length that counts these 4 bytes
                     // too. For example, a 12-byte header plus 8 payload bytes arrives as 20.
                     recvSize = m_Socket.Receive(m_RecvCache.m_Buffer, 4, 0);
+                    if (recvSize == 0) throw new SocketException((int)SocketError.ConnectionReset); // the server closed the connection
                     nNetSize = BitConverter.ToInt32(m_RecvCache.m_Buffer, 0);
                     nNetSize = System.Net.IPAddress.NetworkToHostOrder(nNetSize);
                     // A length under 4 or larger than the free space is rejected before any body
@@ -239,9 +240,10 @@ public class GameSocket
                     do
                     {
                         // Reads the rest of the packet in chunks of at most MSS bytes until
-                        // recvSizeEnd reaches the declared length. A zero-byte receive, meaning
-                        // the peer closed, would spin here without advancing.
+                        // recvSizeEnd reaches the declared length. A zero-byte receive means the
+                        // peer closed.
                         recvSize = m_Socket.Receive(m_RecvCache.m_Buffer, recvSizeEnd, Math.Min(MSS, nNetSize - recvSizeEnd), 0);
+                        if (recvSize == 0) throw new SocketException((int)SocketError.ConnectionReset);
                         recvSizeEnd += recvSize;
                     } while (recvSizeEnd < nNetSize);
                 }

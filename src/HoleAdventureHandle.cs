@@ -1296,7 +1296,7 @@ public class HoleAdventureHandle : MonoBehaviour
         Debug.Log("开始发送投掷请求   请求的操作为(1.投掷  2.凌波  3.子地图投掷)  ： "+ (short)nOperateReq);
         Debug.Log("指定的地点为  ： " + (short)nWalkedLocatione);
         // The payload is two shorts: the operation and the target square.
-        m_GameSocket.m_SendCache.BeginWrite(m_GameSocket.GetByteLenght(2), 36, 2);
+        m_GameSocket.m_SendCache.BeginWrite(m_GameSocket.GetByteLenght(2, 0), 36, 2);
         m_GameSocket.m_SendCache.WriteShort((short)nOperateReq);
         m_GameSocket.m_SendCache.WriteShort((short)nWalkedLocatione);
         m_GameSocket.m_SendCache.EndWrite();
@@ -1853,7 +1853,7 @@ public class HoleAdventureHandle : MonoBehaviour
     {
         Debug.Log("开始发送奖励请求");
         // The payload is two shorts: the event id and the double flag.
-        m_GameSocket.m_SendCache.BeginWrite(m_GameSocket.GetByteLenght(2), 36, 6);
+        m_GameSocket.m_SendCache.BeginWrite(m_GameSocket.GetByteLenght(2, 0), 36, 6);
         m_GameSocket.m_SendCache.WriteShort(eventId);
         Debug.Log("领取奖励  id为  ： " + eventId);
         m_GameSocket.m_SendCache.WriteShort(isDouble);

@@ -100,7 +100,7 @@ public class LoginRewardsHandle : MonoBehaviour {
 			return;
 
 		Debug.Log("点击领取奖励请求");
-		m_GameSocket.m_SendCache.BeginWrite( m_GameSocket.GetByteLenght( TypeMark.Short) , 37, 2);
+		m_GameSocket.m_SendCache.BeginWrite( m_GameSocket.GetByteLenght( TypeMark.Short, 0) , 37, 2);
 		m_GameSocket.m_SendCache.WriteShort( (short)index);
 		Debug.Log("发送的index为   ： " + (short)index);
 		m_GameSocket.m_SendCache.EndWrite();

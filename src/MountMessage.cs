@@ -42,28 +42,28 @@ public class MountMessage
         Debug.Log("MountMessage 坐骑 :" + nSub);
         switch (nSub)
         {
-            case (int)ReceiveState.GetTrain:
+            case (int)GAMEMESSAGE.MOUNTMESSAGE.GET_TRAIN:
                 GetTrainEvent();
                 break;
-            case (int)ReceiveState.GetSoma:
+            case (int)GAMEMESSAGE.MOUNTMESSAGE.GET_SOMA:
                 GetSomaEvent();
                 break;
-            case (int)ReceiveState.GetHorse:
+            case (int)GAMEMESSAGE.MOUNTMESSAGE.GET_HORSE:
                 GetHorseEvent();
                 break;                
-            case (int)ReceiveState.UpgradeTrain:
+            case (int)GAMEMESSAGE.MOUNTMESSAGE.UPGRADE_TRAIN:
                 UpgradeTrainEvent();
                 break;
-            case (int)ReceiveState.UpgradeSoma:
+            case (int)GAMEMESSAGE.MOUNTMESSAGE.UPGRADE_SOMA:
                 UpgradeSomaEvent();
                 break;
-            case (int)ReceiveState.UseHorse:
+            case (int)GAMEMESSAGE.MOUNTMESSAGE.USE_HORSE:
                 UseHorseEvent();
                 break;
-            case (int)ReceiveState.MountGetReward:
+            case (int)GAMEMESSAGE.MOUNTMESSAGE.GET_REWARD:
                 MountGetRewardEvent();
                 break;
-            case (int)ReceiveState.Expire:
+            case (int)GAMEMESSAGE.MOUNTMESSAGE.EXPIRE:
                 MountExpireEvent();
                 break;
         }
@@ -74,6 +74,7 @@ public class MountMessage
         Debug.Log("GetTrainEvent");
         // Reading must finish before LockMsgMethod runs, so that whatever it releases sees the
         // parsed fields.
+        m_GetTrainNode.Clear();
         m_GetTrainNode.Read(m_GameSocket.m_RecvCache);
         ReceiveTest.LockMsgMethod(ReceiveState.GetTrain);
     }
@@ -81,6 +82,7 @@ public class MountMessage
     private void GetSomaEvent()
     {
         Debug.Log("GetSomaEvent");
+        m_GetSomaNode.Clear();
         m_GetSomaNode.Read(m_GameSocket.m_RecvCache);
         ReceiveTest.LockMsgMethod(ReceiveState.GetSoma);
     }
@@ -88,6 +90,7 @@ public class MountMessage
     private void GetHorseEvent()
     {
         Debug.Log("GetHorseEvent");
+        m_GetHorseNode.Clear();
         m_GetHorseNode.Read(m_GameSocket.m_RecvCache);
         ReceiveTest.LockMsgMethod(ReceiveState.GetHorse);
     }

@@ -18,7 +18,7 @@ public class OnlineHandle : MonoBehaviour {
 	{
 		Debug.Log ("发送在线挂机操作请求");
 		
-		m_GameSocket.m_SendCache.BeginWrite ( m_GameSocket.GetByteLenght( TypeMark.Short) , 41, 0);
+		m_GameSocket.m_SendCache.BeginWrite ( m_GameSocket.GetByteLenght( TypeMark.Short, 0) , 41, 0);
 		MainScript.m_GameSocket.m_SendCache.WriteShort ( flag);
 		
 		m_GameSocket.m_SendCache.EndWrite();

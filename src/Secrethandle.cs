@@ -201,7 +201,7 @@ public class Secrethandle : MonoBehaviour {
 	public void GetSecret_Request(int id)  //领取
 	{
 		
-		m_GameSocket.m_SendCache.BeginWrite( m_GameSocket.GetByteLenght( TypeMark.Short) /*bytes lenght*/, 43, 1 );
+		m_GameSocket.m_SendCache.BeginWrite( m_GameSocket.GetByteLenght( TypeMark.Short, 0) /*bytes lenght*/, 43, 1 );
 		m_GameSocket.m_SendCache.WriteShort( (short)id );                    //发送点击的条目的id	
 		m_GameSocket.m_SendCache.EndWrite();
 		m_GameSocket.Send();

@@ -682,6 +682,8 @@ public class UIGameMainInterfaceHandle : MonoBehaviour
                 break;
             default:
                 MainScript.GetAnchor.GetComponent<UIGameWorldBossHandle>().WorldBoss_Close_Event();
+                UIGameRaidHandle raid = MainScript.GetAnchor.GetComponent<UIGameRaidHandle>();
+                if (raid.IsRiadMap()) StartCoroutine(raid.CreateBossPanel(roleInfo.nScenceID)); else if (raid.m_BossHeadWindow != null) raid.DeleteBossPanel();
                 bool isTown = IsTown();
                 if (isTown)
                 {

@@ -114,8 +114,7 @@ public class UIGameVipHandle : MonoBehaviour {
 		
 		SetAlternativeContentState();
 		
-		// Each call adds another VipViewHandle, which forwards presses to UpdateState.
-		m_vipViewWnd.transform.FindChild("MaskPanel").gameObject.AddComponent<VipViewHandle>();
+		if(m_vipViewWnd.transform.FindChild("MaskPanel").GetComponent<VipViewHandle>() == null) m_vipViewWnd.transform.FindChild("MaskPanel").gameObject.AddComponent<VipViewHandle>();
 		
 		SetVipSpecialInfo();
 		

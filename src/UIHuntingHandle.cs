@@ -85,6 +85,8 @@ public class UIHuntingHandle : MonoBehaviour
 	public void Hunting_Exit_Event(int index)
 	{
 		Send(HUNTING_MSG.EXIT);
+		// Reset on leaving: the counters sent with the enter reply are read before it is handled.
+		m_GameSocket.m_huntingMessage.Clear();
 		m_bInHunting = false;
 		Hunting_Close_Event(0);
 	}
@@ -230,7 +232,6 @@ public class UIHuntingHandle : MonoBehaviour
 		{
 			case ReceiveState.HuntingEnter:
 				m_bInHunting = true;
-				msg.Clear();
 				OpenHuntingWindow();
 				break;
 			case ReceiveState.HuntingReady:

@@ -25,6 +25,7 @@ static class Game
 	{
 		GameServer.Stop();
 		Player.Reset();
+		MainScript.m_GameSocket = null; GameSocket.m_IsLinkScenc = false; // as a new process starts: the last run's closed socket is not this run's lost connection
 		string[] start = alone ? new string[0] : File.ReadAllLines(Path.Combine(Root, "example", "start.script"));
 		GameServer.Start(start.Concat(extraScript.Split('\n')), 4321, 7777);
 		LoginSocket.m_szIp = "127.0.0.1";

@@ -5,7 +5,9 @@ using UnityEngine;
 public class UIInput : MonoBehaviour
 {
 	[SerializeField] string mText = "";
-	public string text { get { return mText; } set { mText = value ?? ""; } }
+	// As NGUI: the text shows on the input's label (the first label under it, where there is one).
+	public UILabel label;
+	public string text { get { return mText; } set { mText = value ?? ""; if (label == null) foreach (UILabel l in GetComponentsInChildren<UILabel>()) { label = l; break; } if (label != null) label.text = mText; } }
 }
 
 public class UIButton : MonoBehaviour

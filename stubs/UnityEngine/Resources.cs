@@ -89,6 +89,7 @@ namespace UnityEngine
 		static GameObject ParsePrefab(string path, string[] lines)
 		{
 			List<GameObject> stack = new List<GameObject>();
+			List<Action> refs = new List<Action>();
 			foreach (string raw in lines)
 			{
 				string s = raw.Trim();
@@ -105,7 +106,8 @@ namespace UnityEngine
 					foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public))
 						if (f.GetValue(c) == null && (f.FieldType.IsArray || f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>)))
 							f.SetValue(c, f.FieldType.IsArray ? Array.CreateInstance(f.FieldType.GetElementType(), 0) : Activator.CreateInstance(f.FieldType));
-					foreach (string kv in w.Skip(1)) { int i = kv.IndexOf('='); if (i > 0) SetField(c, kv.Substring(0, i), kv.Substring(i + 1), path); }
+					// A value "@a/b" is a reference inside the prefab (as Unity serializes one): the object a/b under the root, or a component of it.
+					foreach (string kv in w.Skip(1)) { int i = kv.IndexOf('='); GameObject root = stack[0]; if (i > 0 && kv.Substring(i + 1).StartsWith("@")) refs.Add(() => SetField(c, kv.Substring(0, i), kv.Substring(i + 1), path, root)); else if (i > 0) SetField(c, kv.Substring(0, i), kv.Substring(i + 1), path, root); }
 					continue;
 				}
 				bool off = s[0] == '~';
@@ -114,9 +116,10 @@ namespace UnityEngine
 				stack.RemoveRange(depth, stack.Count - depth);
 				stack.Add(g);
 			}
+			refs.ForEach(a => a());
 			return stack.Count > 0 ? stack[0] : new GameObject(path.Substring(path.LastIndexOf('/') + 1)) { m_Blank = true };
 		}
-		static void SetField(object c, string name, string value, string path)
+		static void SetField(object c, string name, string value, string path, GameObject root)
 		{
 			for (Type t = c.GetType(); t != null; t = t.BaseType)
 			{
@@ -125,11 +128,19 @@ namespace UnityEngine
 				PropertyInfo p = f == null ? t.GetProperty(name, bf) : null;
 				if (f == null && (p == null || !p.CanWrite)) continue;
 				Type ft = f != null ? f.FieldType : p.PropertyType;
-				object v = typeof(Object).IsAssignableFrom(ft) ? Load(value, ft) : ft.IsEnum ? Enum.Parse(ft, value, true) : Convert.ChangeType(value, ft, CultureInfo.InvariantCulture);
+				// A list or an array of objects takes its values separated by commas.
+				Type et = ft.IsArray ? ft.GetElementType() : ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>) ? ft.GetGenericArguments()[0] : null;
+				object v = et == null || !typeof(Object).IsAssignableFrom(et) ? Value(value, ft, root) : null;
+				if (v == null) { System.Collections.IList l = (System.Collections.IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(et)); foreach (string e in value.Split(',')) l.Add(Value(e, et, root)); v = ft.IsArray ? l.GetType().GetMethod("ToArray").Invoke(l, null) : l; }
 				if (f != null) f.SetValue(c, v); else p.SetValue(c, v, null);
 				return;
 			}
 			Debug.LogWarning(path + ".prefab: no field '" + name + "' on " + c.GetType().Name);
+		}
+		static object Value(string value, Type ft, GameObject root)
+		{
+			Transform r = value.StartsWith("@") && typeof(Object).IsAssignableFrom(ft) ? root.m_Transform.Find(value.Substring(1)) : null;
+			return r != null ? (ft == typeof(GameObject) ? r.gameObject : (object)r.gameObject.GetComponent(ft)) : typeof(Object).IsAssignableFrom(ft) ? Load(value, ft) : ft.IsEnum ? Enum.Parse(ft, value, true) : Convert.ChangeType(value, ft, CultureInfo.InvariantCulture);
 		}
 		public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation { isDone = true }; }
 	}
