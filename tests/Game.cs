@@ -3,6 +3,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -23,14 +24,32 @@ static class Game
 	/// <summary>Starts the server with the start script plus extra lines (or those alone), and the client up to its login panel.</summary>
 	public static void Start(string extraScript = "", bool alone = false)
 	{
-		GameServer.Stop();
-		Player.Reset();
+		Stop();
 		MainScript.m_GameSocket = null; GameSocket.m_IsLinkScenc = false; // as a new process starts: the last run's closed socket is not this run's lost connection
 		string[] start = alone ? new string[0] : File.ReadAllLines(Path.Combine(Root, "example", "start.script"));
 		GameServer.Start(start.Concat(extraScript.Split('\n')), 4321, 7777);
 		LoginSocket.m_szIp = "127.0.0.1";
 		new GameObject("Main").AddComponent<Main>();
 		Player.Wait(0.2f);
+	}
+
+	/// <summary>Ends the previous program as a process exit would: its sockets close through the program's own
+	/// Close (so their threads end without reporting a lost connection), its objects go, the server stops.</summary>
+	static void Stop()
+	{
+		foreach (Action close in new Action[] { () => MainScript.m_GameSocket.Close(), () => MainScript.m_LoginSocket.Close() })
+			try { close(); } catch (NullReferenceException) { }
+		Player.Reset();
+		// A new process starts with the scripts' static fields fresh: defaults, then their static initializers.
+		foreach (Type type in typeof(MainScript).Assembly.GetTypes().Concat(typeof(UILabel).Assembly.GetTypes()))
+		{
+			if (type.ContainsGenericParameters) continue;
+			foreach (FieldInfo f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				if (!f.IsLiteral) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
+			if (type.TypeInitializer != null) type.TypeInitializer.Invoke(null, null);
+		}
+		GameServer.Stop();
+		System.Threading.Thread.Sleep(50);
 	}
 
 	public static void Run(params string[] commands)

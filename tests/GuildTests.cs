@@ -231,6 +231,7 @@ public class GuildTests
 		Assert.Equal("40", Game.Text(Change + "writeconsumptionNum"));
 		Assert.Equal("80", Game.Text(Change + "allGold"));
 		Assert.Equal("btn_02", Game.Find("ANCHOR/HuangjinwuPanel(Clone)/HuangjinwuPanel/OKButton/Background").GetComponent<UISprite>().spriteName);
+		Game.Run("wait 1");
 		Game.Push("send 33 21 short:1 short:0 short:0 short:0 int:0", 0.5f);
 		Assert.Equal("已达到使用次数上限", Game.Text("ANCHOR/FloatingTipPanel(Clone)/FloatingTip"));
 		Assert.Equal("2", Game.Text(Change + "writecantNum"));

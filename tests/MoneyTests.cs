@@ -44,4 +44,114 @@ public class MoneyTests
 		Game.Run("send ANCHOR ChooseTipWindow_Yes", "wait 0.5");
 		Assert.Equal("00-01-00-00-00-07", Game.Sent(18, 1)[0]);
 	}
+
+	const string Vip = "ANCHOR/VipViewPanel(Clone)/", Pay = "ANCHOR/ChosePayPanel(Clone)/";
+
+	[Fact]
+	public void VipWindowShowsTiersAndATopUpOrderCreditsNothing()
+	{
+		Game.EnterGame("J16-vip");
+		Game.Run("send ANCHOR OpenVipView", "wait 1");
+		Assert.Equal("1500/3000", Game.Text(Vip + "Prepaid"));
+		Assert.Equal("VIP2", Game.Text(Vip + "NextVipLab03"));
+		Assert.Equal("VIP 1", Game.Text(Vip + "MaskPanel/AlternativeContent/AlternativeContent0/Vip1/Label"));
+		Assert.Equal("main_vip1", Game.Find("ANCHOR/MainPanel(Clone)/M_TopLeft/MainPanel_vip_Spriet/MainPanel_vip_Spriet1").GetComponent<UISprite>().spriteName);
+		Game.Run("send ANCHOR ClickPrepaidButton", "type " + Pay + "ChosePayInput 30", "click " + Pay + "PayYes", "wait 1");
+		Assert.Equal("00-00-01-2C", Game.Sent(13, 21)[0]);
+		Assert.Equal(9001, MainScript.m_GameSocket.m_roleMessage.payInfo.payNOId);
+		Assert.Equal("1500/3000", Game.Text(Vip + "Prepaid"));
+		Assert.Equal("100", Game.Text("ANCHOR/MainPanel(Clone)/M_TopLeft/gold/MainPanel_gold_Label"));
+	}
+
+	[Fact]
+	public void TopUpAmountMustBeAWholeNumberAndOnlyOwnVipInfoUpdatesTheWindow()
+	{
+		Game.EnterGame("J16-vip");
+		Game.Run("send ANCHOR OpenVipView", "wait 1", "send ANCHOR ClickPrepaidButton");
+		foreach (string amount in new[] { "1.5", "abc" })
+		{
+			Game.Run("type " + Pay + "ChosePayInput " + amount, "click " + Pay + "PayYes", "wait 0.1");
+			Assert.Equal("输入1~999999的金额！", Game.Text("ANCHOR/FloatingTipPanel(Clone)/FloatingTip"));
+			Assert.Equal("", Game.Text(Pay + "ChosePayInput/ChosePayInputLabel"));
+		}
+		Assert.Empty(Game.Sent(13, 21));
+		Game.Push("send 13 22 int:777 short:3 int:9000");
+		Assert.Equal("1500/3000", Game.Text(Vip + "Prepaid"));
+		Game.Push("send 13 22 int:501 short:2 int:3200");
+		Assert.Equal("3200/4000", Game.Text(Vip + "Prepaid"));
+		Assert.Equal("main_vip2", Game.Find("ANCHOR/MainPanel(Clone)/M_TopLeft/MainPanel_vip_Spriet/MainPanel_vip_Spriet1").GetComponent<UISprite>().spriteName);
+		Assert.Single(Game.Find(Vip + "MaskPanel").GetComponents<VipViewHandle>());
+	}
+
+	const string Mount = "ANCHOR/MountPanel(Clone)/";
+
+	[Fact]
+	public void MountWindowShowsTrainingRanksAndLooksAndTrainsUsesALookAndRaisesARank()
+	{
+		Game.EnterGame("J17-mount");
+		Game.Run("send ANCHOR OpenMountWindow_Event", "wait 1");
+		Assert.Equal("3/15", Game.Text(Mount + "Train/TrainList/TrainItem0/per"));
+		Assert.Equal("12[ffffff]级", Game.Text(Mount + "Train/Des/Value"));
+		Assert.Equal("1小时1分40秒", Game.Text(Mount + "Horse/HorseList/HorseItem1/TimeValue"));
+		Assert.Equal("1级/10级", Game.Text(Mount + "Soma/SomaListPanel/SomaItem0/Level"));
+		Game.Run("click " + Mount + "Train/TrainButton", "wait 0.1");
+		Assert.Equal("是否花费5钻石进行训练？", Game.Text("ANCHOR/MountChoosePanel(Clone)/Label"));
+		Game.Run("click ANCHOR/MountChoosePanel(Clone)/Yes", "wait 1");
+		Assert.Equal("00-00-00-01-00-00", Game.Sent(47, 4)[0]);
+		Assert.Equal("4/15", Game.Text(Mount + "Train/TrainList/TrainItem0/per"));
+		Game.Run("click " + Mount + "CheckMenu/Horse", "click " + Mount + "Horse/HorseList/HorseItem1/Checkbox", "click " + Mount + "Horse/UseHorseButton", "wait 1");
+		Assert.Equal("00-00-03-EA", Game.Sent(47, 6)[0]);
+		Assert.Equal("Horse 2", Game.Text(Mount + "Train/Name"));
+		Game.Run("click " + Mount + "CheckMenu/Soma", "click " + Mount + "Soma/SomaListPanel/SomaItem0/UpgradeButton", "wait 1");
+		Assert.Equal("00-00-00-01", Game.Sent(47, 5)[0]);
+		Assert.Equal("2级/10级", Game.Text(Mount + "Soma/SomaListPanel/SomaItem0/Level"));
+	}
+
+	[Fact]
+	public void BatchTrainingNeedsVip6AFreshListReplacesTheOldAndAnExpiredLookFallsBack()
+	{
+		Game.EnterGame("J17-mount");
+		Game.Run("send ANCHOR OpenMountWindow_Event", "wait 1", "click " + Mount + "Train/TrainBatchButton", "wait 0.1");
+		Assert.Equal("VIP6以上才能使用批量训练", Game.Text("ANCHOR/FloatingTipPanel(Clone)/FloatingTip"));
+		Assert.Empty(Game.Sent(47, 4));
+		Game.Push("send 47 1 int:1001 short:1 int:3 int:1 short:13 int:7");
+		Assert.Equal("7/20", Game.Text(Mount + "Train/TrainList/TrainItem0/per"));
+		Game.Push("send 47 10 int:1002");
+		Assert.Equal("Horse 2(未激活)", Game.Text(Mount + "Horse/HorseList/HorseItem1/TimeDes"));
+		Assert.Equal("", Game.Text(Mount + "Horse/HorseList/HorseItem1/TimeValue"));
+		Assert.Equal("Horse 1", Game.Text(Mount + "Horse/Name"));
+	}
+
+	const string Draw = "ANCHOR/DrawPanel(Clone)/";
+
+	[Fact]
+	public void DrawWindowShowsFreeDrawsAndADrawShowsItsItemsAndRefreshesTheInfo()
+	{
+		Game.EnterGame("J18-draw");
+		Game.Run("send ANCHOR OpenDrawUI", "wait 1");
+		Assert.Equal("免费次数 7/10", Game.Text(Draw + "ZhaoHuan01/Des"));
+		Assert.Equal("免费", Game.Text(Draw + "ZhaoHuan01/Cost"));
+		Assert.EndsWith(" 后免费", Game.Text(Draw + "ZhaoHuan03/Des"));
+		Assert.Equal("288", Game.Text(Draw + "ZhaoHuan03/Cost"));
+		Game.Run("click " + Draw + "ZhaoHuan01/DrawBtn", "wait 3");
+		Assert.Equal("00-00-00-00", Game.Sent(49, 2)[0]);
+		Assert.Equal("Potion", Game.Text(Draw + "ShowItem/ItemsList/DrawItem(Clone)/Name"));
+		Assert.Equal("2", Game.Text(Draw + "ShowItem/ItemsList/DrawItem(Clone)/Count"));
+		Assert.Equal("20000", Game.Text(Draw + "ShowItem/After/Cost"));
+		Assert.Equal(2, Game.Sent(49, 0).Length);
+	}
+
+	[Fact]
+	public void ARefusedDrawShowsTheCueAndANewCountdownReplacesTheRunningOne()
+	{
+		Game.EnterGame("J18-draw");
+		Game.Run("send ANCHOR OpenDrawUI", "wait 1", "click " + Draw + "ZhaoHuan02/DrawBtn", "wait 1");
+		Assert.Equal("00-00-00-02", Game.Sent(49, 4)[0]);
+		Assert.Equal("Not enough silver", Game.Text("PromptPanel/Label"));
+		Assert.False(Game.Find("ANCHOR/DrawPanel(Clone)").transform.FindChild("ShowItem").gameObject.activeSelf);
+		Game.Push("send 49 0 int:1 int:501 int:600 int:590 int:3 int:0 int:0 int:0 int:0", 0.5f);
+		Game.Push("send 49 0 int:1 int:501 int:600 int:598 int:3 int:0 int:0 int:0 int:0", 1.7f);
+		Assert.Equal("00:01 后免费", Game.Text(Draw + "ZhaoHuan01/Des"));
+		Assert.Equal("20000", Game.Text(Draw + "ZhaoHuan01/Cost"));
+	}
 }

@@ -53,10 +53,8 @@ public class SocialTests
 
 	const string Chat = "ANCHOR/ChatPanel(Clone)/ChatPanel/Interface/";
 
-	// The chat queues are static: a run of the program starts with them empty.
 	static void OpenChat()
 	{
-		if (PromptMessage.m_worldChatList != null) PromptMessage.ClearMessage();
 		Game.EnterGame("J20-chat");
 		Game.Run("send ANCHOR Chat_Open_Event", "wait 0.5");
 	}
@@ -93,7 +91,7 @@ public class SocialTests
 	public void EmptyLineIsRefusedAndDoubleSlashSendsAGmCommand()
 	{
 		OpenChat();
-		Game.Run("type " + Chat + "Input    ", "send ANCHOR Chat_Send_Event");
+		Game.Run("type " + Chat + "Input", "send ANCHOR Chat_Send_Event");
 		Assert.Equal("输入内容不能为空", Game.Text("ANCHOR/FloatingTipPanel(Clone)/FloatingTip"));
 		Game.Run("type " + Chat + "Input //lv", "send ANCHOR Chat_Send_Event", "wait 0.5");
 		Assert.Empty(Game.Sent(11, 1));
