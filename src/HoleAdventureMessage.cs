@@ -238,19 +238,9 @@ public class HoleAdventureRemoveTimeReqNode
 	}
 }
 
-//冷却结束: type (0 ok), throws left, seconds to the next
-public class HoleAdventureTimeEndNode
+//冷却结束: the same fields as the cooldown answer
+public class HoleAdventureTimeEndNode : HoleAdventureRemoveTimeReqNode
 {
-	public int nType;
-	public int nThrowCount;
-	public int nAddCountTime;
-
-	public void Read(Cache cache)
-	{
-		nType = cache.ReadInt();
-		nThrowCount = cache.ReadInt();
-		nAddCountTime = cache.ReadInt();
-	}
 }
 
 //领取奖励: state (0 ok, 1 failed)

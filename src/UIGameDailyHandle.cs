@@ -193,6 +193,9 @@ public class UIGameDailyHandle : MonoBehaviour
 				anchor.GetComponent<UIDailyHuangjinwuHandle>().OpenHuangjinwuWindow();
 				break;
 			case DAY_JIANGHU:
+				// The challenge's handle leaves the anchor with its window (JiangHuChallenge_Close_Event); a new one opens it again.
+				if (anchor.GetComponent<JiangHuChallengeHandle>() == null)
+					anchor.AddComponent<JiangHuChallengeHandle>();
 				anchor.GetComponent<JiangHuChallengeHandle>().JiangHuInitRequest();
 				break;
 			case DAY_HUNTING:

@@ -1518,7 +1518,7 @@ public class UITask : MonoBehaviour {
                 m_NpcQuestWindow.SetActive(true);
                 GameObject btn = m_NpcQuestWindow.transform.Find("TaskBt").gameObject;
                 questTipBt.SetActive(true);
-                questTipSprite.name = "tf_determine";
+                questTipSprite.spriteName = "tf_determine";
                 questTipBt.GetComponent<UIGameButtonMessage>().index = 2;
                 m_NpcQuestWindow.transform.Find("NpcPanel_Task").transform.localPosition = new Vector3(0, 2000, 0);
 

@@ -27,7 +27,7 @@ public class ActivityTests
 	}
 
 	[Fact]
-	public void DailyTaskSubmitHidesItsRowAFailureShowsTheTipAndAMainQuestAboveTheLevelSaysSo()
+	public void DailyTaskSubmitHidesItsRowAMainQuestAboveTheLevelSaysSoAndACycleQuestEndsAtItsNpc()
 	{
 		Game.EnterGame("J32-tasks");
 		Game.Run("send ANCHOR Main_QuestBt_Event", "wait 0.5");
@@ -38,8 +38,12 @@ public class ActivityTests
 		Assert.Null(Game.Find(Rows + "1"));
 		Game.Push("send 30 18 byte:0 int:2", 0.5f);
 		Assert.Equal("完成任务失败", Game.Text("ANCHOR/FloatingTipPanel(Clone)/FloatingTip"));
-		Game.Push("send 30 0 short:1 int:100083 short:1 short:1 byte:0 byte:0 int:0 int:0 short:0");
+		Game.Push("send 30 0 short:2 int:100083 short:1 short:1 byte:0 byte:0 int:0 int:0 short:0 int:220001 short:5 short:2 byte:3 byte:0 int:0 int:0 short:0");
 		Assert.Equal("[主]All Open[ff0000](2级)\n[32b432]    进行日常升级", Game.Text(Bar));
+		Game.Handle<UITask>().ClickMapNpc(1060034);
+		Assert.Equal("tf_determine", Game.Find("ANCHOR/NpcPanel(Clone)/NpcQuestTemplate/TaskBt/questSprite").GetComponent<UISprite>().spriteName);
+		Game.Run("wait 0.5");
+		Assert.Equal("00-03-5B-61-00-10-2C-C2", Game.Sent(30, 6)[0]);
 	}
 
 	[Fact]

@@ -58,6 +58,13 @@ public class BattleTests
 		Assert.Equal(0.7f, Fill("TopRight/magic"), 3);
 		Assert.Equal(HeadHurtNum.DamageType.CRIT, m._damageType);
 		Assert.Equal(new[] { 600 }, m._hurtQueue.ToArray());
+		// The hit's damage number (shown by the strike's animation event) takes the queued 600 off the monster's 500.
+		HeadHurtNum num = new GameObject("sam").AddComponent<HeadHurtNum>();
+		num.m_sprite = new GameObject("Digit").AddComponent<UISprite>();
+		num.m_sprite.gameObject.AddComponent<TweenScale>();
+		num.DoStart();
+		Assert.Empty(m._hurtQueue);
+		Assert.Equal(0f, Fill("TopLeft/blood"));
 		Assert.Equal("120", Game.Text(Panel + "Result/Obtain/exp"));
 		Assert.Equal("魔素 :", Game.Text(Panel + "Result/Obtain/Resource02Lab"));
 		Assert.Equal("30", Game.Text(Panel + "Result/Obtain/Resource02Num"));
@@ -188,6 +195,10 @@ public class BattleTests
 		Assert.Equal("head_2002", Game.Find(Panel + "TopLeft/head").GetComponent<UISprite>().spriteName);
 		Assert.Equal("lv6", Game.Text(Panel + "TopLeft/lv"));
 		Game.Run("click " + Panel + "Result/Close", "wait 0.5");
+		Game.Push("send 33 4 byte:0 int:6");
+		Game.Run("click ANCHOR/DayActionPanel(Clone)/EnterBt", "wait 1");
+		Assert.Equal(2, Game.Sent(25, 1).Length);
+		Assert.Equal("2", Game.Text(Win + "CurrentPos"));
 	}
 
 	[Fact]

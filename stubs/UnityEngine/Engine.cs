@@ -20,7 +20,7 @@ namespace UnityEngine
 	public sealed partial class Coroutine : YieldInstruction
 	{
 		internal MonoBehaviour m_Owner; internal IEnumerator m_Routine; internal string m_Method;
-		internal bool m_Done, m_EndOfFrame; internal int m_Frame; internal double m_Until; internal object m_Wait;
+		internal bool m_Done, m_Stopped, m_EndOfFrame; internal int m_Frame; internal double m_Until; internal object m_Wait;
 	}
 	public sealed partial class WaitForSeconds : YieldInstruction { internal float m_Seconds; public WaitForSeconds(float seconds) { m_Seconds = seconds; } }
 	public sealed partial class WaitForEndOfFrame : YieldInstruction { }
@@ -177,13 +177,19 @@ namespace UnityEngine
 			Advance(c);
 			return c;
 		}
-		internal static void StopCoroutines(Predicate<Coroutine> p) { foreach (Coroutine c in s_Coroutines) if (p(c)) c.m_Done = true; }
+		internal static void StopCoroutines(Predicate<Coroutine> p) { foreach (Coroutine c in s_Coroutines) if (p(c)) c.m_Done = c.m_Stopped = true; }
 		static void Advance(Coroutine c)
 		{
 			bool more;
 			try { more = c.m_Routine.MoveNext(); }
 			catch (Exception e) { Debug.LogException(e); more = false; }
-			if (!more) { c.m_Done = true; return; }
+			if (!more)
+			{
+				// As in Unity, a coroutine waiting on this one goes on at once, in the same frame.
+				c.m_Done = true;
+				foreach (Coroutine w in s_Coroutines.ToArray()) if (!w.m_Done && w.m_Wait == c) Advance(w);
+				return;
+			}
 			object y = c.m_Routine.Current;
 			c.m_Frame = Time.frameCount + 1; c.m_Until = 0; c.m_Wait = null; c.m_EndOfFrame = false;
 			if (y is WaitForSeconds) c.m_Until = s_Time + ((WaitForSeconds)y).m_Seconds - 1e-6;
@@ -194,7 +200,7 @@ namespace UnityEngine
 		static bool Ready(Coroutine c, bool endPhase)
 		{
 			if (c.m_Done || c.m_EndOfFrame != endPhase || Time.frameCount < c.m_Frame || s_Time < c.m_Until) return false;
-			if (c.m_Wait is Coroutine) return ((Coroutine)c.m_Wait).m_Done;
+			if (c.m_Wait is Coroutine) return ((Coroutine)c.m_Wait).m_Done && !((Coroutine)c.m_Wait).m_Stopped; // a stopped one never lets its waiter go on
 			if (c.m_Wait is AsyncOperation) return ((AsyncOperation)c.m_Wait).isDone;
 			return true;
 		}
