@@ -54,11 +54,6 @@ public class GuildbossHandle : MonoBehaviour
         m_GameSocket.Send();
     }
 
-    private void SetLabel(GameObject root, string path, string text)
-    {
-        root.transform.FindChild(path).GetComponent<UILabel>().text = text;
-    }
-
     private GameObject GetHud()
     {
         GameObject main = MainScript.GetAnchor.GetComponent<UIGameMainInterfaceHandle>().m_MainWindow;
@@ -72,19 +67,8 @@ public class GuildbossHandle : MonoBehaviour
     private void UpdateBossHp(GameObject root)
     {
         GuildBossMessage msg = m_GameSocket.m_GuildBossMessage;
-        SetLabel(root, "Hp", msg.m_nBossHp + "/" + msg.m_nBossMaxHp);
+        SchoolMainPanelHandle.SetLabel(root.transform, "Hp", msg.m_nBossHp + "/" + msg.m_nBossMaxHp);
         root.transform.FindChild("HpBar").GetComponent<UIFilledSprite>().fillAmount = msg.m_nBossMaxHp > 0 ? (float)msg.m_nBossHp / msg.m_nBossMaxHp : 0;
-    }
-
-    //倒计时, 每秒刷新一次
-    private IEnumerator CountDown(UILabel label, int time)
-    {
-        while (time >= 0 && label != null)
-        {
-            label.text = string.Format("{0:00}:{1:00}", time / 60, time % 60);
-            yield return new WaitForSeconds(1);
-            time--;
-        }
     }
 
     public void ReceiveData(ReceiveState state)
@@ -99,10 +83,10 @@ public class GuildbossHandle : MonoBehaviour
                     break;
                 }
                 string[] stateText = { "未开启", "进行中", "已结束" };
-                SetLabel(m_GuildBossWindow, "State", msg.m_bBossState < 3 ? stateText[msg.m_bBossState] : string.Empty);
+                SchoolMainPanelHandle.SetLabel(m_GuildBossWindow.transform, "State", msg.m_bBossState < 3 ? stateText[msg.m_bBossState] : string.Empty);
                 UpdateBossHp(m_GuildBossWindow);
                 StopAllCoroutines();
-                StartCoroutine(CountDown(m_GuildBossWindow.transform.FindChild("Time").GetComponent<UILabel>(), msg.m_nBossTime));
+                StartCoroutine(SchoolMainPanelHandle.CountDown(m_GuildBossWindow.transform.FindChild("Time").GetComponent<UILabel>(), msg.m_nBossTime));
                 break;
             case ReceiveState.GuildBossPrepare:
                 CloseGuildBossWindow();
@@ -110,7 +94,7 @@ public class GuildbossHandle : MonoBehaviour
                 if (hud != null)
                 {
                     StopAllCoroutines();
-                    StartCoroutine(CountDown(hud.transform.FindChild("Time").GetComponent<UILabel>(), msg.m_nPrepareTime));
+                    StartCoroutine(SchoolMainPanelHandle.CountDown(hud.transform.FindChild("Time").GetComponent<UILabel>(), msg.m_nPrepareTime));
                 }
                 break;
             case ReceiveState.GuildBossMessage:
@@ -124,7 +108,7 @@ public class GuildbossHandle : MonoBehaviour
                 hud = GetHud();
                 for (int i = 0; hud != null && i < msg.m_DamageList.Count; i++)
                 {
-                    SetLabel(hud, "RankPanel/Rank" + i, (i + 1) + "." + msg.m_DamageList[i].name + " " + msg.m_DamageList[i].value);
+                    SchoolMainPanelHandle.SetLabel(hud.transform, "RankPanel/Rank" + i, (i + 1) + "." + msg.m_DamageList[i].name + " " + msg.m_DamageList[i].value);
                 }
                 break;
             case ReceiveState.GuildBossAccount:

@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections;
 using System.Collections.Generic;
 using GAMEMESSAGE;
 
@@ -106,12 +107,23 @@ public class SchoolMainPanelHandle : MonoBehaviour
         return MainScript.GetDataBase.schoolBuildingList.Find(item => item.m_buildingid == id && item.m_lv == lv);
     }
 
-    private void SetLabel(Transform root, string path, string text)
+    public static void SetLabel(Transform root, string path, string text)
     {
         Transform t = root.FindChild(path);
         if (t != null)
         {
             t.GetComponent<UILabel>().text = text;
+        }
+    }
+
+    //倒计时, 每秒刷新一次 (also the guild boss and school fight windows')
+    public static IEnumerator CountDown(UILabel label, int time)
+    {
+        while (time >= 0 && label != null)
+        {
+            label.text = string.Format("{0:00}:{1:00}", time / 60, time % 60);
+            yield return new WaitForSeconds(1);
+            time--;
         }
     }
 

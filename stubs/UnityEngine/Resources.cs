@@ -1,4 +1,9 @@
 // Stand-in for the Unity engine: Resources (text assets, plain prefab descriptions, blank placeholders).
+// A plain prefab description, Resources/<path>.prefab, is one line an object or component, indented two
+// spaces a level ('#' starts a comment): "Name" is an object (the first line the root, "~Name" starts
+// inactive), "+Type field=value ..." a component on the object above. A value is parsed for the field's
+// type: a Resources path for an asset, "@a/b" the object a/b inside the prefab (or its component), and
+// a,b,c for a list or an array.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
