@@ -9,4 +9,4 @@ mono .build/server/GameServer.exe example/start.script "$@" &
 server=$!
 trap 'kill $server 2>/dev/null' EXIT
 sleep 1
-LOGIN_SERVER_IP=127.0.0.1 MONO_IOMAP=all mono .build/example/Example.exe
+LOGIN_SERVER_IP=${LOGIN_SERVER_IP:-127.0.0.1} MONO_IOMAP=all mono .build/example/Example.exe
