@@ -226,7 +226,6 @@ public class GameSocket
                     // The first 4 bytes are a big-endian total length that counts these 4 bytes
                     // too. For example, a 12-byte header plus 8 payload bytes arrives as 20.
                     recvSize = m_Socket.Receive(m_RecvCache.m_Buffer, 4, 0);
-                    if (recvSize == 0) throw new SocketException((int)SocketError.ConnectionReset); // the server closed the connection
                     nNetSize = BitConverter.ToInt32(m_RecvCache.m_Buffer, 0);
                     nNetSize = System.Net.IPAddress.NetworkToHostOrder(nNetSize);
                     // A length under 4 or larger than the free space is rejected before any body
@@ -258,8 +257,6 @@ public class GameSocket
                     }
                     return;
                 }
-                // recvSize is the size of the last chunk only. A zero here drops the whole packet
-                // from the count.
                 if (recvSize > 0)
                 {
                     m_RecvCache.m_nCount += recvSizeEnd;

@@ -1,12 +1,11 @@
 using UnityEngine;
 
 /// <summary>
-/// Button script of the project: on click it calls functionName on target with index as the
-/// argument. Without a target the message goes to the anchor, where the handles live.
+/// Button script of the project: on click it calls functionName with index as the argument on the
+/// anchor, where the handles live.
 /// </summary>
 public class UIGameButtonMessage : MonoBehaviour
 {
-	public GameObject target;
 	public string functionName;
 	public int index;
 
@@ -16,8 +15,7 @@ public class UIGameButtonMessage : MonoBehaviour
 		{
 			return;
 		}
-		GameObject go = (target != null) ? target : MainScript.GetAnchor;
-		go.SendMessage(functionName, index, SendMessageOptions.DontRequireReceiver);
+		MainScript.GetAnchor.SendMessage(functionName, index, SendMessageOptions.DontRequireReceiver);
 	}
 
 	/// <summary>

@@ -202,17 +202,20 @@ public class EngineScriptsTests
 		Assert.True(part.activeSelf);
 	}
 
+	class SpeedProbe : NcEffectBehaviour
+	{
+		public float rate;
+		public override void OnUpdateEffectSpeed(float fSpeedRate, bool bRuntime) { rate = fSpeedRate; }
+	}
+
 	[Fact]
 	public void NcDetachObjectPassesASpeedChangeToItsLinkedEffect()
 	{
 		UnityEngine.Player.Reset();
 		GameObject fx = new GameObject("fx"), link = new GameObject("link");
-		NcCurveAnimation curve = link.AddComponent<NcCurveAnimation>();
-		curve.m_fDurationTime = 1f;
-		curve.m_CurveInfoList.Add(new NcCurveAnimation.NcInfoCurve { m_ToValue = new Vector3(1, 0, 0) });
+		SpeedProbe probe = link.AddComponent<SpeedProbe>();
 		NcDetachObject.Create(fx, link);
 		NcEffectBehaviour.AdjustSpeedRuntime(fx, 2f);
-		Frames(26);
-		Assert.Equal(new Vector3(1, 0, 0), link.transform.localPosition);
+		Assert.Equal(2f, probe.rate);
 	}
 }

@@ -6,11 +6,9 @@ public abstract class UITweener : MonoBehaviour
 {
 	public enum Method { Linear, EaseIn, EaseOut, EaseInOut, BounceIn, BounceOut }
 	public enum Style { Once, Loop, PingPong }
-	public delegate void OnFinished(UITweener tween);
 	public Method method = Method.Linear;
 	public Style style = Style.Once;
 	public float delay, duration = 1f;
-	public OnFinished onFinished;
 	// On finishing, callWhenFinished is sent to eventReceiver with this tween.
 	public GameObject eventReceiver;
 	public string callWhenFinished;
@@ -35,7 +33,6 @@ public abstract class UITweener : MonoBehaviour
 			mFactor = mDir > 0f ? 1f : 0f;
 			Sample(mFactor, true);
 			enabled = false;
-			if (onFinished != null) onFinished(this);
 			if (eventReceiver != null && !string.IsNullOrEmpty(callWhenFinished)) eventReceiver.SendMessage(callWhenFinished, this, SendMessageOptions.DontRequireReceiver);
 		}
 		else Sample(mFactor, false);

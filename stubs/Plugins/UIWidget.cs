@@ -20,9 +20,8 @@ public class UIAtlas : MonoBehaviour
 {
 	[System.Serializable]
 	public class Sprite { public string name; public Rect outer = new Rect(0, 0, 1, 1), inner = new Rect(0, 0, 1, 1); }
-	public List<Sprite> spriteList = new List<Sprite>();
-	// A placeholder atlas (its art is not here) has no sprite list: it holds any sprite asked for, at the default size.
-	public Sprite GetSprite(string name) { return spriteList.Count == 0 ? new Sprite { name = name } : spriteList.Find(s => s.name == name); }
+	// A placeholder atlas (its art is not here) holds any sprite asked for, at the default size.
+	public Sprite GetSprite(string name) { return new Sprite { name = name }; }
 }
 
 public class UISprite : UIWidget

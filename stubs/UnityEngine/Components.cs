@@ -278,7 +278,6 @@ namespace UnityEngine
 		Vector3 m_Destination; bool m_HasPath, m_Stopped;
 		public Vector3 destination { get { return m_Destination; } set { SetDestination(value); } }
 		public bool SetDestination(Vector3 target) { m_Destination = target; m_HasPath = true; m_Stopped = false; return true; }
-		public bool hasPath { get { return m_HasPath; } }
 		public float remainingDistance { get { return m_HasPath ? Vector3.Distance(transform.position, m_Destination) : 0; } }
 		public void Stop() { m_Stopped = true; }
 		void Update()

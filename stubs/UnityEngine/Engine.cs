@@ -40,8 +40,7 @@ namespace UnityEngine
 		internal static List<Coroutine> s_Coroutines = new List<Coroutine>();
 		internal static double s_Time, s_RealTime;
 		internal static bool s_MakingAsset, s_Quit, s_InEndPhase;
-		internal static string s_Level = ""; internal static int s_LevelIndex; internal static AsyncOperation s_LevelOp;
-		internal static List<string> s_Levels = new List<string>();
+		internal static AsyncOperation s_LevelOp;
 
 		internal static IEnumerable<GameObject> Roots() { return s_All.Where(g => g.m_Transform.m_Parent == null && !g.m_Destroyed).ToArray(); }
 
@@ -249,19 +248,13 @@ namespace UnityEngine
 			new GameObject("Scene") { m_Blank = true };
 			op.isDone = true;
 		}
-		internal static AsyncOperation LoadLevel(string name, int index)
-		{
-			if (name == null) name = index < s_Levels.Count ? s_Levels[index] : "Level" + index;
-			else { index = s_Levels.IndexOf(name); if (index < 0) { s_Levels.Add(name); index = s_Levels.Count - 1; } }
-			s_Level = name; s_LevelIndex = index;
-			return s_LevelOp = new AsyncOperation();
-		}
+		internal static AsyncOperation LoadLevel() { return s_LevelOp = new AsyncOperation(); }
 		internal static void Reset()
 		{
 			foreach (GameObject r in Roots()) DestroyNow(r);
 			s_All.Clear(); s_Destroys.Clear(); s_Invokes.Clear(); s_Coroutines.Clear();
 			s_Time = s_RealTime = 0; Time.frameCount = 0; Time.timeScale = 1; Time.deltaTime = 0;
-			s_Quit = false; s_LevelOp = null; s_Level = ""; s_LevelIndex = 0; s_Levels.Clear();
+			s_Quit = false; s_LevelOp = null;
 			Random.s_Rng = new System.Random(12345); Resources.s_Cache.Clear(); Resources.s_Dir = null;
 		}
 

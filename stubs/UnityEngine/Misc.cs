@@ -42,12 +42,7 @@ namespace UnityEngine
 				return d;
 			}
 		}
-		public static string loadedLevelName { get { return Engine.s_Level; } }
-		public static int loadedLevel { get { return Engine.s_LevelIndex; } }
-		public static void LoadLevel(string name) { Engine.LoadLevel(name, -1); }
-		public static void LoadLevel(int index) { Engine.LoadLevel(null, index); }
-		public static AsyncOperation LoadLevelAsync(string levelName) { return Engine.LoadLevel(levelName, -1); }
-		public static AsyncOperation LoadLevelAsync(int index) { return Engine.LoadLevel(null, index); }
+		public static AsyncOperation LoadLevelAsync(string levelName) { return Engine.LoadLevel(); }
 	}
 
 	// No input device: nothing is pressed, the pointer rests at the origin.
@@ -103,14 +98,9 @@ namespace UnityEngine
 		static void Set(string key, object v) { lock (typeof(PlayerPrefs)) { Prefs[key] = v; Save(); } }
 		static T Get<T>(string key, T def) { lock (typeof(PlayerPrefs)) { object v; return Prefs.TryGetValue(key, out v) && v is T ? (T)v : def; } }
 		public static void SetInt(string key, int value) { Set(key, value); }
-		public static void SetFloat(string key, float value) { Set(key, value); }
 		public static void SetString(string key, string value) { Set(key, value ?? ""); }
 		public static int GetInt(string key, int defaultValue = 0) { return Get(key, defaultValue); }
-		public static float GetFloat(string key, float defaultValue = 0f) { return Get(key, defaultValue); }
 		public static string GetString(string key, string defaultValue = "") { return Get(key, defaultValue); }
-		public static bool HasKey(string key) { lock (typeof(PlayerPrefs)) return Prefs.ContainsKey(key); }
-		public static void DeleteKey(string key) { lock (typeof(PlayerPrefs)) { Prefs.Remove(key); Save(); } }
-		public static void DeleteAll() { lock (typeof(PlayerPrefs)) { Prefs.Clear(); Save(); } }
 		public static void Save()
 		{
 			lock (typeof(PlayerPrefs))
@@ -131,12 +121,6 @@ namespace UnityEngine
 	public enum Space { World, Self }
 	public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
 	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
-	public enum KeyCode
-	{
-		None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32, Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-		A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z, Delete = 127,
-		UpArrow = 273, DownArrow, RightArrow, LeftArrow, Home = 278, End = 279, F1 = 282, Mouse0 = 323, Mouse1, Mouse2
-	}
 
 	public sealed partial class HideInInspector : Attribute { }
 	[AttributeUsage(AttributeTargets.Field)] public sealed partial class SerializeField : Attribute { }

@@ -33,7 +33,6 @@ namespace UnityEngine
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Engine.Clone(original, position, rotation); }
 		public static T Instantiate<T>(T original) where T : Object { return (T)Engine.Clone(original, null, null); }
 		internal Object CloneShallow() { Object o = (Object)MemberwiseClone(); o.m_Id = ++s_Ids; return o; }
-		public static Object FindObjectOfType(Type t) { return FindObjectsOfType(t).FirstOrDefault(); }
 		public static T[] FindObjectsOfType<T>() where T : Object { return FindObjectsOfType(typeof(T)).Cast<T>().ToArray(); }
 		public static Object[] FindObjectsOfType(Type t)
 		{
@@ -261,8 +260,6 @@ namespace UnityEngine
 		public int childCount { get { return m_Children.Count; } }
 		public Transform GetChild(int index) { return m_Children[index]; }
 		public IEnumerator GetEnumerator() { return m_Children.ToArray().GetEnumerator(); }
-		public bool IsChildOf(Transform p) { for (Transform t = this; t != null; t = t.m_Parent) if (t == p) return true; return false; }
-		public void DetachChildren() { foreach (Transform c in m_Children.ToArray()) c.parent = null; }
 		// Path with '/'; under a blank object a missing name makes a blank child (never a "(Clone)").
 		public Transform Find(string name) { return Find(name, true); }
 		internal Transform Find(string name, bool make)
