@@ -15,7 +15,6 @@ public class UIButton : MonoBehaviour
 	// A button takes clicks while its collider is on.
 	public bool isEnabled
 	{
-		get { Collider c = collider; return c != null && c.enabled; }
 		set { Collider c = collider; if (c != null) c.enabled = value; }
 	}
 }
@@ -52,7 +51,6 @@ public class UISlider : MonoBehaviour
 	[SerializeField] float mValue = 1f;
 	public float sliderValue
 	{
-		get { return mValue; }
 		set
 		{
 			float v = Mathf.Clamp01(value);
@@ -145,12 +143,10 @@ public class UIDragPanelContents : MonoBehaviour
 
 public class UIGrid : MonoBehaviour
 {
-	public enum Arrangement { Horizontal, Vertical }
-	public Arrangement arrangement = Arrangement.Horizontal;
 	public int maxPerLine;
 	public float cellWidth = 200f, cellHeight = 200f;
 	public bool sorted, hideInactive = true;
-	// Lays the children out in cells, row by row (or column by column), keeping their depth.
+	// Lays the children out in cells, row by row, keeping their depth.
 	public void Reposition()
 	{
 		List<Transform> list = new List<Transform>();
@@ -160,7 +156,7 @@ public class UIGrid : MonoBehaviour
 		foreach (Transform t in list)
 		{
 			float z = t.localPosition.z;
-			t.localPosition = arrangement == Arrangement.Horizontal ? new Vector3(cellWidth * x, -cellHeight * y, z) : new Vector3(cellWidth * y, -cellHeight * x, z);
+			t.localPosition = new Vector3(cellWidth * x, -cellHeight * y, z);
 			if (++x >= maxPerLine && maxPerLine > 0) { x = 0; ++y; }
 		}
 	}

@@ -13,7 +13,6 @@ public class UIWidget : MonoBehaviour
 	public virtual Vector2 relativeSize { get { return Vector2.one; } }
 	// Where the pivot sits inside the widget's rectangle: (0,0) top-left, (1,-1) bottom-right.
 	public Vector2 pivotOffset { get { int p = (int)pivot; return new Vector2(p % 3 * 0.5f, -(p / 3) * 0.5f); } }
-	public virtual void MakePixelPerfect() { }
 }
 
 public class UIAtlas : MonoBehaviour
@@ -34,7 +33,7 @@ public class UISprite : UIWidget
 	public float fillAmount { get { return mFillAmount; } set { mFillAmount = Mathf.Clamp01(value); } }
 	public UIAtlas.Sprite GetAtlasSprite() { return mAtlas != null ? mAtlas.GetSprite(mSpriteName) : null; }
 	// Scales the sprite to its size in the atlas.
-	public override void MakePixelPerfect()
+	public void MakePixelPerfect()
 	{
 		UIAtlas.Sprite s = GetAtlasSprite();
 		if (s != null) transform.localScale = new Vector3(Mathf.RoundToInt(s.outer.width), Mathf.RoundToInt(s.outer.height), 1f);
@@ -48,8 +47,8 @@ public class UITexture : UIWidget
 {
 	Material mMat;
 	// A texture widget draws through its own material, made on first use.
-	public Material material { get { if (mMat == null) mMat = new Material(Shader.Find("Unlit/Transparent Colored")); return mMat; } set { mMat = value; } }
-	public Texture mainTexture { get { return material.mainTexture; } set { material.mainTexture = value; } }
+	public Material material { get { if (mMat == null) mMat = new Material(Shader.Find("Unlit/Transparent Colored")); return mMat; } }
+	public Texture mainTexture { set { material.mainTexture = value; } }
 }
 
 public class UIPanel : MonoBehaviour

@@ -40,27 +40,23 @@ namespace UnityEngine
 			return new Ray(a, b - a);
 		}
 	}
-	public enum RenderingPath { UsePlayerSettings = -1, VertexLit = 0, Forward = 1, DeferredLighting = 2 }
-	public enum CameraClearFlags { Skybox = 1, Color = 2, SolidColor = 2, Depth = 3, Nothing = 4 }
+	public enum RenderingPath { UsePlayerSettings = -1 }
+	public enum CameraClearFlags { Skybox = 1, Color = 2, SolidColor = 2 }
 
 	// No physics world: rays hit nothing.
 	public static partial class Physics
 	{
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo) { hitInfo = new RaycastHit(); return false; }
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance, int layerMask = -1) { hitInfo = new RaycastHit(); return false; }
-		public static bool Raycast(Ray ray, float distance = float.PositiveInfinity, int layerMask = -1) { return false; }
-		public static bool Raycast(Vector3 origin, Vector3 direction, float distance = float.PositiveInfinity, int layerMask = -1) { return false; }
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance = float.PositiveInfinity, int layerMask = -1) { hitInfo = new RaycastHit(); return false; }
 	}
 	public partial class Collider : Component
 	{
 		public bool enabled = true;
-		public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
 	}
 	public partial class BoxCollider : Collider
 	{
 		public Vector3 center, size = Vector3.one;
-		public override Bounds bounds { get { return new Bounds(transform.TransformPoint(center), Vector3.Scale(size, transform.lossyScale)); } }
 	}
 	public partial class Rigidbody : Component
 	{
@@ -74,12 +70,11 @@ namespace UnityEngine
 		bool m_Own;
 		// A blank renderer has one default material.
 		Material[] Mats { get { if (m_Materials.Length == 0 && (m_Blank || m_GameObject.m_Blank)) m_Materials = new[] { new Material((Shader)null) { name = "Default" } }; return m_Materials; } }
-		public Material[] sharedMaterials { get { return Mats; } set { m_Materials = value ?? new Material[0]; m_Own = false; } }
+		public Material[] sharedMaterials { set { m_Materials = value ?? new Material[0]; m_Own = false; } }
 		public Material sharedMaterial { get { return Mats.Length > 0 ? m_Materials[0] : null; } set { sharedMaterials = new[] { value }; } }
 		// The first use of material/materials gives this renderer its own copies.
-		public Material[] materials { get { if (!m_Own) { m_Materials = Mats.Select(m => m != null ? Instantiate(m) : null).ToArray(); m_Own = true; } return m_Materials; } set { sharedMaterials = value; } }
-		public Material material { get { return materials.Length > 0 ? m_Materials[0] : null; } set { sharedMaterial = value; } }
-		public Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
+		public Material[] materials { get { if (!m_Own) { m_Materials = Mats.Select(m => m != null ? Instantiate(m) : null).ToArray(); m_Own = true; } return m_Materials; } }
+		public Material material { get { return materials.Length > 0 ? m_Materials[0] : null; } }
 	}
 	public partial class MeshRenderer : Renderer { }
 	public partial class SkinnedMeshRenderer : Renderer { }
@@ -93,36 +88,21 @@ namespace UnityEngine
 		Dictionary<string, object> m_Props = new Dictionary<string, object>();
 		public Shader shader { get; set; }
 		public Material(Shader shader) { this.shader = shader; }
-		public Color color { get { object v; return m_Props.TryGetValue("_Color", out v) ? (Color)v : Color.white; } set { m_Props["_Color"] = value; } }
-		public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
+		public Texture mainTexture { set { SetTexture("_MainTex", value); } }
 		public void SetTexture(string name, Texture t) { m_Props[name] = t; }
-		public Texture GetTexture(string name) { object v; return m_Props.TryGetValue(name, out v) ? (Texture)v : null; }
 		public void SetTextureScale(string name, Vector2 scale) { m_Props[name + "/scale"] = scale; }
 		public void SetTextureOffset(string name, Vector2 offset) { m_Props[name + "/offset"] = offset; }
 	}
-	public partial class Texture : Object
-	{
-		public virtual int width { get; set; }
-		public virtual int height { get; set; }
-	}
-	public partial class Texture2D : Texture
-	{
-		public Texture2D(int width, int height) { this.width = width; this.height = height; }
-		internal Texture2D() { }
-	}
+	public partial class Texture : Object { }
+	public partial class Texture2D : Texture { }
 	public partial class RenderTexture : Texture
 	{
-		public int depth { get; set; }
-		public RenderTextureFormat format { get; set; }
-		public RenderTextureReadWrite readWrite { get; private set; }
-		public RenderTexture(int width, int height, int depth, RenderTextureFormat format = RenderTextureFormat.Default, RenderTextureReadWrite readWrite = RenderTextureReadWrite.Default)
-		{ this.width = width; this.height = height; this.depth = depth; this.format = format; this.readWrite = readWrite; }
-		public bool Create() { return true; }
+		public RenderTexture(int width, int height, int depth, RenderTextureFormat format = RenderTextureFormat.Default, RenderTextureReadWrite readWrite = RenderTextureReadWrite.Default) { }
 	}
-	public enum RenderTextureReadWrite { Default, Linear, sRGB }
-	public enum RenderTextureFormat { ARGB32 = 0, Depth = 1, Default = 7 }
+	public enum RenderTextureReadWrite { Default, sRGB }
+	public enum RenderTextureFormat { ARGB32 = 0, Default = 7 }
 
-	public enum WrapMode { Default = 0, Once = 1, Clamp = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
+	public enum WrapMode { Default = 0, Loop = 2, PingPong = 4, ClampForever = 8 }
 	public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
 	public enum QueueMode { CompleteOthers = 0, PlayNow = 5 }
 	public sealed partial class AnimationEvent
@@ -135,8 +115,7 @@ namespace UnityEngine
 	{
 		internal List<AnimationEvent> m_Events = new List<AnimationEvent>();
 		public float length { get; set; }
-		public WrapMode wrapMode { get; set; }
-		public AnimationEvent[] events { get { return m_Events.ToArray(); } set { m_Events = value.ToList(); } }
+		public WrapMode wrapMode { get; }
 		public void AddEvent(AnimationEvent evt) { m_Events.Add(evt); m_Events.Sort((a, b) => a.time.CompareTo(b.time)); }
 	}
 	public sealed partial class AnimationState
@@ -146,7 +125,7 @@ namespace UnityEngine
 		public bool enabled { get; set; }
 		public float time { get; set; }
 		public float speed { get; set; }
-		public int layer { get; set; }
+		public int layer { get; }
 		public WrapMode wrapMode { get; set; }
 		public float length { get { return clip != null ? clip.length : 0; } }
 		public AnimationState() { speed = 1; }
@@ -179,7 +158,6 @@ namespace UnityEngine
 			return s;
 		}
 		public void RemoveClip(string clipName) { m_States.RemoveAll(s => s.name == clipName); }
-		public void RemoveClip(AnimationClip clip) { m_States.RemoveAll(s => s.clip == clip); }
 		public bool Play() { return clip != null && Play(clip.name); }
 		public bool Play(string animation, PlayMode mode = PlayMode.StopSameLayer)
 		{
@@ -201,7 +179,6 @@ namespace UnityEngine
 			return s;
 		}
 		public void Stop() { m_Queue.Clear(); foreach (AnimationState s in m_States) { s.enabled = false; s.time = 0; } }
-		public void Stop(string name) { AnimationState s = this[name]; if (s != null) { s.enabled = false; s.time = 0; } }
 		public IEnumerator GetEnumerator() { return m_States.ToArray().GetEnumerator(); }
 		void Start() { if (playAutomatically && clip != null) Play(); }
 		void Update()
@@ -247,16 +224,15 @@ namespace UnityEngine
 
 	public sealed partial class AudioClip : Object
 	{
-		public float length { get; set; }
+		public float length { get; }
 	}
 	// Keeps the playing state on the clock: a clip that does not loop stops when its length has passed.
 	public sealed partial class AudioSource : Behaviour
 	{
 		public AudioClip clip;
 		public float volume = 1, pitch = 1, time;
-		public bool loop, mute, playOnAwake = true;
+		public bool loop, playOnAwake = true;
 		bool m_Playing;
-		public bool isPlaying { get { return m_Playing; } }
 		public void Play() { m_Playing = clip != null; time = 0; }
 		public void Stop() { m_Playing = false; time = 0; }
 		public void PlayOneShot(AudioClip clip, float volumeScale = 1) { }
@@ -275,14 +251,12 @@ namespace UnityEngine
 		public float speed = 3.5f, angularSpeed = 120, acceleration = 8, stoppingDistance;
 		public bool updateRotation = true;
 		public ObstacleAvoidanceType obstacleAvoidanceType = ObstacleAvoidanceType.HighQualityObstacleAvoidance;
-		Vector3 m_Destination; bool m_HasPath, m_Stopped;
-		public Vector3 destination { get { return m_Destination; } set { SetDestination(value); } }
-		public bool SetDestination(Vector3 target) { m_Destination = target; m_HasPath = true; m_Stopped = false; return true; }
+		Vector3 m_Destination; bool m_HasPath;
+		public bool SetDestination(Vector3 target) { m_Destination = target; m_HasPath = true; return true; }
 		public float remainingDistance { get { return m_HasPath ? Vector3.Distance(transform.position, m_Destination) : 0; } }
-		public void Stop() { m_Stopped = true; }
 		void Update()
 		{
-			if (!m_HasPath || m_Stopped) return;
+			if (!m_HasPath) return;
 			Vector3 p = transform.position, d = m_Destination - p;
 			if (d.magnitude <= Math.Max(stoppingDistance, 1e-4f)) { m_HasPath = false; return; }
 			transform.position = Vector3.MoveTowards(p, m_Destination, speed * Time.deltaTime);
@@ -290,7 +264,7 @@ namespace UnityEngine
 			if (updateRotation && flat.sqrMagnitude > 1e-8f) transform.rotation = Quaternion.LookRotation(flat);
 		}
 	}
-	public enum ObstacleAvoidanceType { NoObstacleAvoidance, LowQualityObstacleAvoidance, MedQualityObstacleAvoidance, GoodQualityObstacleAvoidance, HighQualityObstacleAvoidance }
+	public enum ObstacleAvoidanceType { NoObstacleAvoidance, HighQualityObstacleAvoidance }
 
 	// Nothing is drawn: gizmos and immediate-mode GUI keep only their state.
 	public static partial class Gizmos

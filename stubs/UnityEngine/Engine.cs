@@ -259,7 +259,7 @@ namespace UnityEngine
 		}
 
 		// Instantiate: a deep copy of the tree; fields that Unity serializes are copied, references inside the tree remapped.
-		internal static Object Clone(Object original, Vector3? pos, Quaternion? rot)
+		internal static Object Clone(Object original)
 		{
 			if (!original) throw new ArgumentException("The Object you want to instantiate is null.");
 			GameObject src = original as GameObject ?? (original is Component ? ((Component)original).m_GameObject : null);
@@ -270,8 +270,8 @@ namespace UnityEngine
 			foreach (KeyValuePair<Component, Component> p in pairs) CopyFields(p.Key, p.Value, p.Key.GetType(), map, 0);
 			copy.m_Name = src.m_Name + "(Clone)";
 			Transform t = copy.m_Transform;
-			t.m_LocalPosition = pos ?? src.m_Transform.position; t.m_LocalRotation = rot ?? src.m_Transform.rotation;
-			if (pos == null && src.m_Transform.m_Parent != null) t.m_LocalScale = src.m_Transform.lossyScale;
+			t.m_LocalPosition = src.m_Transform.position; t.m_LocalRotation = src.m_Transform.rotation;
+			if (src.m_Transform.m_Parent != null) t.m_LocalScale = src.m_Transform.lossyScale;
 			foreach (GameObject g in copy.Tree(true)) { g.m_InScene = true; s_All.Add(g); }
 			Refresh(copy);
 			return (Object)map[original];

@@ -12,22 +12,17 @@ namespace UnityEngine
 		internal static void Write(string s) { lock (s_Lock) { Console.Out.WriteLine(s); Console.Out.Flush(); } }
 		static string Str(object m) { return m == null ? "Null" : m.ToString(); }
 		public static void Log(object message) { Write(Str(message)); }
-		public static void Log(object message, Object context) { Log(message); }
 		public static void LogWarning(object message) { Write("Warning: " + Str(message)); }
-		public static void LogWarning(object message, Object context) { LogWarning(message); }
 		public static void LogError(object message) { Write("Error: " + Str(message)); }
-		public static void LogError(object message, Object context) { LogError(message); }
 		public static void LogException(Exception exception)
 		{
 			Write("Exception: " + string.Join("\n", exception.ToString().Split('\n').Where(l => !l.Contains(" System.Reflection.") && !l.Contains("(wrapper managed-to-native)") && !l.Contains(" UnityEngine.Engine.")).ToArray()));
 		}
-		public static void LogException(Exception exception, Object context) { LogException(exception); }
 	}
 
 	public static partial class Application
 	{
 		public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
-		public static bool isPlaying { get { return true; } }
 		public static bool runInBackground { get; set; }
 		public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
 		public static void Quit() { Engine.s_Quit = true; }
@@ -62,7 +57,7 @@ namespace UnityEngine
 		public static int sleepTimeout { get; set; }
 		static Screen() { width = 960; height = 640; }
 	}
-	public static partial class SleepTimeout { public const int NeverSleep = -1, SystemSetting = -2; }
+	public static partial class SleepTimeout { public const int NeverSleep = -1; }
 
 	// Kept in a plain file (key, type, value per line) under persistentDataPath, written at each change.
 	public static partial class PlayerPrefs
@@ -111,28 +106,19 @@ namespace UnityEngine
 
 	public partial class ScriptableObject : Object { }
 
-	public partial class UnityException : Exception
-	{
-		public UnityException() { }
-		public UnityException(string message) : base(message) { }
-		public UnityException(string message, Exception inner) : base(message, inner) { }
-	}
+	public partial class UnityException : Exception { }
 	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 	public enum Space { World, Self }
-	public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
-	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+	public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
+	public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork }
 
 	public sealed partial class HideInInspector : Attribute { }
 	[AttributeUsage(AttributeTargets.Field)] public sealed partial class SerializeField : Attribute { }
-	[AttributeUsage(AttributeTargets.Class)] public sealed partial class ExecuteInEditMode : Attribute { }
-	[AttributeUsage(AttributeTargets.Class)] public sealed partial class AddComponentMenu : Attribute { public AddComponentMenu(string menuName) { } public AddComponentMenu(string menuName, int order) { } }
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
 	public sealed partial class RequireComponent : Attribute
 	{
-		internal Type m_Type0, m_Type1, m_Type2;
+		internal Type m_Type0;
 		public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
-		public RequireComponent(Type requiredComponent, Type requiredComponent2) : this(requiredComponent) { m_Type1 = requiredComponent2; }
-		public RequireComponent(Type requiredComponent, Type requiredComponent2, Type requiredComponent3) : this(requiredComponent, requiredComponent2) { m_Type2 = requiredComponent3; }
 	}
 }
 namespace UnityEngine.UI { internal static class Namespace { } }

@@ -29,9 +29,8 @@ namespace UnityEngine
 			GameObject g = obj as GameObject ?? (obj is Component ? ((Component)obj).gameObject : null);
 			if (g) g.transform.root.gameObject.m_Keep = true;
 		}
-		public static Object Instantiate(Object original) { return Engine.Clone(original, null, null); }
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Engine.Clone(original, position, rotation); }
-		public static T Instantiate<T>(T original) where T : Object { return (T)Engine.Clone(original, null, null); }
+		public static Object Instantiate(Object original) { return Engine.Clone(original); }
+		public static T Instantiate<T>(T original) where T : Object { return (T)Engine.Clone(original); }
 		internal Object CloneShallow() { Object o = (Object)MemberwiseClone(); o.m_Id = ++s_Ids; return o; }
 		public static T[] FindObjectsOfType<T>() where T : Object { return FindObjectsOfType(typeof(T)).Cast<T>().ToArray(); }
 		public static Object[] FindObjectsOfType(Type t)
@@ -70,7 +69,6 @@ namespace UnityEngine
 		public int layer { get; set; }
 		public bool activeSelf { get { return m_Active; } }
 		public bool activeInHierarchy { get { return m_Active && (m_Transform.m_Parent == null || m_Transform.m_Parent.gameObject.activeInHierarchy); } }
-		public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
 		public void SetActive(bool value) { if (m_Active == value) return; m_Active = value; Engine.Refresh(this); }
 		public void SetActiveRecursively(bool state) { m_Active = state; foreach (Transform t in m_Transform.GetComponentsInChildren<Transform>(true)) t.gameObject.m_Active = state; Engine.Refresh(this); }
 
@@ -84,7 +82,7 @@ namespace UnityEngine
 		public Component AddComponent(Type t)
 		{
 			foreach (RequireComponent rc in t.GetCustomAttributes(typeof(RequireComponent), true))
-				foreach (Type r in new[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 }) if (r != null && !r.IsAbstract && GetComponent(r, false) == null) AddComponent(r);
+				if (!rc.m_Type0.IsAbstract && GetComponent(rc.m_Type0, false) == null) AddComponent(rc.m_Type0);
 			Component c = (Component)Activator.CreateInstance(t, true);
 			c.m_GameObject = this;
 			m_Comps.Add(c);
@@ -119,15 +117,12 @@ namespace UnityEngine
 			for (Transform p = m_Transform; p != null; p = p.m_Parent) if (includeInactive || p.gameObject.activeInHierarchy) r.AddRange(p.gameObject.GetComponents(t));
 			return r.ToArray();
 		}
-		public T[] GetComponentsInParent<T>(bool includeInactive = false) { return GetComponentsInParent(typeof(T), includeInactive).Cast<T>().ToArray(); }
 		public Component GetComponentInParent(Type t) { return GetComponentsInParent(t).FirstOrDefault(); }
 		public T GetComponentInParent<T>() { return (T)(object)GetComponentInParent(typeof(T)); }
 
 		public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
 		public void SendMessage(string methodName, SendMessageOptions options) { Engine.Send(new[] { this }, methodName, null, false, options); }
 		public void SendMessage(string methodName, object value, SendMessageOptions options = SendMessageOptions.RequireReceiver) { Engine.Send(new[] { this }, methodName, value, true, options); }
-		public void BroadcastMessage(string methodName, SendMessageOptions options) { Engine.Send(Tree(false), methodName, null, false, options); }
-		public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { Engine.Send(Tree(false), methodName, parameter, parameter != null, options); }
 		IEnumerable<GameObject> Up() { for (Transform p = m_Transform; p != null; p = p.m_Parent) yield return p.gameObject; }
 		public void SendMessageUpwards(string methodName, SendMessageOptions options) { Engine.Send(Up(), methodName, null, false, options); }
 		public void SendMessageUpwards(string methodName, object value, SendMessageOptions options = SendMessageOptions.RequireReceiver) { Engine.Send(Up(), methodName, value, true, options); }
@@ -150,11 +145,6 @@ namespace UnityEngine
 		}
 		public static GameObject FindWithTag(string tag) { return FindGameObjectsWithTag(tag).FirstOrDefault(); }
 		public static GameObject[] FindGameObjectsWithTag(string tag) { return Engine.s_All.Where(g => g.m_Tag == tag && !g.m_Destroyed && g.activeInHierarchy).ToArray(); }
-		public Animation animation { get { return GetComponent<Animation>(); } }
-		public Renderer renderer { get { return GetComponent<Renderer>(); } }
-		public Collider collider { get { return GetComponent<Collider>(); } }
-		public Camera camera { get { return GetComponent<Camera>(); } }
-		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
 	}
 
 	public partial class Component : Object
@@ -164,31 +154,20 @@ namespace UnityEngine
 		public GameObject gameObject { get { return m_GameObject; } }
 		public Transform transform { get { return m_GameObject != null ? m_GameObject.m_Transform : null; } }
 		public override string name { get { return m_GameObject.name; } set { m_GameObject.name = value; } }
-		public string tag { get { return m_GameObject.tag; } set { m_GameObject.tag = value; } }
-		public Component GetComponent(Type type) { return m_GameObject.GetComponent(type); }
+		public string tag { get { return m_GameObject.tag; } }
 		public T GetComponent<T>() { return m_GameObject.GetComponent<T>(); }
-		public Component GetComponent(string type) { return m_GameObject.GetComponent(type); }
-		public Component[] GetComponents(Type t) { return m_GameObject.GetComponents(t); }
 		public T[] GetComponents<T>() { return m_GameObject.GetComponents<T>(); }
-		public Component GetComponentInChildren(Type t) { return m_GameObject.GetComponentInChildren(t); }
 		public T GetComponentInChildren<T>() { return m_GameObject.GetComponentInChildren<T>(); }
-		public Component[] GetComponentsInChildren(Type t, bool includeInactive = false) { return m_GameObject.GetComponentsInChildren(t, includeInactive); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return m_GameObject.GetComponentsInChildren<T>(includeInactive); }
 		public T GetComponentInParent<T>() { return m_GameObject.GetComponentInParent<T>(); }
-		public Component GetComponentInParent(Type t) { return m_GameObject.GetComponentInParent(t); }
-		public T[] GetComponentsInParent<T>(bool includeInactive = false) { return m_GameObject.GetComponentsInParent<T>(includeInactive); }
 		public void SendMessage(string methodName) { m_GameObject.SendMessage(methodName); }
-		public void SendMessage(string methodName, SendMessageOptions options) { m_GameObject.SendMessage(methodName, options); }
 		public void SendMessage(string methodName, object value, SendMessageOptions options = SendMessageOptions.RequireReceiver) { m_GameObject.SendMessage(methodName, value, options); }
-		public void BroadcastMessage(string methodName, SendMessageOptions options) { m_GameObject.BroadcastMessage(methodName, options); }
-		public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { m_GameObject.BroadcastMessage(methodName, parameter, options); }
 		public void SendMessageUpwards(string methodName, SendMessageOptions options) { m_GameObject.SendMessageUpwards(methodName, options); }
 		public void SendMessageUpwards(string methodName, object value, SendMessageOptions options = SendMessageOptions.RequireReceiver) { m_GameObject.SendMessageUpwards(methodName, value, options); }
 		public Animation animation { get { return GetComponent<Animation>(); } }
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 		public Collider collider { get { return GetComponent<Collider>(); } }
 		public Camera camera { get { return GetComponent<Camera>(); } }
-		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
 	}
 
 	public partial class Behaviour : Component
@@ -211,10 +190,7 @@ namespace UnityEngine
 		public static void print(object message) { Debug.Log(message); }
 		public void Invoke(string methodName, float time) { Engine.s_Invokes.Add(new Engine.Invocation { owner = this, name = methodName, at = Engine.s_Time + time, rate = -1 }); }
 		public void InvokeRepeating(string methodName, float time, float repeatRate) { Engine.s_Invokes.Add(new Engine.Invocation { owner = this, name = methodName, at = Engine.s_Time + time, rate = repeatRate }); }
-		public void CancelInvoke() { Engine.s_Invokes.RemoveAll(i => i.owner == this); }
 		public void CancelInvoke(string methodName) { Engine.s_Invokes.RemoveAll(i => i.owner == this && i.name == methodName); }
-		public bool IsInvoking() { return Engine.s_Invokes.Any(i => i.owner == this); }
-		public bool IsInvoking(string methodName) { return Engine.s_Invokes.Any(i => i.owner == this && i.name == methodName); }
 		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine, null); }
 		public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
 		public Coroutine StartCoroutine(string methodName, object value)
@@ -225,8 +201,6 @@ namespace UnityEngine
 			return null;
 		}
 		public void StopCoroutine(string methodName) { Engine.StopCoroutines(c => c.m_Owner == this && c.m_Method == methodName); }
-		public void StopCoroutine(IEnumerator routine) { Engine.StopCoroutines(c => c.m_Owner == this && c.m_Routine == routine); }
-		public void StopCoroutine(Coroutine routine) { Engine.StopCoroutines(c => c == routine); }
 		public void StopAllCoroutines() { Engine.StopCoroutines(c => c.m_Owner == this); }
 	}
 
@@ -238,7 +212,6 @@ namespace UnityEngine
 		[NonSerialized] internal Quaternion m_LocalRotation = Quaternion.identity;
 		internal Transform() { }
 		public Transform parent { get { return m_Parent; } set { SetParent(value, true); } }
-		public void SetParent(Transform p) { SetParent(p, true); }
 		public void SetParent(Transform p, bool worldPositionStays)
 		{
 			if (p == null) p = null;
@@ -297,9 +270,6 @@ namespace UnityEngine
 		}
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
 		public Vector3 lossyScale { get { return m_Parent != null ? Vector3.Scale(m_Parent.lossyScale, m_LocalScale) : m_LocalScale; } }
-		public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation(value); } }
-		public Vector3 right { get { return rotation * Vector3.right; } }
-		public Vector3 up { get { return rotation * Vector3.up; } }
 		public Vector3 TransformPoint(Vector3 p)
 		{
 			Vector3 v = m_LocalPosition + m_LocalRotation * Vector3.Scale(m_LocalScale, p);
@@ -312,20 +282,15 @@ namespace UnityEngine
 		}
 		public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
 		public void Translate(Vector3 t, Space relativeTo = Space.Self) { position += relativeTo == Space.World ? t : TransformDirection(t); }
-		public void Translate(float x, float y, float z, Space relativeTo = Space.Self) { Translate(new Vector3(x, y, z), relativeTo); }
-		public void Translate(Vector3 t, Transform relativeTo) { position += relativeTo != null ? relativeTo.TransformDirection(t) : t; }
 		public void Rotate(Vector3 euler, Space relativeTo = Space.Self)
 		{
 			Quaternion q = Quaternion.Euler(euler);
 			if (relativeTo == Space.Self) m_LocalRotation = m_LocalRotation * q; else rotation = q * rotation;
 		}
-		public void Rotate(float x, float y, float z, Space relativeTo = Space.Self) { Rotate(new Vector3(x, y, z), relativeTo); }
 		public void Rotate(Vector3 axis, float angle, Space relativeTo = Space.Self)
 		{
 			if (relativeTo == Space.Self) m_LocalRotation = m_LocalRotation * Quaternion.AngleAxis(angle, axis); else rotation = Quaternion.AngleAxis(angle, axis) * rotation;
 		}
-		public void LookAt(Transform target) { LookAt(target.position, Vector3.up); }
-		public void LookAt(Transform target, Vector3 worldUp) { LookAt(target.position, worldUp); }
 		public void LookAt(Vector3 worldPosition) { LookAt(worldPosition, Vector3.up); }
 		public void LookAt(Vector3 worldPosition, Vector3 worldUp) { Vector3 d = worldPosition - position; if (d != Vector3.zero) rotation = Quaternion.LookRotation(d, worldUp); }
 	}
