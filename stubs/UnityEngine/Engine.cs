@@ -217,10 +217,16 @@ namespace UnityEngine
 			Time.frameCount++;
 			Time.deltaTime = Step * Time.timeScale;
 			s_Time += Time.deltaTime; s_RealTime += Step;
-			List<Behaviour> list = new List<Behaviour>();
-			foreach (GameObject g in s_All.ToArray()) if (g.m_Live) foreach (Component c in g.m_Comps) if (c is Behaviour) list.Add((Behaviour)c);
 			Func<Behaviour, bool> runs = b => !b.m_Destroyed && b.m_Enabled && b.m_GameObject.m_Live;
-			foreach (Behaviour b in list) if (!b.m_Started && runs(b)) { b.m_Started = true; CallRun(b, "Start"); }
+			// As Unity's delayed start: what was added before this point (by Update or a coroutine too) starts before it runs.
+			Func<List<Behaviour>> start = () =>
+			{
+				List<Behaviour> l = new List<Behaviour>();
+				foreach (GameObject g in s_All.ToArray()) if (g.m_Live) foreach (Component c in g.m_Comps) if (c is Behaviour) l.Add((Behaviour)c);
+				foreach (Behaviour b in l) if (!b.m_Started && runs(b)) { b.m_Started = true; CallRun(b, "Start"); }
+				return l;
+			};
+			List<Behaviour> list = start();
 			foreach (string m in new[] { "FixedUpdate", "Update" })
 				foreach (Behaviour b in list) if (b.m_Started && runs(b) && Has(b, m)) Call(b, m);
 			foreach (Invocation i in s_Invokes.ToArray())
@@ -230,6 +236,7 @@ namespace UnityEngine
 				if (i.owner) Call(i.owner, i.name);
 			}
 			RunCoroutines(false);
+			list = start();
 			foreach (Behaviour b in list) if (b.m_Started && runs(b) && Has(b, "LateUpdate")) Call(b, "LateUpdate");
 			RunCoroutines(true);
 			for (int n = 0; n < 100; n++)
@@ -402,7 +409,7 @@ namespace UnityEngine
 					float s;
 					if (float.TryParse(rest, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out s)) Wait(s); else Debug.Log("wait: bad number '" + rest + "'");
 					break;
-				case "click": if ((g = Obj(rest)) != null) { Hit(g); g.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver); } break;
+				case "click": if ((g = Obj(rest)) != null && Hit(g)) g.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver); break;
 				case "send":
 					string[] a = rest.Split(new[] { ' ' }, 3);
 					if (a.Length < 2) { Debug.Log("send: usage send PATH METHOD [ARG]"); break; }
@@ -424,12 +431,15 @@ namespace UnityEngine
 			}
 			return !Engine.s_Quit;
 		}
-		// As NGUI's camera does before OnClick: UICamera.lastHit holds the hit of its ray on the object's collider.
-		static void Hit(GameObject g)
+		// As NGUI's camera does before OnClick: UICamera.lastHit holds the hit of its ray on the object's collider;
+		// a disabled collider takes no hit, so no click.
+		static bool Hit(GameObject g)
 		{
 			Type t = Engine.FindType("UICamera");
 			Collider c = g.GetComponent<Collider>() ?? g.GetComponent<BoxCollider>();
+			if (c != null && !c.enabled) { Debug.Log("click: the collider of '" + g.name + "' is disabled; no click"); return false; }
 			if (t != null && c != null) t.GetField("lastHit").SetValue(null, new RaycastHit { collider = c });
+			return true;
 		}
 		static GameObject Obj(string path)
 		{
