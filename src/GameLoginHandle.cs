@@ -66,6 +66,7 @@ public class GameLoginHandle : MonoBehaviour {
 			_transformCreateRole = transform.FindChild("LoginPanel/CreateRole");
 			_transformLoading =  transform.FindChild("LoginPanel/Loading");
 			_transformLogin = transform.FindChild("LoginPanel/Login_Register");
+			_isLogin = false;
 			ShowUI (1);
 
 		

@@ -107,13 +107,13 @@ public class LoginSocket
                     do
                     {
                         // Reads at most MSS bytes per call until the whole packet is in; a zero
-                        // return (peer closed) would repeat forever, since the loop has no exit
-                        // for it.
+                        // return means the peer closed.
                         nRes = m_Socket.Receive(
 							m_RecvCache.m_Buffer, 
 							nHeadCount, 
 							Math.Min(MSS, nHeadLength - nHeadCount), 
 							SocketFlags.None);
+                        if (nRes == 0) throw new SocketException((int)SocketError.ConnectionReset);
                         nHeadCount += nRes;
                     } while (nHeadCount < nHeadLength);
 

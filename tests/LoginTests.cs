@@ -33,6 +33,22 @@ send 10 2 short:2 int:1 string:""North 1"" string:North string:127.0.0.1 int:777
 	}
 
 	[Fact]
+	public void ChoosingAServerThatHoldsARoleAsksForItsInfoAndALoginServerThatClosesEndsTheThread()
+	{
+		Game.Start(@"
+on login 10 20
+send 10 2 short:1 int:3 string:""East 3"" string:East string:127.0.0.1 int:7777 int:1 byte:1 long:8 int:777 string:Bob int:2 int:0 int:0
+close
+on connect game
+send 10 4 short:1", alone: true);
+		Game.LogIn("bob", "9");
+		Assert.False(LoginSocket.m_bThreadFlag);
+		Game.Run("click ANCHOR/LoginPanel/ChooseServer/AllChooseGameServer/ChooseGameServer(Clone)", "wait 2");
+		Assert.Equal("00-00-00-00-00-00-00-08-00-03-62-6F-62-00-00-00-01-00-03-00-00-03-09-01-04-00", Game.Sent(10, 4)[0]);
+		Assert.Single(Game.Sent(13, 1));
+	}
+
+	[Fact]
 	public void EmptyPasswordIsRefusedWithoutSending()
 	{
 		Game.Start();

@@ -150,6 +150,9 @@ public class WorldTests
 		Game.Run("click ANCHOR/LoginBreakLinePanel(Clone)/ReLoginButton", "wait 1");
 		Assert.Null(Game.Handle<GameRoleInfoHandle>());
 		Assert.Equal("alice", Game.Find("ANCHOR/LoginPanel/Login_Register/Acc_Input").GetComponent<UIInput>().text);
+		Game.Run(System.IO.File.ReadAllLines(System.IO.Path.Combine(Game.Root, "example", "start.cmds")));
+		Assert.Equal(3, Game.Sent(10, 20).Length);
+		Assert.Equal("Hero", Game.Text("ANCHOR/MainPanel(Clone)/M_TopLeft/MainPanel_name_Label"));
 	}
 
 	[Fact]
