@@ -1400,8 +1400,15 @@ public class GameRoleInfoHandle : MonoBehaviour
 
     public void ChangeRoleModel(Role role, int clotheId, int WeaponId, int profession)
     {
-        UnityEngine.Object.Destroy(PlayerMine);
-        PlayerMine = null;
+        // That player's model, the child "Role" of its object, is rebuilt as LoadOtherPlayer builds it;
+        // the local player stays.
+        Transform old = role.transform.FindChild("Role");
+        GameObject model = LoadResources.GetResourceObject("Character/" + MainScript.GetDataBase.clothes[clotheId].m_model, role.transform, Vector3.zero, m_vModelScal);
+        AttachWeapon(profession, WeaponId, model);
+        model.name = "Role";
+        model.SetActive(old.gameObject.activeSelf);
+        UnityEngine.Object.DestroyImmediate(old.gameObject);
+        role.m_Animation = model.GetComponent<Animation>();
     }
 
     public void ChangeRoleGameObjectModel(GameObject role, int clotheId, int profession)

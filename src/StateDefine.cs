@@ -7,7 +7,7 @@ public enum DeleteState { SUCESS = 1 }
 public enum ExplorerState { NOT_EXIST = 0, MAIL_EXIST = 1, AFFIX_NOT_EXIST = 2, HAVE_EXTRACTED = 3, BAG_FULL = 4 }
 
 public enum MENU_LEFT_BTN { SYSTEM = 0, CONNECT = 1, PP_CENTER = 2, UPDATE_ANC = 3 }
-public enum SceneLESSONNode { SECNCELESSION = 20 } // scene id of the school lesson map; nothing in src shows it
+public enum SceneLESSONNode { SECNCELESSION = 34 } // scene id of the school lesson map (its row in scene.csv); nothing in src shows it
 
 // Counts for GameSocket.GetByteLenght's first argument.
 public static class TypeMark { public const int Short = 1; }

@@ -144,6 +144,7 @@ public class BattleTests
 		Game.Run("click ANCHOR/DayActionPanel(Clone)/EnterBt", "wait 3");
 		Assert.Single(Game.Sent(23, 1));
 		Assert.Equal(20, MainScript.m_GameSocket.m_roleMessage.m_roleInfoNode.nScenceID);
+		Assert.False(Game.Handle<GuildbossHandle>().isInGuild() || Game.Handle<UISchoolLesson>().IsSchoolLessonMap());
 		Assert.Equal("12", Game.Text(Info + "BlackPlayerNum"));
 		Assert.Equal("25", Game.Text(Info + "WhiteJifen"));
 		Assert.Equal("黑方宣战高手", Game.Text(Arena + "BlackAndWhiteXuanZhanPanel/BlackAndWhiteXuanZhanTitle"));

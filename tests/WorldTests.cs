@@ -15,6 +15,9 @@ public class WorldTests
 		Assert.Equal("[00dfff]Hero[-]", Game.Text("Scene/Logic/Player/501Hero/HeadName(Clone)/name"));
 		Assert.Equal("[00ff00]Rival[-]", Game.Text("Scene/Logic/Player/601Rival/HeadName(Clone)/name"));
 		Game.Push("send 12 3 " + Rival);
+		Transform model = roles.m_otherList[602].transform.Find("Role");
+		Game.Push("send 12 10 int:602 int:2002 byte:2");   // that player changes clothes
+		Assert.True(model == null && roles.m_otherList[602].transform.Find("Role") != null && roles.PlayerMine != null);
 		Game.Push("send 12 1 float:26 float:0 float:10 int:602", 3);
 		Assert.Equal(new Vector3(26, 0, 10), roles.m_otherList[602].transform.position);
 		roles.PlayerMove(new Vector3(4, 0, 3));
