@@ -202,7 +202,7 @@ public class BattleTests
 	}
 
 	[Fact]
-	public void PartnersListRestFosterAndSaveRefuseWhatTheBagLacksAndTheSoulShowsInTheRoleWindow()
+	public void PartnersListRestFosterAndSaveUpgradeTheSkillAutoBuyRefuseWhatTheBagLacksAndTheSoulShowsInTheRoleWindow()
 	{
 		const string Win = "ANCHOR/PartnerPanel_New(Clone)/", List = Win + "PartnerInviteBackground/PartnerPanel/", Train = Win + "PartnerTrain/";
 		Game.EnterGame("J24-partners");
@@ -216,14 +216,18 @@ public class BattleTests
 		Assert.Equal("00-00-00-0B", Game.Sent(24, 9)[0]);
 		Assert.Equal("出战伙伴:[ffe600]0/5[-]", Game.Text(Win + "PartnerInviteBackground/BG/Label2"));
 		Assert.Equal("sl_not", Game.Find(Win + "PartnerMain/BattleCheckBox/Background").GetComponent<UISprite>().spriteName);
-		Game.Run("click " + Win + "PartnerMain/CheckButton/Train", "click " + Train + "TrianButton", "wait 1");
+		Game.Run("click " + Win + "PartnerMain/CheckButton/Train", "click " + Win + "UI/spPrimaryBtn", "click " + Train + "TrianButton", "wait 1");
 		Assert.Equal("00-00-00-0B-00-02", Game.Sent(24, 4)[0]);
 		Assert.Equal("[008000]3[-]", Game.Text(Train + "TrainVitality/Value"));
 		Game.Run("click " + Train + "TrianSaveButton", "wait 1");
 		Assert.Equal("[ffe600]+5[-]", Game.Text(Train + "BaseVitality/AddLabel"));
 		Assert.Equal("0", Game.Text(Train + "TrainVitality/Value"));
+		Game.Run("click " + Win + "PartnerMain/CheckButton/Skill", "click " + Win + "PartnerMove/PartnerMoveButton", "wait 1");
+		Assert.Equal("Lv.2", Game.Text(Win + "PartnerMove/PartnerMoveLv"));
 		Game.Run("click " + Win + "PartnerMain/CheckButton/Close", "click " + Win + "PartnerClose/StartButton", "wait 0.2");
 		Assert.Equal("侠义丹不足！", Game.Text("ANCHOR/FloatingTipPanel(Clone)/FloatingTip"));
+		Game.Run("click " + Win + "PartnerClose/BuyButton", "click " + Win + "PartnerClose/StartButton", "wait 0.2");
+		Assert.Equal("00-00-00-0B-00-00-00-01", Game.Sent(24, 3)[0]);
 		Game.Run("click " + List + "PartnerItem1/InfoButton", "click " + Win + "ZhaoHuan/InviteButton", "wait 0.2");
 		Assert.Equal("所需碎片不足", Game.Text("ANCHOR/PromptPanel(Clone)/PromptPanel/Label"));
 		Assert.Empty(Game.Sent(24, 2));

@@ -53,8 +53,7 @@ public class GuildTests
 			"click " + Code + "ActivationCodePanelOkButton", "wait 0.5");
 		Assert.Equal("请您输入激活码", Game.Text("ANCHOR/FloatingTipPanel(Clone)/FloatingTip"));
 		Assert.Empty(Game.Sent(40, 7));
-		Game.Find(Code + "ActivationCodePanelLabel").GetComponent<UILabel>().text = "AB12";
-		Game.Run("click " + Code + "ActivationCodePanelOkButton", "wait 1");
+		Game.Run("type " + Code + "ActivationCodePanelLabel AB12", "click " + Code + "ActivationCodePanelOkButton", "wait 1");
 		Assert.Equal("00-04-41-42-31-32", Game.Sent(40, 7)[0]);
 		Assert.Equal("激活码错误，请重新输入", Game.Text("ANCHOR/FloatingTipPanel(Clone)/FloatingTip"));
 		Assert.Equal("", Game.Text(Code + "ActivationCodePanelLabel"));
@@ -173,7 +172,8 @@ public class GuildTests
 		Assert.Equal("7000/10000", Game.Text("ANCHOR/MainPanel(Clone)/GuildBossHud(Clone)/Hp"));
 		Game.Run("send ANCHOR OpenGuildWorshipWindow", "wait 1", "send ANCHOR WorshipStart_Event", "wait 1");
 		Assert.True(Game.Find("ANCHOR/WorshipPanel(Clone)/RewardPanel/Reward2/Select").activeSelf);
-		Game.Run("send ANCHOR WorshipGet_Event", "wait 1.6", "send ANCHOR WorshipStart_Event");
+		Game.Run("click ANCHOR/WorshipPanel(Clone)/GetBtn", "wait 1.6", "send ANCHOR WorshipStart_Event");
+		Assert.Single(Game.Sent(45, 28));
 		Assert.Equal("1/1", Game.Text("ANCHOR/WorshipPanel(Clone)/Count"));
 		Assert.Equal("今日祭拜次数已用完", Game.Text("ANCHOR/FloatingTipPanel(Clone)/FloatingTip"));
 		Assert.Single(Game.Sent(45, 27));

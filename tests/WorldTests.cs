@@ -59,7 +59,7 @@ public class WorldTests
 	const string Role = "ANCHOR/RolePanel(Clone)/RoleItem/", Clothes = Role + "RoleClothes/Clothes/ClothesPanel/";
 
 	[Fact]
-	public void RoleWindowShowsUpdatedRoleMoneyEquipmentAndTheExpOfItsNextOpening()
+	public void RoleWindowShowsUpdatedRoleMoneyEquipmentAndTheExpOfItsNextOpeningWhoseSlotAndSoulButtonsAct()
 	{
 		Game.EnterGame("J06-role");
 		Game.Run("send ANCHOR Role_Event", "wait 1");
@@ -71,6 +71,9 @@ public class WorldTests
 		Game.Run("click " + Role + "RoleBackground/CloseButton", "send ANCHOR Role_Event", "wait 1");
 		Assert.Equal("60/200", Game.Text(Role + "RoleAction/ExpBar/Label"));
 		Assert.Equal("equip_1001", Game.Find(Role + "RoleAction/EquipButton0/Background").GetComponent<UISprite>().spriteName);
+		Game.Run("click " + Role + "RoleAction/EquipButton0", "click " + Role + "RoleAction/RoleSoul/Panel/BtnLevelup", "wait 0.5");
+		Assert.Equal("[ffffff]Equip 1001 +1", Game.Text("ANCHOR/EquipTipPanel(Clone)/TipPanel_name"));
+		Assert.Equal("00-00-00-01", Game.Sent(13, 36).Single());
 	}
 
 	[Fact]
