@@ -150,8 +150,8 @@ public class ChallengeTests
 
 	static void OpenHuaShan()
 	{
-		Game.EnterGame("J30-huashan");
-		Game.Run("send ANCHOR OpenJJC", "wait 1");
+		Game.EnterGame("J30-huashan");   // entered from the daily window
+		Game.Run("click ANCHOR/MainPanel(Clone)/M_TopRight/DailyOn11", "wait 0.5", "click ANCHOR/DayPanel(Clone)/DayList/Day11/EnterBt", "wait 1");
 	}
 
 	[Fact]
