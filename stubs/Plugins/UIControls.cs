@@ -1,4 +1,4 @@
-// Replaces the NGUI package's controls and event plumbing (input, button, checkbox, slider, listener, camera, cursor, draggable panel, grid), from their callers in src/.
+// Replaces the NGUI package's controls and event plumbing (input, button, checkbox, slider, listener, button message, camera, cursor, draggable panel, grid), from their callers in src/.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -71,6 +71,14 @@ public class UIEventListener : MonoBehaviour
 		UIEventListener l = go.GetComponent<UIEventListener>();
 		return l != null ? l : go.AddComponent<UIEventListener>();
 	}
+}
+
+// NGUI's button message: a click sends functionName the clicked object; as the project's own copy GameButtonTwo
+// does, to the object named Anchor, where the handles live.
+public class UIButtonMessage : MonoBehaviour
+{
+	public string functionName;
+	void OnClick() { GameObject.Find("Anchor").SendMessage(functionName, gameObject, SendMessageOptions.DontRequireReceiver); }
 }
 
 [RequireComponent(typeof(Camera))]
