@@ -203,19 +203,16 @@ public class ActivityTests
 	public void LoginRewardBoxesCountDownAndOnlyAReadyBoxIsClaimed()
 	{
 		Game.EnterGame("J39-loginreward");
-		Game.Run("send ANCHOR OpenLoginWindowQuest", "wait 1.5");
+		Game.Run("click ANCHOR/MainPanel(Clone)/M_TopLeft/LoginRewardsBtn", "wait 1.5");
 		const string Boxes = "ANCHOR/LoginRewardsPanel(Clone)/BoxList/";
 		Assert.Equal("点击领取", Game.Text(Boxes + "0/str"));
 		Assert.Equal("距离下次: 00:59:59", Game.Text(Boxes + "1/str"));
 		Assert.Equal("距离下次: [ffe600]1[-]天[ffe600]1[-]小时", Game.Text(Boxes + "2/str"));
-		LoginRewardsHandle handle = Game.Handle<LoginRewardsHandle>();
-		handle.LoginAwardGetAwardReq(Game.Find(Boxes + "1"));   // what the box's button does: not ready, nothing is sent
-		handle.LoginAwardGetAwardReq(Game.Find(Boxes + "0"));
-		Game.Run("send ANCHOR OpenLoginWindowQuest", "wait 1.5");
+		Game.Run("click " + Boxes + "1", "click " + Boxes + "0");   // box 1 is not ready: nothing is sent for it
+		Game.Run("click ANCHOR/MainPanel(Clone)/M_TopLeft/LoginRewardsBtn", "wait 1.5");
 		Assert.Equal(new[] { "00-00" }, Game.Sent(37, 2));   // its declared length fits, so the next request stays whole
 		Assert.Equal(2, Game.Sent(37, 1).Length);
-		handle.LoginAwardGetAwardReq(Game.Find(Boxes + "0"));
-		Game.Run("wait 1.5");
+		Game.Run("click " + Boxes + "0", "wait 1.5");
 		Assert.StartsWith("距离下次: 23:59:5", Game.Text(Boxes + "0/str"));
 	}
 
