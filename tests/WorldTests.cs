@@ -126,6 +126,23 @@ public class WorldTests
 	}
 
 	[Fact]
+	public void DontAskAgainIsTickedByItsCheckboxAndThePayMaintenanceAndBackToLoginPromptsShow()
+	{
+		Game.EnterGame("J07-prompt");
+		const string Buy = "click ANCHOR/BeginPanel(Clone)/RightPanel/HeroRoadPanel/Btn";
+		Game.Run("send ANCHOR SendGetBeginInfo", "wait 1", Buy, "click ANCHOR/ChooseTipPanel2(Clone)/CheckBox", "click ANCHOR/ChooseTipPanel2(Clone)/ChooseTipPanel_yes_btn", "wait 1");
+		Assert.NotNull(Game.Find("ANCHOR/ChosePayPanel(Clone)"));
+		Game.Run(Buy, "wait 1");   // not asked again
+		Assert.Null(Game.Find("ANCHOR/ChooseTipPanel2(Clone)"));
+		Assert.Equal(2, Game.Sent(48, 1).Length);
+		Game.Run("click ANCHOR/MainPanel(Clone)/M_TopRight/AchieveBtn", "wait 1");
+		Assert.Equal("服务器维护中", Game.Text("PromptPanel/Label"));
+		Game.Run("click ANCHOR/MainPanel(Clone)/M_TopLeft/LoginRewardsBtn", "wait 1");
+		Assert.Equal("Your account has logged in elsewhere", Game.Text("PromptPanel/Label"));
+		Assert.NotNull(Game.Find("ANCHOR/LoginPanel"));
+	}
+
+	[Fact]
 	public void UpdateNoticeOfTypeOneShowsAtLoginAndOkClosesIt()
 	{
 		Game.Start(System.IO.File.ReadAllText(System.IO.Path.Combine(Game.Root, "example", "jobs", "J08-announce.script")));
