@@ -93,6 +93,15 @@ public class ItemsTests
 	}
 
 	[Fact]
+	public void StrengthenWindowOpensWithSlotZeroEmpty()
+	{
+		Game.EnterGame("on game 16 29\nsend 16 29 short:1 int:1003 short:2 short:0 short:1 short:0 int:0 int:0 int:0 int:0 int:0 short:0 int:0 short:0");
+		Game.Run("click ANCHOR/MainPanel(Clone)/M_BottomRight/MainPanel_btn_4", "wait 1");
+		Assert.False(Game.Handle<UIGameStrengthenHandle>().m_openWindow);	// the open ran to its end
+		Assert.Equal("[ffffff]Equip 1003", Game.Text(Str + "EquipPanel/Equip/2/Label"));
+	}
+
+	[Fact]
 	public void GemsGoToTheFirstEmptyHoleConvertAndComposeWithAtLeastTwo()
 	{
 		OpenStrengthen();
