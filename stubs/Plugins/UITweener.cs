@@ -93,10 +93,10 @@ public class TweenScale : UITweener
 
 public class TweenRotation : UITweener
 {
-	// Euler angles, turned through in a straight line (so 0 to 360 is a full turn).
+	// Euler angles, turned through as NGUI 2 does: a Slerp of their rotations (the shorter way round).
 	public Vector3 from, to;
 	void Awake() { if (from == Vector3.zero && to == Vector3.zero) from = to = transform.localEulerAngles; }
-	protected override void OnUpdate(float f, bool isFinished) { transform.localEulerAngles = from * (1f - f) + to * f; }
+	protected override void OnUpdate(float f, bool isFinished) { transform.localRotation = Quaternion.Slerp(Quaternion.Euler(from), Quaternion.Euler(to), f); }
 }
 
 // The alpha of the object's panel, or else of its widget.
