@@ -142,6 +142,18 @@ public class MoneyTests
 	}
 
 	[Fact]
+	public void AVipDrawOfAPartnerShowsItsCardUntilClickedOn()
+	{
+		Game.EnterGame("J18-draw");
+		Game.Run("send ANCHOR OpenDrawUI", "wait 1", "click " + Draw + "ZhaoHuan05/DrawBtn", "wait 3");
+		Assert.Equal("Partner 1070002", Game.Text(Draw + "Hero/KaPai/Name"));
+		Game.Run("click " + Draw + "Hero/Click", "wait 1");
+		Assert.Equal("已拥有此英雄，2星卡牌转化为灵魂石5个", Game.Text(Draw + "Hero/NotNewPartner/Des"));
+		Game.Run("click " + Draw + "Hero/Click", "wait 1");
+		Assert.Equal("Soul Stone", Game.Text(Draw + "ShowItem/ItemsList/DrawItem(Clone)/Name"));
+	}
+
+	[Fact]
 	public void ARefusedDrawShowsTheCueAndANewCountdownReplacesTheRunningOne()
 	{
 		Game.EnterGame("J18-draw");
