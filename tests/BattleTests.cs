@@ -105,7 +105,7 @@ public class BattleTests
 	}
 
 	[Fact]
-	public void SkillWindowUpgradesTakesOffDragsAndLearnsMovesWithinItsExperience()
+	public void SkillWindowUpgradesTakesOffDragsAndLearnsMovesWithinItsExperienceAndANewFormShows()
 	{
 		const string Win = "ANCHOR/SkillPanelNew(Clone)/", Bar = Win + "SkillOrder/";
 		Game.EnterGame("J23-skills");
@@ -133,6 +133,9 @@ public class BattleTests
 		Game.Run("click " + Win + "Understand/Button", "wait 2");
 		Assert.Equal("00-9A-1D-E9", Game.Sent(21, 0)[0]);
 		Assert.Equal("skill_10100201", Game.Find(Win + "Arts_skill1(Clone)/Arts2").GetComponent<UISprite>().spriteName);
+		Assert.NotNull(Game.Find(Win + "LearnEffect/effect_40020(Clone)"));
+		Game.Push("send 21 4 int:102", 0.5f);
+		Assert.Equal("Form 102", Game.Text("ANCHOR/NewSkillTipPanel(Clone)/name"));
 	}
 
 	[Fact]
