@@ -66,6 +66,18 @@ public class ItemsTests
 		Assert.Equal("玩家等级不够", Game.Text(Tip));
 	}
 
+	[Fact]
+	public void TheDanGiftBoxAndNianTipsConfirmTheirCombines()
+	{
+		Game.EnterGame("on game 15 0\nsend 15 5 short:3 int:3 int:50001 byte:2 short:1 byte:2 int:0 string:Dan int:4 int:70001 byte:2 short:1 byte:3 int:0 string:Box int:5 int:50055 byte:2 short:1 byte:4 int:0 string:Nian");
+		Game.Run("send ANCHOR Main_BagBt_Event", "wait 1");
+		string[] tips = { "PartnerDan", "GangMake", "NianBox" };
+		for (int i = 0; i < 3; i++)
+			Game.Run("click BagPage0/Item" + (i + 1), "click " + Bag + "Bag/Button/BtnUse", "click " + Bag + tips[i] + "(Clone)/MakeButton", "wait 0.5");
+		Assert.Single(Game.Sent(24, 10));
+		Assert.Equal(new[] { "00-00-EA-61", "00-00-C3-8A" }, Game.Sent(15, 12));
+	}
+
 	static void OpenStrengthen()
 	{
 		Game.EnterGame("J13-strengthen");
