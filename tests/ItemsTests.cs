@@ -66,6 +66,18 @@ public class ItemsTests
 		Assert.Equal("玩家等级不够", Game.Text(Tip));
 	}
 
+	[Fact]
+	public void TheDanGiftBoxAndNianTipsConfirmTheirCombines()
+	{
+		Game.EnterGame("on game 15 0\nsend 15 5 short:3 int:3 int:50001 byte:2 short:1 byte:2 int:0 string:Dan int:4 int:70001 byte:2 short:1 byte:3 int:0 string:Box int:5 int:50055 byte:2 short:1 byte:4 int:0 string:Nian");
+		Game.Run("send ANCHOR Main_BagBt_Event", "wait 1");
+		string[] tips = { "PartnerDan", "GangMake", "NianBox" };
+		for (int i = 0; i < 3; i++)
+			Game.Run("click BagPage0/Item" + (i + 1), "click " + Bag + "Bag/Button/BtnUse", "click " + Bag + tips[i] + "(Clone)/MakeButton", "wait 0.5");
+		Assert.Single(Game.Sent(24, 10));
+		Assert.Equal(new[] { "00-00-EA-61", "00-00-C3-8A" }, Game.Sent(15, 12));
+	}
+
 	static void OpenStrengthen()
 	{
 		Game.EnterGame("J13-strengthen");
@@ -90,6 +102,15 @@ public class ItemsTests
 		Assert.Equal("[32b432]Equip 1001+1", Game.Text(Str + "EquipPanel/Equip/0/Label"));
 		Assert.Equal("[ff0000]1/2", Game.Text(S + "Refine/LabelVale/IngotDemand"));
 		Assert.Equal("btn_02", Sprite(S + "Refine/RefineButton/Background"));
+	}
+
+	[Fact]
+	public void StrengthenWindowOpensWithSlotZeroEmpty()
+	{
+		Game.EnterGame("on game 16 29\nsend 16 29 short:1 int:1003 short:2 short:0 short:1 short:0 int:0 int:0 int:0 int:0 int:0 short:0 int:0 short:0");
+		Game.Run("click ANCHOR/MainPanel(Clone)/M_BottomRight/MainPanel_btn_4", "wait 1");
+		Assert.False(Game.Handle<UIGameStrengthenHandle>().m_openWindow);	// the open ran to its end
+		Assert.Equal("[ffffff]Equip 1003", Game.Text(Str + "EquipPanel/Equip/2/Label"));
 	}
 
 	[Fact]
