@@ -30,7 +30,7 @@ static class Game
 		GameServer.Start(start.Concat(extraScript.Split('\n')), 4321, 7777);
 		LoginSocket.m_szIp = "127.0.0.1";
 		new GameObject("Main").AddComponent<Main>();
-		Player.Wait(0.2f);
+		Player.Wait(1f);
 	}
 
 	/// <summary>Ends the previous program as a process exit would: its sockets close through the program's own
