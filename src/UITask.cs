@@ -2041,11 +2041,11 @@ public class UITask : MonoBehaviour {
                 return;
             }
         }
-        // Index 10 is the "level too low for main quest" button. It opens the daily panel and then
-        // also falls through to route to taskList[9].
+        // Index 10 is the "level too low for main quest" button. It only opens the daily panel.
         if (index == 10)
         {
             MainScript.GetAnchor.GetComponent<UIGameMainInterfaceHandle>().Main_DayBt_Event(0);
+            return;
         }
 
         MainScript.GetAnchor.GetComponent<GameRoleInfoHandle>().m_bTaskRoute = true;
