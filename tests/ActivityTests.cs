@@ -149,7 +149,7 @@ public class ActivityTests
 	}
 
 	[Fact]
-	public void ShipWindowOpensFromTheDailyWindowTakesAnOfferingRunsAndFinishesWithDiamonds()
+	public void ShipWindowOpensFromTheDailyWindowTakesAnOfferingShowsTheDiceRunsAndFinishesWithDiamonds()
 	{
 		OpenShip();
 		Assert.Equal("00-00-01-F5", Game.Sent(35, 1)[0]);
@@ -162,7 +162,9 @@ public class ActivityTests
 		Game.Run("send ANCHOR ShipCarrySecrificeHandler", "wait 0.5");
 		Assert.Equal("您已经祭拜过河神 ! ", Game.Text("ANCHOR/PromptPanel(Clone)/PromptPanel/Label"));
 		Assert.Single(Game.Sent(35, 2));
-		Game.Run("send ANCHOR CloseShipCarrySecrificeHandler", "send ANCHOR ShipCarryStartHandler", "wait 2");
+		Game.Run("send ANCHOR CloseShipCarrySecrificeHandler", "send ANCHOR OpenShipCarryRateHandler", "wait 0.2");
+		Assert.Equal("2000", Game.Text(Ship + "ShipCarryPanel_tip2(Clone)/ShipCarryPanel_tip_label_exp"));	// the dice view
+		Game.Run("send ANCHOR ShipCarryStartHandler", "wait 2");
 		Assert.StartsWith("剩余时间 09:5", Game.Text(Ship + "ShipCarryPanel_time"));
 		Assert.Equal("马上完成", Game.Text(Ship + "ShipCarryPanel_btn03/Label"));
 		Game.Run("send ANCHOR ShipCarryFinshing", "wait 0.5");
