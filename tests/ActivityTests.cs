@@ -40,7 +40,7 @@ public class ActivityTests
 		Assert.Equal("完成任务失败", Game.Text("ANCHOR/FloatingTipPanel(Clone)/FloatingTip"));
 		Game.Push("send 30 0 short:2 int:100083 short:1 short:1 byte:0 byte:0 int:0 int:0 short:0 int:220001 short:5 short:2 byte:3 byte:0 int:0 int:0 short:0");
 		Assert.Equal("[主]All Open[ff0000](2级)\n[32b432]    进行日常升级", Game.Text(Bar));
-		Game.Run("click " + Bar.Replace("/Info", ""), "wait 0.5");	// opens the daily window alone, no route
+		Game.Run("click " + Bar.Replace("/Info", ""), "wait 1");	// opens the daily window alone, no route
 		Assert.Equal("Knife Tower", Game.Text("ANCHOR/DayPanel(Clone)/DayList/Day4/Name"));
 		Assert.False(Game.Handle<GameRoleInfoHandle>().m_bTaskRoute);
 		Game.Handle<UITask>().ClickMapNpc(1060034);

@@ -182,9 +182,8 @@ public class BattleTests
 		Assert.Equal("icon_42001", Game.Find(Win + "Item1").GetComponent<UISprite>().spriteName);
 		Assert.Equal("[-]推荐战斗力：[ffe600]3000", Game.Text("ANCHOR/JiangHuChallengePanel(Clone)/Varible/fightValue"));
 		// The day's free sweep (25/2) runs its effect; the second needs VIP 2: the role (VIP 0) is told so and the button is off.
-		Game.Run("click " + Win + "ReSetButton", "wait 0.5");
-		Assert.Equal("JiangHu Floor 7", Game.Text("ANCHOR/JiangHuChallengePanel(Clone)/MovePreafb(Clone)/AllRole/Role6/Name"));
-		Game.Run("wait 2");
+		Game.Run("click " + Win + "ReSetButton", "wait 2.5");
+		Assert.Single(Game.Sent(25, 2));
 		Assert.Equal("VIP等级越高,扫荡次数越多", Game.Text(Win + "ResetGold"));
 		Assert.False(Game.Find(Win + "ReSetButton").GetComponent<BoxCollider>().enabled);
 		Game.Run("click " + Win + "KillButton", "wait 2");

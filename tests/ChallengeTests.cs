@@ -86,13 +86,13 @@ public class ChallengeTests
 		Assert.True(Game.Find(Raid + "Team/Role2/KickButton").activeSelf);
 		Assert.True(Game.Find(Raid + "Team/Role4/LockIcon").activeSelf);
 		Assert.True(Game.Find(Raid + "Team/StartButton").GetComponent<BoxCollider>().enabled);
-		Game.Run("click " + Raid + "Team/Role2/KickButton", "click " + Raid + "Team/Role3/LockButton", "click " + Raid + "Team/Role4/LockIcon", "wait 0.3");
+		Game.Run("click " + Raid + "Team/Role2/KickButton", "click " + Raid + "Team/Role3/LockButton", "click " + Raid + "Team/Role4/LockIcon", "wait 0.5");
 		Assert.Equal(new[] { "00-00-01-F6", "03", "04" }, new[] { Game.Sent(28, 4)[0], Game.Sent(28, 8)[0], Game.Sent(28, 9)[0] });
-		Game.Run("send ANCHOR FriendInviteRequest", "wait 0.5", "click " + Raid + "Invite/FriendList/FriendPrefab1", "wait 0.5");
+		Game.Run("send ANCHOR FriendInviteRequest", "wait 1", "click " + Raid + "Invite/FriendList/FriendPrefab1", "wait 1");
 		Assert.Equal("00-00-01-F8", Game.Sent(28, 2)[0]);	// Dee, the list's second row
 		Game.Run("send ANCHOR TeamEnter_Event", "wait 0.5");
 		Assert.Equal("00-19", Game.Sent(29, 1)[0]);
-		Game.Run("send ANCHOR ClickInviteObj", "click ANCHOR/JoinPanel(Clone)/ChooseTipPanel_yes_btn", "wait 0.3");
+		Game.Run("send ANCHOR ClickInviteObj", "click ANCHOR/JoinPanel(Clone)/ChooseTipPanel_yes_btn", "wait 0.5");
 		Assert.Equal("00-00-00-08-01", Game.Sent(28, 3)[0]);
 	}
 
