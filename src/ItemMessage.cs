@@ -144,9 +144,10 @@ public class ItemMessage
                 m_bagInfoNode.sItemNum = (short)m_bagInfoNode.itemArr.Count;
             }
         }
-        ReceiveTest.LockMsgMethod(ReceiveState.NewItem);
-        // 1 marks an add for the consumer of m_msgType; 2 marks a delete.
+        // 1 marks an add for the consumer of m_msgType; 2 marks a delete. It is queued before the
+        // state, which the main thread may dispatch at once.
         m_msgType.Enqueue(1);
+        ReceiveTest.LockMsgMethod(ReceiveState.NewItem);
         Debug.Log("来了新道具   浮动字显示！");
 
     }
@@ -211,8 +212,8 @@ public class ItemMessage
         // Reset after use so a later read that fails early cannot replay these positions.
         m_deleteItemNode.sArrLen = 0;
         m_deleteItemNode.posList.Clear();
-        ReceiveTest.LockMsgMethod(ReceiveState.NewItem);
         m_msgType.Enqueue(2);
+        ReceiveTest.LockMsgMethod(ReceiveState.NewItem);
     }
 	/// <summary>
 	/// 更新货币
