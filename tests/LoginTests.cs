@@ -7,6 +7,9 @@ public class LoginTests
 {
 	static string Hex(string s) { return System.BitConverter.ToString(Encoding.UTF8.GetBytes(s)); }
 
+	// Frames that take real time, as a player's do, so a packet can arrive within one.
+	static System.Collections.IEnumerator RealTimeFrames() { while (true) { System.Threading.Thread.Sleep(20); yield return null; } }
+
 	[Fact]
 	public void StartShowsLoginPanelWithRememberedAccountAndLoadsTables()
 	{
@@ -43,7 +46,9 @@ on connect game
 send 10 4 short:1", alone: true);
 		Game.LogIn("bob", "9");
 		Assert.False(LoginSocket.m_bThreadFlag);
-		Game.Run("click ANCHOR/LoginPanel/ChooseServer/AllChooseGameServer/ChooseGameServer(Clone)", "wait 2");
+		Game.Run("click ANCHOR/LoginPanel/ChooseServer/AllChooseGameServer/ChooseGameServer(Clone)");
+		Game.Handle<GameLoginHandle>().StartCoroutine(RealTimeFrames());
+		Game.Run("wait 2");
 		Assert.Equal("00-00-00-00-00-00-00-08-00-03-62-6F-62-00-00-00-01-00-03-00-00-03-09-01-04-00", Game.Sent(10, 4)[0]);
 		Assert.Single(Game.Sent(13, 1));
 	}
