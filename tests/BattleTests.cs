@@ -190,6 +190,8 @@ public class BattleTests
 		Assert.Single(Game.Sent(25, 2));
 		Assert.Equal("VIP等级越高,扫荡次数越多", Game.Text(Win + "ResetGold"));
 		Assert.False(Game.Find(Win + "ReSetButton").GetComponent<BoxCollider>().enabled);
+		Game.Run("click " + Win + "ReSetButton");   // a disabled collider takes no click: no paid sweep is offered
+		Assert.Null(Game.Find("ANCHOR/ChooseTipPanel2(Clone)"));
 		Game.Run("click " + Win + "KillButton", "wait 2");
 		Assert.Equal("00-10-0D-62", Game.Sent(25, 5)[0]);
 		Assert.Equal("00-1E", Game.Sent(29, 1)[0]);
