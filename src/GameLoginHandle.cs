@@ -224,6 +224,7 @@ public class GameLoginHandle : MonoBehaviour {
 
 			//整理服务器大区
 			Transform firstArea = _transformChooseServer.FindChild ("AllArea/Area1");
+			firstArea.FindChild("Label").GetComponent<UILabel>().text = m_AreaList[0];
 			if(k>1)
 			{
 				for(int i=1; i<m_AreaList.Count; i ++)
@@ -237,10 +238,6 @@ public class GameLoginHandle : MonoBehaviour {
 					
 					
 				}
-			}
-			else
-			{
-				firstArea.FindChild("Label").GetComponent<UILabel>().text = m_CGameServers.m_CGameServerList[0].m_sGameServerArea;
 			}
 			
 			ClickArea (0);
@@ -990,6 +987,10 @@ public class GameLoginHandle : MonoBehaviour {
                 MainScript.GetInstance.ReStartAgainLogin();
                 break;
             case ReceiveState.Login_LogoffNotification:
+                if (m_GameSocket.m_loginMessage.m_CLogoffNotification.m_sLoginNotReturn == 1)
+                    ReLoginEvent();
+                else
+                    m_GameSocket.Close();
                 break;
             case ReceiveState.Login_VersionVerification:
                 ReturnVersionVerification();
@@ -1231,6 +1232,7 @@ public class GameLoginHandle : MonoBehaviour {
 	
 	private void ReConnectionEvent()
 	{
+		Destroy(MainScript.GetAnchor.transform.FindChild("LoginBreakLinePanel(Clone)").gameObject);
 		StartCoroutine(MainScript.GetInstance.LoginBreakLine());
 		MainScript.GetInstance.ClearAllScene();
 	}

@@ -172,7 +172,7 @@ public class GameRoleInfoHandle : MonoBehaviour
                 int nWeaponID = node.nWeaponID;
                 GameObject playerMine = MainScript.GetAnchor.GetComponent<GameRoleInfoHandle>().play.gameObject;
                 GameObject obj = playerMine.transform.FindChild("Role").gameObject;
-                MainScript.GetAnchor.GetComponent<GameRoleInfoHandle>().LoadNewWeapon(obj, nWeaponID);
+                MainScript.GetAnchor.GetComponent<GameRoleInfoHandle>().LoadNewWeapon(obj, nWeaponID, job);
             }
         }
         if (PlayerMine == null)
@@ -446,7 +446,7 @@ public class GameRoleInfoHandle : MonoBehaviour
         }
     }
 
-    public void LoadNewWeapon(GameObject parent, int weaponId)
+    public void LoadNewWeapon(GameObject parent, int weaponId, int job)
     {
         if (weaponId == 0)
         {
@@ -460,11 +460,11 @@ public class GameRoleInfoHandle : MonoBehaviour
         }
         BaseRefineTemplate baseRefineTemplate = MainScript.GetDataBase.refine[weaponId];
         string path = "Weapon/" + baseRefineTemplate.m_strModel;
-        // Expects at least one child on the back socket, because GetChild(0) throws on an empty
+        // Expects at least one child on the job's back socket, because GetChild(0) throws on an empty
         // socket. Only m_strModel is loaded; a second model part is not used here.
-        GameObject obj = parent.transform.FindChild(m_weaponBackSocket).GetChild(0).gameObject;
+        GameObject obj = parent.transform.FindChild(backsocket[job - 1]).GetChild(0).gameObject;
         LoadResources.DestoryObject(obj);
-        GameObject resourceObject = (GameObject)LoadResources.GetResourceObject(path, parent.transform.FindChild(m_weaponBackSocket), Vector3.zero, Vector3.one, Vector3.zero);
+        GameObject resourceObject = (GameObject)LoadResources.GetResourceObject(path, parent.transform.FindChild(backsocket[job - 1]), Vector3.zero, Vector3.one, Vector3.zero);
     }
 
     public IEnumerator LoadNpc()

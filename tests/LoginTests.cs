@@ -29,6 +29,7 @@ send 10 2 short:2 int:1 string:""North 1"" string:North string:127.0.0.1 int:777
 		Game.LogIn("carol", "42");
 		Assert.Contains(Hex("carol"), Game.Sent(10, 20)[0]);
 		Assert.Equal("North 1", Game.Text("ANCHOR/LoginPanel/ChooseServer/AllChooseGameServer/ChooseGameServer(Clone)/ServerName"));
+		Assert.Equal("North", Game.Text("ANCHOR/LoginPanel/ChooseServer/AllArea/Area1/Label"));
 		Assert.Equal("South", Game.Text("ANCHOR/LoginPanel/ChooseServer/AllArea/Area1(Clone)/Label"));
 		Game.Run("click ANCHOR/LoginPanel/ChooseServer/AllArea/Area1(Clone)", "wait 0.1");
 		Assert.Equal("South 1", Game.Text("ANCHOR/LoginPanel/ChooseServer/AllChooseGameServer/ChooseGameServer(Clone)/ServerName"));

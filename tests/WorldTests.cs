@@ -71,6 +71,7 @@ public class WorldTests
 		Assert.Equal("6200", Game.Text("ANCHOR/MainPanel(Clone)/M_TopLeft/money/MainPanel_money_Label"));
 		Assert.Equal("体魄: [ffe600]12[-]", Game.Text(Role + "RoleProperty/ValuePanel/Label1"));
 		Assert.Equal("20/100", Game.Text(Role + "RoleAction/ExpBar/Label"));
+		Assert.Equal("weapon10009(Clone)", Game.Find("Scene/Logic/Player/501Hero/Role/Bip01/Bip01 Pelvis/SK_Back").transform.Cast<Transform>().Single().name);
 		Game.Run("click " + Role + "RoleBackground/CloseButton", "send ANCHOR Role_Event", "wait 1");
 		Assert.Equal("60/200", Game.Text(Role + "RoleAction/ExpBar/Label"));
 		Assert.Equal("equip_1001", Game.Find(Role + "RoleAction/EquipButton0/Background").GetComponent<UISprite>().spriteName);
@@ -163,19 +164,23 @@ public class WorldTests
 	}
 
 	[Fact]
-	public void ClosedConnectionOpensTheReconnectWindowWhoseButtonsReconnectOrLogOff()
+	public void ClosedConnectionOpensTheReconnectWindowWhoseButtonsReconnectOrLogOffAndTheLogOffNoticeClosesOrLogsOff()
 	{
 		Game.EnterGame("J09-reconnect");
 		Game.Run("send ANCHOR Role_Event", "wait 2", "click ANCHOR/LoginBreakLinePanel(Clone)/ReConnectButton", "wait 3");
 		Assert.Equal(2, Game.Sent(10, 20).Length);
 		Assert.Equal("00-00-00-00-00-00-27-11-00-05-61-6C-69-63-65-00-00-00-01-00-01-00-00-01-F5-01-04-00", Game.Sent(10, 4)[1]);
 		Assert.Equal(2, Game.Sent(13, 1).Length);
+		Assert.Null(Game.Find("ANCHOR/LoginBreakLinePanel(Clone)"));
+		Game.Push("send 10 7 short:0 int:6");
 		Game.Run("click ANCHOR/LoginBreakLinePanel(Clone)/ReLoginButton", "wait 1");
 		Assert.Null(Game.Handle<GameRoleInfoHandle>());
 		Assert.Equal("alice", Game.Find("ANCHOR/LoginPanel/Login_Register/Acc_Input").GetComponent<UIInput>().text);
 		Game.Run(System.IO.File.ReadAllLines(System.IO.Path.Combine(Game.Root, "example", "start.cmds")));
 		Assert.Equal(3, Game.Sent(10, 20).Length);
 		Assert.Equal("Hero", Game.Text("ANCHOR/MainPanel(Clone)/M_TopLeft/MainPanel_name_Label"));
+		Game.Push("send 10 7 short:1 int:6");
+		Assert.Null(Game.Handle<GameRoleInfoHandle>());
 	}
 
 	[Fact]
