@@ -189,6 +189,16 @@ public class BattleHandle : MonoBehaviour
     /// <param name="MonsterID"></param>
     public void SendHoleBattleRequest(int MonsterID, BattleComeFormType type)
     {
+        m_bStartBattle = true;
+        m_bBattleState = true;
+
+        m_BattleComeFormType = type;
+
+        Debug.Log("古洞奇遇    战斗的怪物是" + MonsterID);
+        m_GameSocket.m_SendCache.BeginWrite(m_GameSocket.GetByteLenght(1), (short)GAMEMESSAGE.GAMEMAINCMD.HOLE_ADVENTRUE, (short)GAMEMESSAGE.HOLE_ADVENTRUE.HOLE_BATTLE);
+        m_GameSocket.m_SendCache.WriteInt(MonsterID);
+        m_GameSocket.m_SendCache.EndWrite();
+        m_GameSocket.Send();
     }
 
     public void PartnerAuto(int auto)

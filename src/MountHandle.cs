@@ -1285,7 +1285,13 @@ public class MountHandle : MonoBehaviour {
     //从背包进入坐骑
     public IEnumerator BagIntoMount(int itemId)
     {
-        yield break;
+        if (trainStatus && somaStatus && horseStatus)
+        {
+            MountCheckEvent(2);
+            yield break;
+        }
+        yield return new WaitForSeconds(0.2f);
+        StartCoroutine(BagIntoMount(itemId));
     }
 
     //从背包进入坐骑菜单相马界面

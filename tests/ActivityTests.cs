@@ -205,6 +205,15 @@ public class ActivityTests
 	}
 
 	[Fact]
+	public void HoleAdventureLandingOnTheTrialSquareAsksForTheHoleBattle()
+	{
+		Game.EnterGame("J38-hole");
+		Game.Run("click ANCHOR/MainPanel(Clone)/M_TopRight/DailyOn10", "wait 0.5", "click ANCHOR/DayPanel(Clone)/DayList/Day10/EnterBt", "wait 1");
+		Game.Push("send 36 2 int:0 int:1 int:2 short:2 short:1 short:2 short:-1 short:-1 short:-1 short:-1 int:4 int:90 int:0 int:258 short:0 short:0", 6f);
+		Assert.Equal(new[] { "00-00-01-02" }, Game.Sent(36, 7));
+	}
+
+	[Fact]
 	public void LoginRewardBoxesCountDownAndOnlyAReadyBoxIsClaimed()
 	{
 		Game.EnterGame("J39-loginreward");

@@ -122,6 +122,16 @@ public class MoneyTests
 		Assert.Equal("Horse 1", Game.Text(Mount + "Horse/Name"));
 	}
 
+	[Fact]
+	public void AHorseLookUsedFromTheBagOpensTheMountWindowOnTheHorseTab()
+	{
+		Game.EnterGame("J17-mount");
+		Game.Push("send 15 5 short:1 int:4 int:70025 byte:2 short:1 byte:4 int:0 string:Look");
+		Game.Run("send ANCHOR Main_BagBt_Event", "wait 1", "click BagPage0/Item3", "click ANCHOR/BagPanel(Clone)/Bag/Button/BtnUse", "wait 1");
+		Assert.Equal(0f, Game.Find(Mount + "Horse").transform.localPosition.y);
+		Assert.Equal(2000f, Game.Find(Mount + "Train").transform.localPosition.y);
+	}
+
 	const string Draw = "ANCHOR/DrawPanel(Clone)/";
 
 	[Fact]
