@@ -726,11 +726,22 @@ public class TaskHandle : MonoBehaviour
     }
 
     /// <summary>
-    /// Type 0 adds a marker and type 1 removes one, going by the callers. The body is empty, so no
-    /// marker changes at present.
+    /// Type 0 adds the task's NPC and type 1 removes it; a task without an NPC (id 0) has none.
     /// </summary>
     public void AddAndDeleteNPC(QUESTSTATUS taskState, int NpcId ,int type)
     {
+        if (NpcId == 0)
+        {
+            return;
+        }
+        if (type == 0)
+        {
+            AddTaskNpc(taskState, NpcId);
+        }
+        else
+        {
+            DeleteTaskNpc(NpcId);
+        }
     }
 
     //添加任务目标NPC（主线接受，任务完成NPC）

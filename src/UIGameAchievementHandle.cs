@@ -1302,7 +1302,17 @@ public class UIGameAchievementHandle : MonoBehaviour
             // The sound only plays for an ID found in the achievement table.
             MainScript.GetAnchor.GetComponent<MusicManager>().PlayEffect("sound_50012", false);
             BaseAchievementTemplate tpAchieve = MainScript.GetDataBase.achieve[nAchieveID];
-            return;
+            if (IsSpecialWndOpen())
+            {
+                return;
+            }
+            ResetNewAchievePos();
+            GameObject obj = LoadResources.GetResourceObject("Windows/AchievePanel/" + ACHIEVE_NEW, MainScript.GetAnchor.transform);
+            obj.name = ACHIEVE_NEW;
+            obj.transform.FindChild("LabelTitle").GetComponent<UILabel>().text = tpAchieve.m_strName;
+            UISprite sp = obj.transform.FindChild("SpIcon").GetComponent<UISprite>();
+            sp.atlas = GetIconAtlas(tpAchieve.m_strIcon);
+            sp.spriteName = tpAchieve.m_strIcon;
         }
     }
     /// <summary>

@@ -50,6 +50,18 @@ public class ActivityTests
 	}
 
 	[Fact]
+	public void AHiddenNpcAppearsUnderSceneRootWhenItsQuestIsAcceptedAndGoesOnSubmit()
+	{
+		Game.EnterGame("J32-tasks");
+		Game.Push("send 30 0 short:1 int:100004 short:1 short:1 byte:0 byte:0 int:0 int:0 short:0");
+		Game.Push("send 30 3 short:0 int:100004 short:1 short:2 byte:0 byte:0 int:0 int:0");
+		GameObject npc = Game.Find("SceneRoot/1001003");
+		Assert.Equal(1001003, npc.GetComponent<Role>().id);
+		Game.Push("send 30 4 byte:0 int:100004 short:1");
+		Assert.False(npc.activeSelf);
+	}
+
+	[Fact]
 	public void DailyWindowOpensFromTheLimitedTimeButtonShowsTheListAndOpensABox()
 	{
 		Game.EnterGame("J33-daily");

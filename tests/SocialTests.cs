@@ -196,6 +196,17 @@ public class SocialTests
 	}
 
 	[Fact]
+	public void ANewAchievementShowsANoticeWithItsNameWhoseClickOpensTheWindow()
+	{
+		Game.EnterGame("J34-achievement");
+		Game.Push("send 27 2 int:2");
+		Assert.Equal("Level 10", Game.Text("ANCHOR/AchieveNew/LabelTitle"));
+		Assert.Equal("achieve_2", Game.Find("ANCHOR/AchieveNew/SpIcon").GetComponent<UISprite>().spriteName);
+		Game.Run("click ANCHOR/AchieveNew", "wait 1");
+		Assert.Equal("Level 10", Game.Text(Ach + "AchieveMoveRight/AchieveItem2/LabelTitle"));
+	}
+
+	[Fact]
 	public void RefusedEquipIsToldAndTheLastLevelCannotBeUpgraded()
 	{
 		Game.EnterGame("on game 27 1\nsend 27 1 short:2 int:11020 int:21001 short:0\non game 27 4\nsend 27 4 short:1 int:21001");
