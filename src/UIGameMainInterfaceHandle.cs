@@ -654,6 +654,9 @@ public class UIGameMainInterfaceHandle : MonoBehaviour
     //显示场景名称
     public void ShowSceneName()
     {
+        m_SceneWindow = LoadResources.GetResourceObject("Windows/TipPanel/SceneNamePanel", MainScript.GetAnchor.transform);
+        m_SceneWindow.transform.FindChild("Label").GetComponent<UILabel>().text = m_DataBase.scene[m_GameSocket.m_roleMessage.m_roleInfoNode.nScenceID].m_showname;
+        StartCoroutine(OutSceneName());
     }
     public IEnumerator OutSceneName()
     {
@@ -962,6 +965,14 @@ public class UIGameMainInterfaceHandle : MonoBehaviour
         if (m_MainWindow == null)
         {
             return;
+        }
+        if (bShow)
+        {
+            MainScript.GetAnchor.GetComponent<UIGamePromptHandle>().ShowPackTip();
+        }
+        else
+        {
+            MainScript.GetAnchor.GetComponent<UIGamePromptHandle>().ClosePackTip();
         }
     }
 

@@ -1,3 +1,5 @@
+using System;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -214,6 +216,19 @@ public class GuildTests
 		Assert.Equal("已领取", Game.Text(Road + "InfoPanel/HeroRoadItem0/Btn/Label"));
 		Game.Push("send 48 3 short:20 byte:1");
 		Assert.Equal("领取奖励", Game.Text(Road + "InfoPanel/HeroRoadItem1/Btn/Label"));
+	}
+
+	[Fact]
+	public void GiftButtonBlinksOnALaunchGiftNoticeAndStopsWhenNoGiftIsLeft()
+	{
+		Game.EnterGame("J47-heroroad");
+		UISprite gift = Game.Find("ANCHOR/MainPanel(Clone)/M_TopRight/MainPanel_Top_btn_5").GetComponent<UISprite>();
+		Func<int> looks = () => Enumerable.Range(0, 15).Select(i => { Game.Run("wait 0.02"); return gift.spriteName; }).Distinct().Count();
+		Game.Push("send 40 6");
+		Assert.Equal(2, looks());
+		Game.Run("send ANCHOR SendGetBeginInfo", "wait 1");
+		Assert.Equal(1, looks());
+		Assert.Equal("act_icn_01", gift.spriteName);
 	}
 
 	[Fact]

@@ -59,6 +59,16 @@ public class WorldTests
 		Assert.Equal("[00dfff]Hero[-]", Game.Text("Scene/Logic/Player/501Hero/HeadName(Clone)/name"));
 	}
 
+	[Fact]
+	public void SceneSwitchShowsTheNewScenesNameForTwoSeconds()
+	{
+		Game.EnterGame("J05-scene");
+		Game.Push("send 12 5 short:0 float:5 float:0 float:5 int:24");
+		Assert.Equal("Wolf Den", Game.Text("ANCHOR/SceneNamePanel(Clone)/Label"));
+		Game.Run("wait 2");
+		Assert.Null(Game.Find("ANCHOR/SceneNamePanel(Clone)"));
+	}
+
 	const string Role = "ANCHOR/RolePanel(Clone)/RoleItem/", Clothes = Role + "RoleClothes/Clothes/ClothesPanel/";
 
 	[Fact]
