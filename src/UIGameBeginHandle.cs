@@ -1868,7 +1868,7 @@ public class UIGameBeginHandle : MonoBehaviour
                 StartCoroutine(MainScript.GetAnchor.GetComponent<UIGameMainInterfaceHandle>().OpenFestivalActivity());
                 break;
             case ReceiveState.Is_Get_Reward:
-                MainScript.GetAnchor.GetComponent<CollectRewardHandle>().OpenCollectWindow(0);// 打开奖励领取
+                MainScript.GetAnchor.GetComponent<CollectRewardHandle>().OpenCollectWindow(CollectRewardHandle.ACTIVE_REWARD);// 打开奖励领取
                 break;
             case ReceiveState.SpringRewardPush:
                 break;

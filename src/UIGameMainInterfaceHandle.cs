@@ -687,6 +687,8 @@ public class UIGameMainInterfaceHandle : MonoBehaviour
                 MainScript.GetAnchor.GetComponent<UIGameWorldBossHandle>().WorldBoss_Close_Event();
                 UIGameRaidHandle raid = MainScript.GetAnchor.GetComponent<UIGameRaidHandle>();
                 if (raid.IsRiadMap()) StartCoroutine(raid.CreateBossPanel(roleInfo.nScenceID)); else if (raid.m_BossHeadWindow != null) raid.DeleteBossPanel();
+                UIBlackAndWhite blackAndWhite = MainScript.GetAnchor.GetComponent<UIBlackAndWhite>();
+                if (!blackAndWhite.IfInBlackAndWhiteMap(roleInfo.nScenceID)) blackAndWhite.CloseBlackAndWhite();
                 bool isTown = IsTown();
                 if (isTown)
                 {

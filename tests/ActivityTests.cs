@@ -62,6 +62,20 @@ public class ActivityTests
 	}
 
 	[Fact]
+	public void AGatheringQuestFillsItsBarBeforeItCompletes()
+	{
+		Game.EnterGame("J32-tasks");
+		Game.Push("send 30 0 short:1 int:100005 short:1 short:2 byte:0 byte:0 int:0 int:0 short:0");
+		Game.Run("click " + Bar.Replace("/Info", ""));
+		Game.Handle<UITask>().ClickMapNpc(1001004);   // the role reaches the gather point
+		Game.Run("wait 1");
+		Assert.NotNull(Game.Find("ANCHOR/CollectItemPanel(Clone)"));
+		Assert.Empty(Game.Sent(30, 8));
+		Game.Run("wait 2");
+		Assert.Equal("00-01-86-A5-00-0F-46-2C", Game.Sent(30, 8)[0]);
+	}
+
+	[Fact]
 	public void DailyWindowOpensFromTheLimitedTimeButtonShowsTheListAndOpensABox()
 	{
 		Game.EnterGame("J33-daily");
@@ -145,10 +159,11 @@ public class ActivityTests
 		Assert.Null(Game.Find(Head + "BOSSName"));
 		Game.Push("send 26 14", 0.5f);
 		Assert.Equal("[ff0000]年兽发怒了！[-]", Game.Text("ANCHOR/FloatingTipPanel(Clone)/FloatingTip"));
-		Game.Push("send 32 8");   // the blank bar starts full: this first collect ends at its first tick
-		Game.Push("send 32 8", 0.5f);
-		Assert.Equal("采集中。。。", Game.Text("ANCHOR/CollectItemPanel(Clone)/CollectItemPanel_Label"));
-		Game.Run("wait 6");
+		// the closing's 32/8 opened the reward's bar 2 s ago: it fills over 5 s, then asks for the reward (26/9) once
+		Assert.InRange(Game.Find("ANCHOR/CollectItemPanel(Clone)/CollectItemPanel_Bar").GetComponent<UIFilledSprite>().fillAmount, 0.3f, 0.5f);
+		Assert.Empty(Game.Sent(26, 9));
+		Game.Run("wait 4");
+		Assert.Single(Game.Sent(26, 9));
 		Assert.Null(Game.Find("ANCHOR/CollectItemPanel(Clone)"));
 	}
 

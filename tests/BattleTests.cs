@@ -167,10 +167,13 @@ public class BattleTests
 		Assert.False(Game.Find(Panel).transform.FindChild("B_ButtomRight").gameObject.activeSelf);
 		Game.Run("click " + Panel + "Result/Close", "wait 0.5");	// leaving the battle at once
 		Assert.False(BattleHandle.m_bBattleState);
-		Game.Run("click " + Arena + "BlackAndWhiteInfoPanel/ExitButton", "wait 1");
+		Game.Push("send 23 13 byte:0 int:150 int:250 int:9");   // the arena's end, still in it
+		Assert.Equal("胜利方:黑方", Game.Text(Arena + "BlackAndWhiteSettle/SettleLabel/WinLabel"));
+		Assert.Equal("250", Game.Text(Arena + "BlackAndWhiteSettle/SettleLabel/yinliang"));
+		Game.Run("click " + Arena + "BlackAndWhiteInfoPanel/ExitButton", "wait 3");   // leaving for the town
 		Assert.Single(Game.Sent(23, 6));
-		Assert.Equal("胜利方:白方", Game.Text(Arena + "BlackAndWhiteSettle/SettleLabel/WinLabel"));
-		Assert.Equal("300", Game.Text(Arena + "BlackAndWhiteSettle/SettleLabel/yinliang"));
+		Assert.Equal(1, MainScript.m_GameSocket.m_roleMessage.m_roleInfoNode.nScenceID);
+		Assert.Null(Game.Find("ANCHOR/MainPanel(Clone)/BlackAndWhitePanel(Clone)"));
 	}
 
 	[Fact]
