@@ -295,15 +295,17 @@ public class UISchoolLesson : MonoBehaviour {
     /// 清除光环提示
     /// </summary>
     public void ClearBuffEffect() {
-        GameObject sceneroot = GameObject.Find("SceneRoot");
+        Transform sceneroot = MainScript.GetAnchor.GetComponent<GameSceneHandle>().SceneRoot;
         if (sceneroot != null) {
-            int count = sceneroot.transform.childCount;
             List<Transform> m_list = new List<Transform>();
-            for (int i = 0; i < count; i++) {
-                Transform child = sceneroot.transform.GetChild(i);
-                if (child != null) {
-                    if (child.name.Contains(STR_EFFECT)) {
-                        m_list.Add(child);
+            foreach (Transform player in sceneroot) {
+                int count = player.childCount;
+                for (int i = 0; i < count; i++) {
+                    Transform child = player.GetChild(i);
+                    if (child != null) {
+                        if (child.name.Contains(STR_EFFECT)) {
+                            m_list.Add(child);
+                        }
                     }
                 }
             }

@@ -118,10 +118,13 @@ public class GuildTests
 		Assert.Single(Game.Sent(44, 0));
 		Assert.StartsWith(" 倒计时：[ffe600]02:0", Game.Text("ANCHOR/MainPanel(Clone)/WorldBossTopRight/SchoolLessonTime(Clone)/surtime"));
 		Assert.Equal("Lesson line 1", Game.Text("Scene/Logic/Player/role1001(Clone)/HeadName(Clone)/schoolLesson/Label"));
-		Assert.NotNull(Game.Handle<GameRoleInfoHandle>().PlayerMine.transform.Find("effect_16001(Clone)"));
+		Transform hero = Game.Handle<GameRoleInfoHandle>().PlayerMine.transform;
+		Game.Push("send 44 3 short:2 int:77 int:501", 3.5f);
+		Assert.Single(hero.Cast<Transform>().Where(t => t.name == "effect_16001(Clone)"));
 		Game.Push("send 44 4 byte:1", 0.5f);
 		Assert.Equal("采集失败", Game.Text("ANCHOR/FloatingTipPanel(Clone)/FloatingTip"));
 		Game.Push("send 44 6");
+		Assert.Null(hero.Find("effect_16001(Clone)"));
 		Assert.Null(Game.Find("ANCHOR/MainPanel(Clone)/WorldBossTopRight/SchoolLessonTime(Clone)"));
 		Assert.Null(Game.Find("Scene/Logic/Player/role1001(Clone)"));
 	}
