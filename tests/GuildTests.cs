@@ -120,7 +120,7 @@ public class GuildTests
 		Assert.Equal("Lesson line 1", Game.Text("Scene/Logic/Player/role1001(Clone)/HeadName(Clone)/schoolLesson/Label"));
 		Transform hero = Game.Handle<GameRoleInfoHandle>().PlayerMine.transform;
 		Game.Push("send 44 3 short:2 int:77 int:501", 3.5f);
-		Assert.Single(hero.Cast<Transform>().Where(t => t.name == "effect_16001(Clone)"));
+		Assert.Single(hero.Cast<Transform>(), t => t.name == "effect_16001(Clone)");
 		Game.Push("send 44 4 byte:1", 0.5f);
 		Assert.Equal("采集失败", Game.Text("ANCHOR/FloatingTipPanel(Clone)/FloatingTip"));
 		Game.Push("send 44 6");
