@@ -287,6 +287,12 @@ public class BattleHandle : MonoBehaviour
             return;
         }
 
+        if (MainScript.m_GameSocket.m_battleMessage.m_BattleRequestNode.m_nRivalID == 0)
+        {
+            Debug.LogError("挑战失败");
+            return;
+        }
+
         m_bBattleState = true;
         m_bStartBattle = true;
         BattleEndFlag = false;
