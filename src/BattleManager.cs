@@ -179,9 +179,9 @@ public class BattleManager : MonoBehaviour
 			if(_leftId == node.m_nBattleID)
 			{
 				_leftHp = bi.m_nAtkHp;
-				// The attacker's own HP comes from the server each attack, but the target's HP is
-				// only predicted here and never stored back, so hp is always measured from the
-				// value set in LoadAllPlayer.
+				// The attacker's own HP comes from the server each attack, while the target's HP is
+				// only predicted here; the hit's damage numbers lower it through SetHpSprite, so the
+				// next hit is measured from the reduced value.
 				hp = _rightHp - bi.m_nHamage;
 			}
 			else if(_rightId == node.m_nBattleID)
@@ -364,8 +364,11 @@ public class BattleManager : MonoBehaviour
 			BaseClothesTemplate m1 = MainScript.GetDataBase.clothes[node1.nClothID];
 			player1 = LoadPlayer(m1.m_model, m1.m_bip, node.m_nMoveID, LeftPlayer, LeftPlayerMove);
 			LeftPlayer.SetPlayer(player1);
-			LoadWeapon(node1.nWeaponID, player1.transform);
-			player1.SetWeaponRender();
+			if (player1 != null)
+			{
+				LoadWeapon(node1.nWeaponID, player1.transform);
+				player1.SetWeaponRender();
+			}
 		}
 		BattlePlayer player2 = null;
 		// Rival type 1 is a monster with no weapon; type 2 is a clothed role with a weapon. Any
@@ -418,6 +421,8 @@ public class BattleManager : MonoBehaviour
 			if (_partners.ContainsKey(p))
 				continue;
 			BattlePlayer seckill = LoadPartner(p, ps.m_strModel, ps.m_strBip, skillids[0]);
+			if (seckill == null)
+				continue;
 			_partners.Add(p, seckill);
 			seckill.SetWeaponRender();
 		}
@@ -443,6 +448,8 @@ public class BattleManager : MonoBehaviour
 			if (_partners.ContainsKey(p))
 				continue;
 			BattlePlayer seckill = LoadPartner(p, ps.m_strModel, ps.m_strBip, skillids[0]);
+			if (seckill == null)
+				continue;
 			_partners.Add(p, seckill);
 			seckill.SetWeaponRender();
 		}
@@ -520,7 +527,10 @@ public class BattleManager : MonoBehaviour
 		bplayer.gameObject.SetActive(false);
 
 		if (!MainScript.GetDataBase.skill.ContainsKey(skillid))
+		{
+			Destroy(newobj);
 			return null;
+		}
             
         bplayer.SetShadowHigh(ShadowHigh);
 
