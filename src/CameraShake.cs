@@ -29,9 +29,10 @@ public class CameraShake : MonoBehaviour {
 	
 	public void Shake(float time,float interval,float amplitude){
 		
-		// The rest position is re-read here, so a call during a shake takes the jittered spot as
-		// its base.
-		_origPos = _trans.localPosition;
+		// The rest position is re-read only when no shake is running, so a call during a shake
+		// keeps the earlier base.
+		if(_count >= _total)
+			_origPos = _trans.localPosition;
 		
 		_interval = interval;
 		if(_interval <= 0)
