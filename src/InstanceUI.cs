@@ -273,8 +273,9 @@ public class InstanceUI : MonoBehaviour
 			BaseMonsterTemplate monster = MainScript.GetDataBase.monster [_monsterid [nMonsterId]];
 			GameObject goIcon		= goMonster.transform.FindChild("GameObject/"+ (i+1)+"/Icon").gameObject;
 		
-			// Handlers are added each time a frame is refilled, so one icon can collect several
-			// click handlers.
+			// The handler is removed before being added, so a refilled frame keeps a single click
+			// handler per icon.
+			UIEventListener.Get(goIcon).onClick -= _onClickMonster;
 			UIEventListener.Get(goIcon).onClick += _onClickMonster; 
 			UISprite spriteIcon = goIcon.GetComponent<UISprite>();
 			
