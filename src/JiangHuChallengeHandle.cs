@@ -832,9 +832,9 @@ public class JiangHuChallengeHandle : MonoBehaviour
         m_JhEffectWindow = null;
         Move.SetActive(true);
      
-        // After the effect, the seven slots are refilled starting from m_nJiangHuChallengeIndex,
+        // After the effect, the seven slots are refilled starting from the slot now at the far left,
         // so each floor lands on the slot where the ring rotation has left it.
-        int currentIndex = m_nJiangHuChallengeIndex - 1;
+        int currentIndex = (7 - m_nCurrentPic) % 7 - 1;
         for (int i = 0; i < 7; i++)
         {
             currentIndex++;
