@@ -154,8 +154,9 @@ public class LoginRewardsHandle : MonoBehaviour {
 		}
 
 
-		// Each call starts a new self-restarting coroutine, so reopening while one is still
-		// running makes the timers tick more than once per second.
+		// Each call replaces any running countdown with a new self-restarting coroutine, so the
+		// timers tick once per second.
+		StopAllCoroutines();
 		StartCoroutine( CountdownTime_Event( str));
 
 		ShowItemByIndex( 0);

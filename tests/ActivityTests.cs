@@ -253,7 +253,7 @@ public class ActivityTests
 		Game.Run("click ANCHOR/MainPanel(Clone)/M_TopLeft/LoginRewardsBtn", "wait 1.5");
 		Assert.Equal(new[] { "00-00" }, Game.Sent(37, 2));   // its declared length fits, so the next request stays whole
 		Assert.Equal(2, Game.Sent(37, 1).Length);
-		Game.Run("click " + Boxes + "0", "wait 1.5");
+		Game.Run("click " + Boxes + "0", "wait 2.5");
 		Assert.StartsWith("距离下次: 23:59:5", Game.Text(Boxes + "0/str"));
 	}
 
