@@ -77,6 +77,7 @@ public class Main : MonoBehaviour {
 	void U3D_logOffCallBack(){
 		Console.WriteLine("U3D_logOffCallBack-");
 		text ="U3D_logOffCallBack";
+		m_currentUserName = string.Empty;
 
 		// The flag makes repeated log-off callbacks return to the login UI only once; a login
 		// clears it again.
