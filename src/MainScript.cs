@@ -390,8 +390,15 @@ public class MainScript : MonoBehaviour
         {
             // The main window is parked at y=3000 to hide it, not destroyed; closeOtherDetailView
             // puts it back at the saved position.
-            curOpenPos = m_CurOpenUI.transform.localPosition;
+            if (m_CurOpenUI.transform.localPosition != new Vector3(0f, 3000f, 0f))
+            {
+                curOpenPos = m_CurOpenUI.transform.localPosition;
+            }
             m_CurOpenUI.transform.localPosition = new Vector3(0f, 3000f, 0f);
+        }
+        if (m_OtherDetailUI != null && m_OtherDetailUI != gObject)
+        {
+            LoadResources.DestoryObject(m_OtherDetailUI);
         }
         m_OtherDetailUI = gObject;
     }
