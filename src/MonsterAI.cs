@@ -39,6 +39,7 @@ public class MonsterAI : MonoBehaviour
 	/// </summary>
 	IEnumerator setPlayer()
 	{
+		m_gPlayerMine=MainScript.GetAnchor.GetComponent<GameRoleInfoHandle>().PlayerMine;
 		if(m_gPlayerMine!=null)
 		{
 			player=m_gPlayerMine.GetComponent<Role>();
