@@ -175,17 +175,17 @@ public class PaiHangHandle : MonoBehaviour
         if (GradeListPanel != null && !GradeListPanel.gameObject.activeSelf)    //!< 只在列表显示的时候才处理
             return;
 
-        if (curFreshIdx < sResLen)
+        if (gradeList != null && curFreshIdx < gradeList.Count)
         {
             int clearCount = 0;
             if (m_Grade_ClearList != null)
                 clearCount = m_Grade_ClearList.Count;
 
             // The cursor moves forward before the page is built, so the page covers [curFreshIdx -
-            // 20, min(curFreshIdx, sResLen)).
+            // 20, min(curFreshIdx, gradeList.Count)).
             curFreshIdx += ONE_TIME_NEW;
             //! 防止count小于curFreshIdx导致的索引越界
-            int oneTimeMaxCount = Math.Min(curFreshIdx, sResLen);
+            int oneTimeMaxCount = Math.Min(curFreshIdx, gradeList.Count);
             if (curFreshIdx - ONE_TIME_NEW < 0)
                 return;
 
@@ -258,7 +258,7 @@ public class PaiHangHandle : MonoBehaviour
         if (SwordListPanel != null && !SwordListPanel.gameObject.activeSelf)    //!< 只在列表显示的时候才处理
             return;
 
-        if (curFreshIdx < sResLen)
+        if (swordList != null && curFreshIdx < swordList.Count)
         {
             int clearCount = 0;
             if (m_Sword_ClearList != null)
@@ -266,7 +266,7 @@ public class PaiHangHandle : MonoBehaviour
 
             curFreshIdx += ONE_TIME_NEW;
             //! 防止count小于curFreshIdx导致的索引越界
-            int oneTimeMaxCount = Math.Min(curFreshIdx, sResLen);
+            int oneTimeMaxCount = Math.Min(curFreshIdx, swordList.Count);
             if (curFreshIdx - ONE_TIME_NEW < 0)
                 return;
 
@@ -325,7 +325,7 @@ public class PaiHangHandle : MonoBehaviour
         if (RichListPanel != null && !RichListPanel.gameObject.activeSelf)    //!< 只在列表显示的时候才处理
             return;
 
-        if (curFreshIdx < sResLen)
+        if (richList != null && curFreshIdx < richList.Count)
         {
             int clearCount = 0;
             if (m_Rich_ClearList != null)
@@ -333,7 +333,7 @@ public class PaiHangHandle : MonoBehaviour
 
             curFreshIdx += ONE_TIME_NEW;
             //! 防止count小于curFreshIdx导致的索引越界
-            int oneTimeMaxCount = Math.Min(curFreshIdx, sResLen);
+            int oneTimeMaxCount = Math.Min(curFreshIdx, richList.Count);
             if (curFreshIdx - ONE_TIME_NEW < 0)
                 return;
 

@@ -141,7 +141,12 @@ public class SocialTests
 		Game.Push("send 22 1 short:2 int:0 int:7 short:1 short:1 int:801 string:Kay short:3 short:30 int:9000");
 		Assert.Equal("未进榜", Game.Text(Rank + "SwordPanel/MyRankValue"));
 		Assert.Equal("[ffe600]9000[-]", Game.Text(Rank + "SwordPanel/SwordListPanel/SwordList801/Sword"));
-		Game.Run("click " + Rank + "GradeBtn", "click " + Rank + "SchoolBattleBtn", "wait 1");
+		// Back on the level board, a drag pages on its own 22 rows, not on the sword board's one.
+		Game.Run("click " + Rank + "GradeBtn");
+		Transform grades = Game.Find(Rank + "GradePanel/GradeListPanel").transform;
+		grades.GetComponent<UIDraggablePanel>().Press(false);
+		Assert.Equal(22, grades.childCount);
+		Game.Run("click " + Rank + "SchoolBattleBtn", "wait 1");
 		Assert.Equal("[ffe600]15/20[-]", Game.Text(Rank + "SchoolBattlePanel/SchoolBattlePanelList/BattleListBlade/num"));
 		Assert.Equal("BattleListStone", Game.Find(Rank + "SchoolBattlePanel/SchoolBattlePanelList").transform.GetChild(1).name);
 		Game.Run("click " + Rank + "SchoolAllBtn", "wait 0.5");
