@@ -220,8 +220,9 @@ public class RaidMessage
 	public void Recruit_Event()
 	{
 		Debug.Log("Recruit_Event");
-		// The same node object is added each time, so every list entry refers to the most recently
-		// read recruit. No interface signal is sent.
+		// A new node for each message, so every list entry keeps its own recruit. No interface
+		// signal is sent.
+		m_RecruitNode = new RecruitNode();
 		m_RecruitNode.Read(m_GameSocket.m_RecvCache);
 		m_RecruitList.Add(m_RecruitNode);
 	}
