@@ -1254,9 +1254,9 @@ public class RolePropertyHandle : MonoBehaviour
 				TweenPosition tp = ClothesPanel.gameObject.AddComponent<TweenPosition>();
 				tp.method = UITweener.Method.EaseInOut;
 				tp.from = pos;
-				// The tween target is a fixed -800 rather than -800*page. This means a panel
-				// already scrolled past the first page tweens back to -800.
-				tp.to = new Vector3(-800,0,0);
+				// The tween target is -800 times the current page, which is the offset of the
+				// next page.
+				tp.to = new Vector3(-800*clothePag,0,0);
 				tp.duration = durationTime;
 				tp.Play(true);
 				Destroy(tp,durationTime +0.1f);
@@ -1281,7 +1281,7 @@ public class RolePropertyHandle : MonoBehaviour
 				TweenPosition tp = ClothesPanel.gameObject.AddComponent<TweenPosition>();
 				tp.method = UITweener.Method.EaseInOut;
 				tp.from = pos;
-				tp.to = new Vector3(0,0,0);
+				tp.to = new Vector3(-800*(clothePag-2),0,0);
 				tp.duration = durationTime + 0.1f;
 				tp.Play(true);
 				Destroy(tp,1.1f);
