@@ -249,9 +249,9 @@ public class SceneMessage
     public void ChangeMonsterState_Event()
     {
         UnityEngine.Debug.LogError("副本战斗   怪物状态改变");
+        m_MonsterStateNode = new MonsterStateNode();
         m_MonsterStateNode.Read(m_GameSocket.m_RecvCache);
-        // The same node object is queued every time, so all entries in the queue show the most
-        // recent message.
+        // A new node is made each time, as it is queued, which keeps queued entries distinct.
         m_MonsterStateQueue.Enqueue(m_MonsterStateNode);
         ReceiveTest.LockMsgMethod(ReceiveState.MonsterState);
     }
