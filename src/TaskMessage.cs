@@ -946,9 +946,9 @@ public class TaskContainer
 
     public TaskManageNode NextSubTask()
     {
-        // This returns the lowest-id side quest only when there are at least two; with a single
-        // one it returns null.
-        if (subTaskList.Count > 1)
+        // This returns the lowest-id side quest when there is at least one; with none it returns
+        // null.
+        if (subTaskList.Count > 0)
         {
             return subTaskList[0];
         }
