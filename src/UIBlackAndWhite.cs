@@ -347,6 +347,9 @@ public class UIBlackAndWhite : MonoBehaviour {
     //更新我的战绩
     public void UpdateMyWin()
     {
+        if (m_blackAndWhitePanel == null) {
+            return;
+        }
         BlackAndWhiteType tempInfo = m_GameSocket.m_BlackAndWhiteMessage.blackAndWhiteInfo;
         blackAndWhiteMyInfoPanel.Find("myWin").GetComponent<UILabel>().text = tempInfo.myWin.ToString();
         blackAndWhiteMyInfoPanel.Find("doubleWin").GetComponent<UILabel>().text = tempInfo.doubleWin.ToString();
