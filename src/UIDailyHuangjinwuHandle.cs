@@ -223,7 +223,7 @@ class UIDailyHuangjinwuHandle : MonoBehaviour
         {
             MainScript.GetAnchor.GetComponent<ChosePayHandle>().openPayChoseView();
         }
-        else if (nResult == 0)
+        else if (nResult == 0 && m_HuangjinwuWindow != null)
         {
             //播放特效
             SetEffect();
