@@ -556,8 +556,8 @@ public class UIGameMoveHandle : MonoBehaviour
         //获取当前技能id
 		int cId = int.Parse(m_GameSocket.m_roleMessage.m_roleInfoNode.sProfession.ToString() + "0" + m_currentTreeIndex);
 
-		m_TipPanel.transform.FindChild("TipPanel_name").GetComponent<UILabel>().text = m_DataBase.skill[cId].m_strName;
-		m_TipPanel.transform.FindChild("TipPanel_Property").GetComponent<UILabel>().text = ConversionState.GetTextWithNewLine(m_DataBase.skill[cId].m_strDesc);
+		m_TipPanel.transform.FindChild("TipPanel_name").GetComponent<UILabel>().text = m_DataBase.skillForms[cId].m_strName;
+		m_TipPanel.transform.FindChild("TipPanel_Property").GetComponent<UILabel>().text = ConversionState.GetTextWithNewLine(m_DataBase.forms[cId].m_nDesc);
 	}
 
 	public void CloseSkillTipWindows()
