@@ -962,7 +962,7 @@ public class UIGamePartnerHandle : MonoBehaviour
         UISlider progress = PartnerClose.transform.FindChild("PartnerCloseProgressBar").GetComponent<UISlider>();
 
         // The train mode is chosen from money and VIP: 1 by default, 2 with any gold, 3 from VIP
-        // 6. Partner_ListInvite chooses the same way but from VIP 5.
+        // 6. Partner_ListInvite chooses the same way.
         trainType = 1;
         if (goldCoin > 0)
         {
@@ -1743,9 +1743,9 @@ public class UIGamePartnerHandle : MonoBehaviour
         labelSwash.text = "出战伙伴:[ffe600]" + nOutStartPos + "/" + 5 + "[-]";
 
         BasePartnerTemplate tpPartner = null;
-        // Training mode is only reset for owned, instanced entries within the first nInvited
-        // indices.
-        if (index < nInvited && ptNode.nInstanceID != 0 && index < nInvited)
+        // Training mode is only reset for owned, instanced entries, which follow the
+        // _readySummonNum entries that are ready to summon.
+        if (index < _readySummonNum + nInvited && ptNode.nInstanceID != 0 && index < _readySummonNum + nInvited)
         {
             tpPartner = ptNode.tpPartner;
             trainType = 1;
@@ -1754,7 +1754,7 @@ public class UIGamePartnerHandle : MonoBehaviour
             if (gold1 > 0) {
 				trainType=2;
             }
-            if (m_GameSocket.m_roleMessage.m_roleInfoNode.sVipLevel >= 5) {
+            if (m_GameSocket.m_roleMessage.m_roleInfoNode.sVipLevel >= 6) {
 				trainType=3;
             }
             Partner_TrianWay_Event(trainType);
@@ -2334,8 +2334,8 @@ public class UIGamePartnerHandle : MonoBehaviour
 	//1 邀请操作
 	public void PartnerInvite_Event(int index)
 	{
-        // HaveEnoughItem checks only the first bag stack of the item, unlike the summed counts
-        // used for the summon list.
+        // HaveEnoughItem sums every bag stack of the item, like the counts used for the summon
+        // list.
         bool enough = HaveEnoughItem(m_SortList[parOne].tpPartner.m_nNeedItem, m_SortList[parOne].tpPartner.m_nNeedItemCount);
         if (enough == true)
         {
@@ -2605,13 +2605,13 @@ public class UIGamePartnerHandle : MonoBehaviour
         {
             parOne =  parOne-1;
         }
-        if (parOne >= nInvited)
+        if (parOne >= _readySummonNum + nInvited)
         {
-            parOne = 0;
+            parOne = _readySummonNum;
         }
-        if(parOne<0)
+        if(parOne < _readySummonNum)
         {
-            parOne = nInvited - 1;
+            parOne = _readySummonNum + nInvited - 1;
         }
 
         Partner_Close(m_SortList[parOne], parOne);
@@ -2695,22 +2695,18 @@ public class UIGamePartnerHandle : MonoBehaviour
 
         private bool HaveEnoughItem(int needItemId, int needItemCount)
         {
-            // Stops at the first stack whose template matches, whether or not that stack is large
-            // enough.
+            // Sums every stack whose template matches.
             bool enoughItem = false;
+            int itemTotal = 0;
             BagInfoNode bagInfoNode = m_GameSocket.m_itemMessage.m_bagInfoNode;
             for (int i = 0; i < bagInfoNode.sItemNum; i++)
             {
                 if (bagInfoNode.itemArr[i].nTemplateID == needItemId)
                 {
-                    if (bagInfoNode.itemArr[i].sNum >= needItemCount)
-                    {
-                        enoughItem = true;
-                    }
-                    break;
-
+                    itemTotal += bagInfoNode.itemArr[i].sNum;
                 }
             }
+            enoughItem = itemTotal >= needItemCount;
             return enoughItem;
         }
 

@@ -242,6 +242,11 @@ public class BattleTests
 		Game.Run("click " + List + "PartnerItem1/InfoButton", "click " + Win + "ZhaoHuan/InviteButton", "wait 0.2");
 		Assert.Equal("所需碎片不足", Game.Text("ANCHOR/PromptPanel(Clone)/PromptPanel/Label"));
 		Assert.Empty(Game.Sent(24, 2));
+		// Its 10 stones in two stacks (6 and 4) make it ready: it leads the reopened list and is summoned (24/2).
+		Game.Push("send 15 5 short:2 int:21 int:50076 byte:2 short:6 byte:2 int:0 string:Stone int:22 int:50076 byte:2 short:4 byte:3 int:0 string:Stone", 0.2f);
+		Game.Run("send ANCHOR PartnerClose_Event", "click ANCHOR/MainPanel(Clone)/M_BottomRight/MainPanel_btn_3", "wait 1");
+		Game.Run("click " + List + "PartnerItem0/InfoButton", "click " + Win + "ZhaoHuan/InviteButton", "wait 0.2");
+		Assert.Equal("00-10-53-B3", Game.Sent(24, 2)[0]);
 		// The soul (13/35 at the town's load: level 1, 40 exp) in the role window; a failed upgrade (13/36) says why.
 		Game.Run("send ANCHOR Role_Event", "wait 1");
 		Assert.Equal("40/200", Game.Text("ANCHOR/RolePanel(Clone)/RoleItem/RoleAction/RoleSoul/Panel/ProgressExp/Label"));
