@@ -880,6 +880,7 @@ public class GameLoginHandle : MonoBehaviour {
             Main.m_isOldVersion = 1;
             Main.newVersionURL = cc.m_VersionURL;
             MainScript.GetAnchor.GetComponent<UIGamePromptHandle>().ShowPromptWindow("检测到新版本，前往更新", null, null);
+            MainScript.GetAnchor.GetComponent<UIGamePromptHandle>().curPromptType = 2;
 
             break;
 		default:

@@ -45,7 +45,7 @@ public class UIGamePromptHandle: MonoBehaviour
 
 public	bool					m_isExpFloating = false;
 
-	private byte			curPromptType = 0; //0:一般提示， 1:充值提示, 2:版本更新提示, 3:服务器提示
+	public byte			curPromptType = 0; //0:一般提示， 1:充值提示, 2:版本更新提示, 3:服务器提示
 	private UILabel okLabel;
 	private GameObject closeBtn;
 
@@ -72,6 +72,7 @@ public	bool					m_isExpFloating = false;
 		//版本提示
 		if (Main.m_isOldVersion == 1) {
 			ShowPromptWindow ("检测到新版本，前往更新", null, null);
+			curPromptType = 2;
 		}
 	}
 
@@ -217,7 +218,7 @@ public	bool					m_isExpFloating = false;
 			{
 				strInfo += strMsg[ i ];
 			}
-			else if( i + 1 < strMsg.Length && strMsg[ i + 1 ] == '%' )
+			else if( i + 1 < strMsg.Length && strMsg[ i + 1 ] == '%' && ( i == 0 || strMsg[ i - 1 ] != '%' ) )
 			{
 				// When the server sent no arguments, each placeholder is dropped, so the template
 				// text shows without the values.
@@ -372,6 +373,7 @@ public	bool					m_isExpFloating = false;
 	/// </summary>
 	public void ShowPromptWindow( string strInfo , string buttonName = null, OkCallBack callBack = null)
 	{
+		curPromptType = 0;
 		if( null != m_PromptWindow )
 		{
 			m_PromptWindow.transform.localPosition = new Vector3( 0f , 0f , -80f );
