@@ -748,6 +748,8 @@ public class UIGameRaidHandle : MonoBehaviour
         // string name, which matches the string-started runs.
         StopCoroutine("SetBossLastTime");
         StartCoroutine("SetBossLastTime");
+        if (m_BossHeadWindow == null)
+            return;
         for (int i = 0; i < 4;i++)
         {
             UIFilledSprite blood = m_BossHeadWindow.transform.FindChild("Current_BloodValue" + i).GetComponent<UIFilledSprite>();
