@@ -14,6 +14,7 @@ public class UIGameShopHandle : MonoBehaviour
     private int m_shopType = 1; //哪个商店 (1商城 2黑白商店 3掌门令商店)
     private int m_buyLevel = 99; //购买时人物级别判断
     List<BaseItemTemplate> m_shopList; //商品列表
+    private List<GameObject> m_itemRows = new List<GameObject>(); //已创建的商品行
 
     void Start()
     {
@@ -121,6 +122,14 @@ public class UIGameShopHandle : MonoBehaviour
             nameImage.GetComponent<UISprite>().MakePixelPerfect();
         }
 
+        foreach (GameObject row in m_itemRows)
+        {
+            if (row != null)
+            {
+                UnityEngine.Object.Destroy(row);
+            }
+        }
+        m_itemRows.Clear();
         // Two columns, 300 apart, with rows 150 lower each time. For example, index 5 gives column
         // 1, row 2, at (300, -300).
         foreach (BaseItemTemplate item in m_shopList)
@@ -131,6 +140,7 @@ public class UIGameShopHandle : MonoBehaviour
             GameObject icnAccessory = InstantiateItem(index, moveWnd, pos, "Windows/ShopPanel/ShopPanelItem");
             if (icnAccessory != null)
             {
+                m_itemRows.Add(icnAccessory);
                 // The button index is the entry's position in m_shopList, which
                 // Shop_BuyStartBt_Event uses to look the entry up.
                 icnAccessory.transform.FindChild("BuyBt").GetComponent<UIGameButtonMessage>().index = index;
@@ -173,7 +183,11 @@ public class UIGameShopHandle : MonoBehaviour
             if (MainScript.GetDataBase.item.ContainsKey(itemTemplateID))
             {
                 BaseItemTemplate item = new BaseItemTemplate();
-                item = MainScript.GetDataBase.item[itemTemplateID];
+                BaseItemTemplate itemTemplate = MainScript.GetDataBase.item[itemTemplateID];
+                item.m_nId = itemTemplate.m_nId;
+                item.m_strIcon = itemTemplate.m_strIcon;
+                item.m_nValueLv = itemTemplate.m_nValueLv;
+                item.m_strTips1 = itemTemplate.m_strTips1;
                 item.m_strName = shopItemInfo.itemList[i].strName;
                 item.m_nBuyp = shopItemInfo.itemList[i].sPrice;
                 item.m_nDiscount = shopItemInfo.itemList[i].bDiscount;

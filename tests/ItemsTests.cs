@@ -149,6 +149,10 @@ public class ItemsTests
 		Assert.Equal("[e1ffff]Potion[-]", Game.Text(Shop + "ShopPanel/Move/ShopPanelItem(Clone)0/Name"));
 		Assert.Equal("24", Game.Text(Shop + "ShopPanel/Move/ShopPanelItem(Clone)0/Price"));
 		Assert.Equal("10", Game.Text(Shop + "ShopPanel/Move/ShopPanelItem(Clone)1/Price"));
+		Assert.Equal(10, MainScript.GetDataBase.item[50005].m_nBuyp);   // the offer's price is the shop's own, not the item table's
+		// A second list replaces the rows rather than adding to them.
+		Game.Push("send 17 2 short:2 int:50011 byte:100 short:10 string:\"Elixir\" int:50005 byte:80 short:30 string:\"Potion\"");
+		Assert.Equal(2, Game.Find(Shop + "ShopPanel/Move").transform.childCount);
 		Game.Run("click " + Pop + "Button/AddBt");
 		Assert.Equal("48", Game.Text(Pop + "PopupShop/AllPrice"));
 		Game.Run("click " + Pop + "Button/SureBuyBt", "wait 1");
