@@ -1881,6 +1881,7 @@ public class UIGameStrengthenHandle : MonoBehaviour
             m_GameSocket.m_SendCache.BeginWrite(m_GameSocket.GetByteLenght(1, new object[0]), REQUEST_LIST.EQUIP, SEND_LIST.gemTrans);
             m_GameSocket.m_SendCache.WriteInt(m_nCurrentGemId);
             Debug.Log("宝石转换，发送的宝石id为：  " + m_nCurrentGemId);
+            m_GameSocket.m_SendCache.EndWrite();
             m_GameSocket.Send();
             Debug.Log("数据发送成功");
             GemTrans.transform.FindChild("FinishConvertGem/Icon").GetComponent<UISprite>().spriteName = "icon_blank";
@@ -2268,6 +2269,7 @@ public class UIGameStrengthenHandle : MonoBehaviour
             // Body is an int gem id, a short gems per batch, and a short batch count.
             m_GameSocket.m_SendCache.WriteShort((short)m_nGemCount);
             m_GameSocket.m_SendCache.WriteShort((short)m_nGemComposeCount);
+            m_GameSocket.m_SendCache.EndWrite();
             m_GameSocket.Send();
             Debug.Log("数据发送成功");
         }
