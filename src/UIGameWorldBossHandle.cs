@@ -90,9 +90,10 @@ public class UIGameWorldBossHandle:MonoBehaviour
                 WBTimeLabel.text = "00:00";
 
                 // When the countdown ends, the boss NPC and the door collider are turned off. Both
-                // are found by IsShowBoss, so that coroutine must have found them first.
-                _goBoss.SetActive(false);
-                _box.enabled = false;
+                // are found by IsShowBoss, which hides them once found if they are not found yet.
+                isShowBoss = false;
+                if (_goBoss != null) _goBoss.SetActive(false);
+                if (_box != null) _box.enabled = false;
        
             }
         }
@@ -405,19 +406,19 @@ public class UIGameWorldBossHandle:MonoBehaviour
         if (wordBossInfo.nDamage < 50000)
         {
             nWBossCurrentSliver.text = "[-]金币：" + 30000 + "[-]";
-            nWBossCurrentReward.fillAmount = wordBossInfo.nDamage / 50000;
+            nWBossCurrentReward.fillAmount = (float)wordBossInfo.nDamage / 50000;
             nWBossCurrentHurt.text = "[-]" + wordBossInfo.nDamage + "/50000[-]";
         }
         if (wordBossInfo.nDamage < 100000 && wordBossInfo.nDamage >= 50000)
         {
             nWBossCurrentSliver.text = "[-]金币：" + 60000 + "[-]";
-            nWBossCurrentReward.fillAmount = wordBossInfo.nDamage / 100000;
+            nWBossCurrentReward.fillAmount = (float)wordBossInfo.nDamage / 100000;
             nWBossCurrentHurt.text = "[-]" + wordBossInfo.nDamage + "/100000[-]";
         }
         if (wordBossInfo.nDamage < 150000 && wordBossInfo.nDamage >= 100000)
         {
             nWBossCurrentSliver.text = "[-]金币：" + 120000 + "[-]";
-            nWBossCurrentReward.fillAmount = wordBossInfo.nDamage / 150000;
+            nWBossCurrentReward.fillAmount = (float)wordBossInfo.nDamage / 150000;
             nWBossCurrentHurt.text = "[-]" + wordBossInfo.nDamage + "/150000[-]";
         }
         if (wordBossInfo.nDamage >= 150000)
@@ -562,15 +563,15 @@ public class UIGameWorldBossHandle:MonoBehaviour
     private IEnumerator WorldBossReadyTime()
     {
         // Retries every half second until the upper-right panel exists. The countdown is started
-        // before that check, so Update may run first and uses WBTimeLabel.
+        // after that check, so Update only uses WBTimeLabel once the panel is built.
         yield return new WaitForSeconds(0.5f);
         nResidue = m_GameSocket.m_WorldBossMessage.wordBossInfo.nLeftTime;
-        timeFlag = true;
         if (WorldBossCurrentUpRight == null)
         {
             StartCoroutine(WorldBossReadyTime());
             yield break;
         }
+        timeFlag = true;
         WorldBossCurrentUpRight.transform.Find("worldBossStage").GetComponent<UILabel>().text = "准备阶段:";
      
     }
