@@ -719,10 +719,8 @@ public class UIHaoYouHandle : MonoBehaviour
 			if (m_GameSocket == null) {
 				m_GameSocket = MainScript.m_GameSocket;
 			}
-			questFriendList ();
-			Invoke ("BlackListReuqest",0.5f);
-			// Both lists are requested when the window is created here, because initViewData is
-			// not run on this path.
+			// initViewData looks up the cached children of the new window and requests both lists.
+			initViewData();
 			chatTip_EventInitData();			
 		}
 		else 
@@ -1124,6 +1122,7 @@ public class UIHaoYouHandle : MonoBehaviour
 	{
 		_contactInterfaceRoleInfo.gameObject.SetActive(false);
 		ButtonGroud(3);
+		m_curClickLeftCount = -1;
 		List<FriendNode.CRequestFriend> list = new List<FriendNode.CRequestFriend>();
 		foreach(FriendNode.CRequestFriend vo in m_GameSocket.m_haoyouMessage.m_frienndNode.m_CRequestFriend_Black.Values)
 		{
@@ -1177,6 +1176,7 @@ public class UIHaoYouHandle : MonoBehaviour
 	public void RecentContact()
 	{
 		ChatWindowrestore();
+		m_curClickLeftCount = -1;
 		// Drops anyone who is now a friend or blacklisted. m_CurLeftlistInfo then points to the
 		// same list object, so later changes to recent contacts also change the left list.
 		m_CurRecentContactlistInfo.RemoveAll(vo =>
