@@ -159,12 +159,6 @@ public class UIHuaShan : MonoBehaviour
         this.strRecord = string.Empty;
         for (int i = 0; i < huaShanInfo.recordLen; i++)
         {
-            // Record 0 is never written to the battle log; only entries from index 1 onward are
-            // listed.
-            if (i == 0)
-            {
-                continue;
-            }
             this.strRecord += "[ffffff]" + this.HuaShanRecordHandle(huaShanInfo, i) + "\n";
         }
 

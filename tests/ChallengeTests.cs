@@ -166,7 +166,7 @@ public class ChallengeTests
 		OpenHuaShan();
 		Assert.Equal("Ann[eff600]LV.45", Game.Text(HuaShan + "HuaSHanRank/Rank1/RankName"));
 		Assert.Equal("当前排名[eff000] 120", Game.Text(HuaShan + "HuaShanBg/HuaSHanMyRank"));
-		Assert.Equal("[ffffff][eff600]Dan[ffffff]挑战你，[ff3232]你战败了! [ffffff]排名降至 125\n", Game.Text(HuaShan + "HuaShanPanel_Label_record"));
+		Assert.Equal("[ffffff]你挑战[eff600]Cid ，[32b432]你战胜了! [ffffff]排名升至 120\n[ffffff][eff600]Dan[ffffff]挑战你，[ff3232]你战败了! [ffffff]排名降至 125\n", Game.Text(HuaShan + "HuaShanPanel_Label_record"));
 		Assert.Equal("排名[ffe600]150[ffffff]的奖励", Game.Text(HuaShan + "RewLogo/RewRank"));
 		Game.Run("send ANCHOR HuaShanPanel_GetRewardHandler", "wait 0.5");
 		Assert.Equal("box_03", Game.Find(HuaShan + "RewLogo/rewBox").GetComponent<UISprite>().spriteName);
