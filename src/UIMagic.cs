@@ -601,9 +601,10 @@ public class UIMagic : MonoBehaviour
 			else
 			{
 				this.XinFaPanel.Find("XinFaPanel_TrainingButton").GetComponentInChildren<UILabel>().text = "马上完成";
-				// Refreshing the time here also takes a second off the local countdown, so each
-				// redraw during a stage shortens it by one second.
-				this.UpdateMagicTime();
+				// Refreshing the time here shows the remaining time without changing the local
+				// countdown.
+				this.ConsumeTime.text = "占星时间: " + string.Format("{0:00}:{1:00}:{2:00}", this.xinFaTime / 3600, this.xinFaTime % 3600 / 60, this.xinFaTime % 3600 % 60);
+				this.BarLength.fillAmount = (float)this.xinFaTime / (float)MainScript.GetDataBase.meridian[this.m_nMagicCurrentCitta * 8 + 1].m_nTime;
 				this.PlayXinFaEffect(2);
 			}
 			BaseMeridianTemplate baseMeridianTemplate2 = MainScript.GetDataBase.meridian[num + 1];
