@@ -128,6 +128,10 @@ public class UIOnline : MonoBehaviour
         // A new tier choice resets the close request and the totals before the start request is
         // sent.
         ifCloseOnlinePlay = false;
+        for (int i = 0; i < rewItemList.Count; i++)
+        {
+            Destroy(rewItemList[i]);
+        }
         rewItemList.Clear();
         allExp = 0;
         allCul = 0;
@@ -485,6 +489,7 @@ public class UIOnline : MonoBehaviour
         if (ifMin)
         {
             // When minimised, closing the drop panel also destroys the whole off-screen window.
+            ifMin = false;
             Destroy(m_OnlineWindow);
             m_OnlineWindow = null;
             Resources.UnloadUnusedAssets();
