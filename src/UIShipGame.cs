@@ -308,8 +308,8 @@ public class UIShipGame : MonoBehaviour
             transOpenStart.GetComponent<BoxCollider>().enabled = false;
 
 
-            // rewMultiple must be 1-6 here; 0 would index varrRate at -1.
-            nRateCurrent = shipInfo.rewMultiple;
+            // A multiplier of 0 means no roll yet; it is shown as face 1 so varrRate is indexed 0-5.
+            nRateCurrent = (0 == shipInfo.rewMultiple) ? 1 : shipInfo.rewMultiple;
             m_objShiZi.transform.localRotation = Quaternion.Euler(varrRate[nRateCurrent - 1].x, varrRate[nRateCurrent - 1].y, varrRate[nRateCurrent - 1].z);
             iTween.Stop(m_objShiZi);
             // Adds whole turns to the face angles so the die spins for 1.5 s and lands on the same

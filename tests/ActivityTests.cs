@@ -191,6 +191,9 @@ public class ActivityTests
 		Assert.Single(Game.Sent(35, 2));
 		Game.Run("send ANCHOR CloseShipCarrySecrificeHandler", "send ANCHOR OpenShipCarryRateHandler", "wait 0.2");
 		Assert.Equal("2000", Game.Text(Ship + "ShipCarryPanel_tip2(Clone)/ShipCarryPanel_tip_label_exp"));	// the dice view
+		// A refresh before any roll (multiple 0) shows face 1, and the spin ends with the start button on again.
+		Game.Push("send 35 1 short:1 short:0 byte:0 short:0 int:600 int:1000 int:2000 int:100 int:200 short:12 short:1 string:\"Ann\" short:3", 2f);
+		Assert.True(Game.Find(Ship + "ShipCarryPanel_tip2(Clone)/ShipCarryPanel_tip2_btn").GetComponent<BoxCollider>().enabled);
 		Game.Run("send ANCHOR ShipCarryStartHandler", "wait 2");
 		Assert.StartsWith("剩余时间 09:5", Game.Text(Ship + "ShipCarryPanel_time"));
 		Assert.Equal("马上完成", Game.Text(Ship + "ShipCarryPanel_btn03/Label"));
