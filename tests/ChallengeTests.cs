@@ -40,7 +40,7 @@ public class ChallengeTests
 		Assert.Equal("钻石不足", Game.Text("ANCHOR/LackTipPanel(Clone)/Label"));
 		Game.Push("send 26 7 byte:3 byte:0");
 		Assert.Equal("活动已结束", Game.Text("ANCHOR/FloatingTipPanel(Clone)/FloatingTip"));
-		new GameObject("Door").AddComponent<IntoWorldBoss>().SendMessage("OnTriggerEnter", (object)null);
+		new GameObject("Door").AddComponent<IntoWorldBoss>().SendMessage("OnTriggerEnter", null);
 		Game.Run("wait 0.5");
 		Assert.Equal("07-D2", Game.Sent(29, 1)[0]);
 		Assert.Equal(BattleComeFormType.WORLDBOSS, Game.Handle<BattleHandle>().m_BattleComeFormType);
@@ -117,7 +117,7 @@ public class ChallengeTests
 		GameObject portal = new GameObject("Portal");
 		portal.AddComponent<ChangeScene>();
 		Game.Run("wait 1.2");
-		portal.SendMessage("OnTriggerEnter", (object)null);
+		portal.SendMessage("OnTriggerEnter", null);
 		Assert.Equal("Monster 2001", Game.Text("ANCHOR/InstanceSelectPanel(Clone)/SelectMove/SelectMovePanel/PanelFrame0/GameObject/1/Label"));
 		Game.Run("click ANCHOR/InstanceSelectPanel(Clone)/SelectMove/SelectMovePanel/PanelFrame0/GameObject/1/Icon", "wait 0.3");
 		Assert.Equal("00-00-07-D1", Game.Sent(29, 11)[1]);
