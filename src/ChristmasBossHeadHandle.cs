@@ -37,7 +37,7 @@ public class ChristmasBossHeadHandle : MonoBehaviour
 			// The window is built and parented only once; later calls only refresh its children.
 			if(m_BossHeadWindow == null)//在BossInfoPanel里面做个判断下，如果已经处理，则不需在后面的BossInfoPanel(2)的克隆了
 			{
-				m_BossHeadWindow = (GameObject)LoadResources.GetResourceObject("Windows/Raid/BossHeadPanel",MainScript.GetAnchor.transform);
+				m_BossHeadWindow = LoadResources.GetResourceObject("Windows/Raid/BossHeadPanel",MainScript.GetAnchor.transform);
 				mainPanel = MainScript.GetAnchor.GetComponent<UIGameMainInterfaceHandle>().m_MainWindow;
 				m_BossHeadWindow.transform.parent = mainPanel.transform.FindChild("WorldBossTopRight");
 				// This offset is set again on every update in UpdateBossInfo, so both places must

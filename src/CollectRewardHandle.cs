@@ -29,7 +29,7 @@ public class CollectRewardHandle : MonoBehaviour
 		{
 			if(null == m_CollectWindow)
 			{
-				m_CollectWindow = (GameObject)LoadResources.GetResourceObject("Windows/QuestPanel/CollectItemPanel", MainScript.GetAnchor.transform);
+				m_CollectWindow = LoadResources.GetResourceObject("Windows/QuestPanel/CollectItemPanel", MainScript.GetAnchor.transform);
 
 			}
 			m_type = type;

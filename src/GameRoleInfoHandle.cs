@@ -212,7 +212,7 @@ public class GameRoleInfoHandle : MonoBehaviour
             yield break;
         }
         Transform t = MainScript.GetAnchor.GetComponent<GameSceneHandle>().SceneRoot;
-        PlayerMine = (GameObject)LoadResources.GetResourceObject("Character/" + MainScript.GetDataBase.clothes[node.nClothID].m_model, t, new Vector3(node.sPosX, node.sPosY, node.sPosZ), m_vModelScal, Vector3.zero);
+        PlayerMine = LoadResources.GetResourceObject("Character/" + MainScript.GetDataBase.clothes[node.nClothID].m_model, t, new Vector3(node.sPosX, node.sPosY, node.sPosZ), m_vModelScal, Vector3.zero);
         if (PlayerMine == null)
         {
             Debug.Log("PlayerMine is null:");
@@ -464,7 +464,7 @@ public class GameRoleInfoHandle : MonoBehaviour
         // socket. Only m_strModel is loaded; a second model part is not used here.
         GameObject obj = parent.transform.FindChild(backsocket[job - 1]).GetChild(0).gameObject;
         LoadResources.DestoryObject(obj);
-        GameObject resourceObject = (GameObject)LoadResources.GetResourceObject(path, parent.transform.FindChild(backsocket[job - 1]), Vector3.zero, Vector3.one, Vector3.zero);
+        GameObject resourceObject = LoadResources.GetResourceObject(path, parent.transform.FindChild(backsocket[job - 1]), Vector3.zero, Vector3.one, Vector3.zero);
     }
 
     public IEnumerator LoadNpc()
@@ -532,7 +532,7 @@ public class GameRoleInfoHandle : MonoBehaviour
         }
         BaseNpcTemplate baseNpcTemplate = MainScript.GetDataBase.npc[npcID];
         GameObject gameObject = null;
-        gameObject = (GameObject)LoadResources.GetResourceObject("Character/" + baseNpcTemplate.m_strModel, parentGo.transform);
+        gameObject = LoadResources.GetResourceObject("Character/" + baseNpcTemplate.m_strModel, parentGo.transform);
         if (gameObject == null)
         {
             Debug.LogError("npc is null:" + baseNpcTemplate.m_strModel + ", npc id" + baseNpcTemplate.m_nId);
@@ -655,7 +655,7 @@ public class GameRoleInfoHandle : MonoBehaviour
                     }
                 }
                 Transform t = MainScript.GetAnchor.GetComponent<GameSceneHandle>().SceneRoot;
-                GameObject gameObject = (GameObject)LoadResources.GetResourceObject("Character/" + model, t, new Vector3(0f, 0.6f, 0f), m_vModelScal, new Vector3(0f, 0f, 0f));
+                GameObject gameObject = LoadResources.GetResourceObject("Character/" + model, t, new Vector3(0f, 0.6f, 0f), m_vModelScal, new Vector3(0f, 0f, 0f));
                 AttachWeapon(playerInfoNode.sJob, loadingOtherPlayNode.m_szPlayerArr[l].nWeaponID, gameObject);
                 string name = $"{playerInfoNode.nPlayerID}{playerInfoNode.strName}";
                 gameObject = SetRoleShadow(gameObject, isPlant: false, name);
@@ -882,7 +882,7 @@ public class GameRoleInfoHandle : MonoBehaviour
             Vector3 position = new Vector3(playerInfoNode.sPosX, playerInfoNode.sPosY, playerInfoNode.sPosZ);
             position = CheckInFloor(position);
             Transform t = MainScript.GetAnchor.GetComponent<GameSceneHandle>().SceneRoot;
-            gameObject = (GameObject)LoadResources.GetResourceObject("Character/" + model, t, position, m_vModelScal, new Vector3(0f, 0f, 0f));
+            gameObject = LoadResources.GetResourceObject("Character/" + model, t, position, m_vModelScal, new Vector3(0f, 0f, 0f));
             AttachWeapon(playerInfoNode.sJob, playerInfoNode.nWeaponID, gameObject);
             string name = $"{playerInfoNode.nPlayerID}{playerInfoNode.strName}";
             gameObject = SetRoleShadow(gameObject, isPlant: false, name);
@@ -985,7 +985,7 @@ public class GameRoleInfoHandle : MonoBehaviour
             path = "Model/weapon9000";
         }
         Transform t = MainScript.GetAnchor.GetComponent<GameSceneHandle>().SceneRoot;
-        GameObject gameObject = (GameObject)LoadResources.GetResourceObject(path, t, position, new Vector3(330f, 330f, 330f), Vector3.zero);
+        GameObject gameObject = LoadResources.GetResourceObject(path, t, position, new Vector3(330f, 330f, 330f), Vector3.zero);
         gameObject = SetRoleShadow(gameObject, (baseNpcTemplate.m_nNpcType == 1) ? true : false);
         // The school-fight map uses another model, another turn and a different collider shape.
         flag = MainScript.GetAnchor.GetComponent<UISchoolFightHandle>().IsSchoolFightMap();
@@ -1107,7 +1107,7 @@ public class GameRoleInfoHandle : MonoBehaviour
         obj.transform.parent = gameObject.transform;
         obj.transform.localPosition = Vector3.zero;
         obj.transform.localEulerAngles = Vector3.zero;
-        GameObject gameObject2 = (GameObject)LoadResources.GetResourceObject("Prefab/HeadName", gameObject.transform);
+        GameObject gameObject2 = LoadResources.GetResourceObject("Prefab/HeadName", gameObject.transform);
         if (isPlant)
         {
             gameObject2.transform.FindChild("name").localPosition = new Vector3(0f, 80f, 0f);
@@ -1129,7 +1129,7 @@ public class GameRoleInfoHandle : MonoBehaviour
         obj.transform.parent = gameObject.transform;
         obj.transform.localPosition = Vector3.zero;
         obj.transform.localEulerAngles = Vector3.zero;
-        GameObject gameObject2 = (GameObject)LoadResources.GetResourceObject("Prefab/HeadName", gameObject.transform);
+        GameObject gameObject2 = LoadResources.GetResourceObject("Prefab/HeadName", gameObject.transform);
         if (isPlant)
         {
             gameObject2.transform.FindChild("name").localPosition = new Vector3(0f, 80f, 0f);
@@ -1152,7 +1152,7 @@ public class GameRoleInfoHandle : MonoBehaviour
         obj.transform.parent = gameObject.transform;
         obj.transform.localPosition = Vector3.zero;
         obj.transform.localEulerAngles = Vector3.zero;
-        GameObject gameObject2 = (GameObject)LoadResources.GetResourceObject("Prefab/HeadName", gameObject.transform);
+        GameObject gameObject2 = LoadResources.GetResourceObject("Prefab/HeadName", gameObject.transform);
         gameObject2.transform.FindChild("name").localPosition = new Vector3(0f, height, 0f);
         return gameObject;
     }

@@ -615,7 +615,7 @@ public	bool					m_isExpFloating = false;
 		if( null == m_ChooseTipWindow )
 		{
 			string prefabPath = checkBox ? "Windows/TipPanel/ChooseTipPanel2" : "Windows/TipPanel/ChooseTipPanel";
-			m_ChooseTipWindow = (GameObject)LoadResources.GetResourceObject (prefabPath, MainScript.GetAnchor.transform);
+			m_ChooseTipWindow = LoadResources.GetResourceObject (prefabPath, MainScript.GetAnchor.transform);
 		}
 		
 		m_ChooseTipWindow.transform.localPosition = new Vector3( 0f , 0f , -10f );
@@ -627,7 +627,7 @@ public	bool					m_isExpFloating = false;
 	{
 		if( null == m_ChooseTipWindow )
 		{
-			m_ChooseTipWindow = (GameObject)LoadResources.GetResourceObject( "Windows/TipPanel/ChooseTipPanel"  ,MainScript.GetAnchor.transform );
+			m_ChooseTipWindow = LoadResources.GetResourceObject( "Windows/TipPanel/ChooseTipPanel"  ,MainScript.GetAnchor.transform );
 		}
 		
 		m_ChooseTipWindow.transform.localPosition = new Vector3( 0f , 0f , -50f );
