@@ -20,7 +20,7 @@ using System.Threading;
 
 public static class GameServer
 {
-	class Rule { public string Port, Key; public bool Once, Done; public List<string> Actions = new List<string>(); }
+	class Rule { public string Server, Key; public bool Once, Done; public List<string> Actions = new List<string>(); }
 	static readonly List<Rule> rules = new List<Rule>();
 	static readonly object printLock = new object();
 
@@ -32,7 +32,7 @@ public static class GameServer
 		return 0;
 	}
 
-	/// <summary>Every packet the clients sent, as "port main sub payload-hex" (tests read it).</summary>
+	/// <summary>Every packet the clients sent, as "server main sub payload-hex" (tests read it).</summary>
 	public static readonly List<string> Received = new List<string>();
 	static readonly List<TcpListener> listeners = new List<TcpListener>();
 	static readonly Dictionary<string, Socket> lastClient = new Dictionary<string, Socket>();
@@ -47,7 +47,7 @@ public static class GameServer
 			string[] w = line.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
 			if (w[0] == "on")
 			{
-				cur = new Rule { Port = w[1] == "connect" ? w[2] : w[1], Key = w[1] == "connect" ? "connect" : w[2] + " " + w[3], Once = w[w.Length - 1] == "once" };
+				cur = new Rule { Server = w[1] == "connect" ? w[2] : w[1], Key = w[1] == "connect" ? "connect" : w[2] + " " + w[3], Once = w[w.Length - 1] == "once" };
 				rules.Add(cur);
 			}
 			else if (cur == null) throw new InvalidDataException("an action before any 'on' line: " + line);
@@ -67,36 +67,36 @@ public static class GameServer
 		lock (Received) Received.Clear();
 	}
 
-	/// <summary>Sends one action line ("send MAIN SUB ..." or "close") to the newest client of a port.</summary>
-	public static void Push(string port, string action)
+	/// <summary>Sends one action line ("send MAIN SUB ..." or "close") to the newest client of a server.</summary>
+	public static void Push(string server, string action)
 	{
 		Socket s;
-		lock (lastClient) lastClient.TryGetValue(port, out s);
-		if (s != null) Act(port, action, s);
+		lock (lastClient) lastClient.TryGetValue(server, out s);
+		if (s != null) Act(server, action, s);
 	}
 
 	static void Print(string s) { lock (printLock) Console.WriteLine("[server] " + s); }
 
-	static void Listen(string port, int number)
+	static void Listen(string server, int port)
 	{
-		var listener = new TcpListener(IPAddress.Loopback, number);
+		var listener = new TcpListener(IPAddress.Loopback, port);
 		listener.Server.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, true);
 		listener.Start();
 		lock (listeners) listeners.Add(listener);
 		new Thread(() =>
 		{
-			try { while (true) { Socket s = listener.AcceptSocket(); lock (lastClient) lastClient[port] = s; new Thread(() => Serve(port, s)) { IsBackground = true }.Start(); } }
+			try { while (true) { Socket s = listener.AcceptSocket(); lock (lastClient) lastClient[server] = s; new Thread(() => Serve(server, s)) { IsBackground = true }.Start(); } }
 			catch (SocketException) { }
 			catch (ObjectDisposedException) { }
 		}) { IsBackground = true }.Start();
 	}
 
-	static void Serve(string port, Socket s)
+	static void Serve(string server, Socket s)
 	{
-		Print(port + ": client connected");
+		Print(server + ": client connected");
 		try
 		{
-			if (!Answer(port, "connect", s)) return;
+			if (!Answer(server, "connect", s)) return;
 			var buf = new List<byte>();
 			var chunk = new byte[65536];
 			while (true)
@@ -110,41 +110,41 @@ public static class GameServer
 					if (len > buf.Count && s.Poll(300000, SelectMode.SelectRead) && s.Available > 0) break; // wait for the rest
 					if (len < 12 || len > buf.Count)
 					{
-						Print(port + ": declared length " + len + " but " + buf.Count + " bytes came; taking them as one packet");
+						Print(server + ": declared length " + len + " but " + buf.Count + " bytes came; taking them as one packet");
 						len = buf.Count;
 					}
 					int main = ReadInt(buf, 4), sub = ReadInt(buf, 8);
 					string hex = BitConverter.ToString(buf.GetRange(12, len - 12).ToArray());
-					lock (Received) Received.Add(port + " " + main + " " + sub + " " + hex);
-					Print(port + ": recv main=" + main + " sub=" + sub + " payload=" + hex);
+					lock (Received) Received.Add(server + " " + main + " " + sub + " " + hex);
+					Print(server + ": recv main=" + main + " sub=" + sub + " payload=" + hex);
 					buf.RemoveRange(0, len);
-					if (!Answer(port, main + " " + sub, s)) return;
+					if (!Answer(server, main + " " + sub, s)) return;
 				}
 			}
 		}
 		catch (SocketException) { }
 		catch (ObjectDisposedException) { }
-		Print(port + ": client gone");
+		Print(server + ": client gone");
 	}
 
 	static int ReadInt(List<byte> b, int at) { return (b[at] << 24) | (b[at + 1] << 16) | (b[at + 2] << 8) | b[at + 3]; }
 
 	// Sends what the matching rules say; false once a rule closed the connection.
-	static bool Answer(string port, string key, Socket s)
+	static bool Answer(string server, string key, Socket s)
 	{
 		List<Rule> hits;
-		lock (rules) { hits = rules.FindAll(r => r.Port == port && r.Key == key && !r.Done); hits.ForEach(r => r.Done = r.Once); }
+		lock (rules) { hits = rules.FindAll(r => r.Server == server && r.Key == key && !r.Done); hits.ForEach(r => r.Done = r.Once); }
 		foreach (Rule r in hits)
 			foreach (string a in r.Actions)
-				if (!Act(port, a, s)) return false;
+				if (!Act(server, a, s)) return false;
 		return true;
 	}
 
-	static bool Act(string port, string a, Socket s)
+	static bool Act(string server, string a, Socket s)
 	{
-		if (a == "close") { Print(port + ": closing"); s.Close(); return false; }
+		if (a == "close") { Print(server + ": closing"); s.Close(); return false; }
 		lock (s) s.Send(Encode(a));
-		Print(port + ": sent " + a);
+		Print(server + ": sent " + a);
 		return true;
 	}
 
