@@ -224,11 +224,11 @@ namespace UnityEngine
 			{
 				position = wp; rotation = wr;
 				Vector3 ps = p != null ? p.lossyScale : Vector3.one;
-				m_LocalScale = new Vector3(D(ws.x, ps.x), D(ws.y, ps.y), D(ws.z, ps.z));
+				m_LocalScale = new Vector3(Divide(ws.x, ps.x), Divide(ws.y, ps.y), Divide(ws.z, ps.z));
 			}
 			Engine.Refresh(m_GameObject);
 		}
-		static float D(float a, float b) { return b == 0 ? a : a / b; }
+		static float Divide(float a, float b) { return b == 0 ? a : a / b; }
 		public Transform root { get { Transform t = this; while (t.m_Parent != null) t = t.m_Parent; return t; } }
 		public int childCount { get { return m_Children.Count; } }
 		public Transform GetChild(int index) { return m_Children[index]; }
@@ -278,7 +278,7 @@ namespace UnityEngine
 		public Vector3 InverseTransformPoint(Vector3 p)
 		{
 			Vector3 v = Quaternion.Inverse(m_LocalRotation) * ((m_Parent != null ? m_Parent.InverseTransformPoint(p) : p) - m_LocalPosition);
-			return new Vector3(D(v.x, m_LocalScale.x), D(v.y, m_LocalScale.y), D(v.z, m_LocalScale.z));
+			return new Vector3(Divide(v.x, m_LocalScale.x), Divide(v.y, m_LocalScale.y), Divide(v.z, m_LocalScale.z));
 		}
 		public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
 		public void Translate(Vector3 t, Space relativeTo = Space.Self) { position += relativeTo == Space.World ? t : TransformDirection(t); }
