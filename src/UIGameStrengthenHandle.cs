@@ -151,21 +151,21 @@ public class UIGameStrengthenHandle : MonoBehaviour
         // Layer 8 is applied to each slot and its direct children so they render and hit-test with
         // the list. Deeper descendants keep the layer from the template.
         int layer = 8;
-        GameObject original = m_StrengthenWindow.transform.FindChild("GemItem").gameObject;
+        GameObject gemItemTemplate = m_StrengthenWindow.transform.FindChild("GemItem").gameObject;
         for (int i = 0; i < 90; i++)
         {
-            GameObject gameObject = UnityEngine.Object.Instantiate(original) as GameObject;
-            gameObject.layer = layer;
-            gameObject.name = "Item" + i;
-            gameObject.GetComponent<UIGameButtonMessage>().index = i;
-            for (int j = 0; j < gameObject.transform.childCount; j++)
+            GameObject gemItem = UnityEngine.Object.Instantiate(gemItemTemplate) as GameObject;
+            gemItem.layer = layer;
+            gemItem.name = "Item" + i;
+            gemItem.GetComponent<UIGameButtonMessage>().index = i;
+            for (int j = 0; j < gemItem.transform.childCount; j++)
             {
-                gameObject.transform.GetChild(j).gameObject.layer = layer;
+                gemItem.transform.GetChild(j).gameObject.layer = layer;
             }
-            gameObject.transform.parent = parent;
+            gemItem.transform.parent = parent;
             // Slots are laid out in one row 90 units apart, so slot i sits at x = -6 + 90i.
-            gameObject.transform.localPosition = new Vector3((float)(-6 + 90 * i), -217f, 0f);
-            gameObject.transform.localScale = new Vector3(1f, 1f, 1f);
+            gemItem.transform.localPosition = new Vector3((float)(-6 + 90 * i), -217f, 0f);
+            gemItem.transform.localScale = new Vector3(1f, 1f, 1f);
         }
         // Re-anchors the scroll view after all 90 slots exist, so it starts at the first slot.
         parent.GetComponent<UIDraggablePanel>().ResetPosition();
@@ -408,12 +408,12 @@ public class UIGameStrengthenHandle : MonoBehaviour
         // The attribute text is expected to look like "[{a，b，c}，{d，e，f}]" with full-width commas.
         // Stripping the brackets and joining the groups leaves six fields. Fields 0 and 3 are
         // AttributeHash keys, 1 and 4 are base values, and 2 and 5 feed the "other" factor.
-        string text = m_DataBase.equipAttr[id].m_strAttribute;
-        text = text.Replace("[{", string.Empty);
-        text = text.Replace("}]", string.Empty);
-        text = text.Replace("}，{", "，");
-        Debug.Log("attribute 分解之后为：   " + text);
-        result = text.Split(new char[]
+        string attributeText = m_DataBase.equipAttr[id].m_strAttribute;
+        attributeText = attributeText.Replace("[{", string.Empty);
+        attributeText = attributeText.Replace("}]", string.Empty);
+        attributeText = attributeText.Replace("}，{", "，");
+        Debug.Log("attribute 分解之后为：   " + attributeText);
+        result = attributeText.Split(new char[]
         {
             '，'
         });
@@ -426,19 +426,19 @@ public class UIGameStrengthenHandle : MonoBehaviour
     /// </summary>
     public int ReturenAttribute(int attrindex, int baseValue, int otherValue, int relv, int rank)
     {
-        float num = 0f;
+        float attributeValue = 0f;
         Debug.Log("通过4个参数返回时 ， rank ： " + rank);
-        float num2 = (float)m_DataBase.equipCoeff[rank].m_nCoefficient;
+        float rankCoefficient = (float)m_DataBase.equipCoeff[rank].m_nCoefficient;
         // The refine coefficient is keyed by relv; the preview passes relv + 1, so the table needs
         // a row for level 10.
-        float num3 = (float)m_DataBase.equipRecoeff[relv].m_nRecoefficient;
-        float num4 = (float)m_DataBase.equipAdd[attrindex].m_nAdd;
-        float num5 = (float)otherValue;
+        float refineCoefficient = (float)m_DataBase.equipRecoeff[relv].m_nRecoefficient;
+        float attributeAdd = (float)m_DataBase.equipAdd[attrindex].m_nAdd;
+        float otherFactor = (float)otherValue;
         // The value is base + rankCoeff * refineCoeff * attrAdd * other / 1000, truncated toward
         // zero. With rankCoeff 10, refineCoeff 2, attrAdd 5, other 100 and base 50, it gives 50 +
         // 10 = 60.
-        num = (float)baseValue + num2 * num3 * num4 * num5 / 1000f;
-        return (int)num;
+        attributeValue = (float)baseValue + rankCoefficient * refineCoefficient * attributeAdd * otherFactor / 1000f;
+        return (int)attributeValue;
     }
 
     /// <summary>
@@ -449,16 +449,16 @@ public class UIGameStrengthenHandle : MonoBehaviour
     {
         rank++;
         int result;
-        string[] array = costHash[index].ToString().Split(new char[]
+        string[] coefficients = costHash[index].ToString().Split(new char[]
         {
             '|'
         });
-        result = (int)(float.Parse(array[0]) * float.Parse(array[1]) + float.Parse(array[2]) * float.Parse(array[1]) * (float)(rank - 1) * (float)(rank - 1) * (float)(rank - 1));
+        result = (int)(float.Parse(coefficients[0]) * float.Parse(coefficients[1]) + float.Parse(coefficients[2]) * float.Parse(coefficients[1]) * (float)(rank - 1) * (float)(rank - 1) * (float)(rank - 1));
         // Only this second formula decides the cost. The rank is the one being bought (current +
         // 1); for example row 0 at current rank 0 gives 1300*1.1^0 + 20*1 - 150*1 - 1000 = 170,
         // and at current rank 9 it gives 1300*1.1^9 + 20*100 - 150*10 - 1000 ≈ 2565. The cast to
         // int drops the fraction.
-        result = (int)( float.Parse(array[0]) * Math.Pow(1.1d, rank - 1) + float.Parse(array[1]) * Math.Pow((double)rank, 2)+float.Parse(array[2]) * rank + float.Parse(array[3]));
+        result = (int)( float.Parse(coefficients[0]) * Math.Pow(1.1d, rank - 1) + float.Parse(coefficients[1]) * Math.Pow((double)rank, 2)+float.Parse(coefficients[2]) * rank + float.Parse(coefficients[3]));
         return result;
     }
 
@@ -581,27 +581,27 @@ public class UIGameStrengthenHandle : MonoBehaviour
     {
         if (m_StrengthenWindow != null)
         {
-            BoxCollider[] componentsInChildren = Equip.GetComponentsInChildren<BoxCollider>();
-            BoxCollider[] array = componentsInChildren;
-            for (int i = 0; i < array.Length; i++)
+            BoxCollider[] foundEquipColliders = Equip.GetComponentsInChildren<BoxCollider>();
+            BoxCollider[] equipColliders = foundEquipColliders;
+            for (int i = 0; i < equipColliders.Length; i++)
             {
-                BoxCollider boxCollider = array[i];
-                if (boxCollider.gameObject.transform.FindChild("Icon").GetComponent<UISprite>().spriteName == "icon_blank")
+                BoxCollider equipCollider = equipColliders[i];
+                if (equipCollider.gameObject.transform.FindChild("Icon").GetComponent<UISprite>().spriteName == "icon_blank")
                 {
                     continue;
                 }
-                boxCollider.enabled = state;
+                equipCollider.enabled = state;
             }
-            BoxCollider[] componentsInChildren2 = ChangeButton.GetComponentsInChildren<BoxCollider>();
-            BoxCollider[] array2 = componentsInChildren2;
-            for (int j = 0; j < array2.Length; j++)
+            BoxCollider[] foundTabColliders = ChangeButton.GetComponentsInChildren<BoxCollider>();
+            BoxCollider[] tabColliders = foundTabColliders;
+            for (int j = 0; j < tabColliders.Length; j++)
             {
-                BoxCollider boxCollider2 = array2[j];
-                if (boxCollider2.gameObject.transform.name == "CloseButton")
+                BoxCollider tabCollider = tabColliders[j];
+                if (tabCollider.gameObject.transform.name == "CloseButton")
                 {
                     continue;
                 }
-                boxCollider2.enabled = state;
+                tabCollider.enabled = state;
             }
         }
     }
@@ -612,33 +612,33 @@ public class UIGameStrengthenHandle : MonoBehaviour
     /// </summary>
     private void SetAllGemState(bool state)
     {
-        BoxCollider[] componentsInChildren = GemMove.GetComponentsInChildren<BoxCollider>();
-        BoxCollider[] array = componentsInChildren;
-        for (int i = 0; i < array.Length; i++)
+        BoxCollider[] foundGemListColliders = GemMove.GetComponentsInChildren<BoxCollider>();
+        BoxCollider[] gemListColliders = foundGemListColliders;
+        for (int i = 0; i < gemListColliders.Length; i++)
         {
-            BoxCollider boxCollider = array[i];
-            boxCollider.enabled = state;
+            BoxCollider gemListCollider = gemListColliders[i];
+            gemListCollider.enabled = state;
         }
-        BoxCollider[] componentsInChildren2 = Inlay.transform.FindChild("GemMove").GetComponentsInChildren<BoxCollider>();
-        BoxCollider[] array2 = componentsInChildren2;
-        for (int j = 0; j < array2.Length; j++)
+        BoxCollider[] foundInlayGemColliders = Inlay.transform.FindChild("GemMove").GetComponentsInChildren<BoxCollider>();
+        BoxCollider[] inlayGemColliders = foundInlayGemColliders;
+        for (int j = 0; j < inlayGemColliders.Length; j++)
         {
-            BoxCollider boxCollider2 = array2[j];
-            boxCollider2.enabled = state;
+            BoxCollider inlayGemCollider = inlayGemColliders[j];
+            inlayGemCollider.enabled = state;
         }
-        BoxCollider[] componentsInChildren3 = Inlay.transform.FindChild("InlayEquip/Hole").GetComponentsInChildren<BoxCollider>();
-        BoxCollider[] array3 = componentsInChildren3;
-        for (int k = 0; k < array3.Length; k++)
+        BoxCollider[] foundHoleColliders = Inlay.transform.FindChild("InlayEquip/Hole").GetComponentsInChildren<BoxCollider>();
+        BoxCollider[] holeColliders = foundHoleColliders;
+        for (int k = 0; k < holeColliders.Length; k++)
         {
-            BoxCollider boxCollider3 = array3[k];
-            boxCollider3.enabled = state;
+            BoxCollider holeCollider = holeColliders[k];
+            holeCollider.enabled = state;
         }
-        BoxCollider[] componentsInChildren4 = GemCompose.transform.FindChild("Button").GetComponentsInChildren<BoxCollider>();
-        BoxCollider[] array4 = componentsInChildren4;
-        for (int l = 0; l < array4.Length; l++)
+        BoxCollider[] foundComposeButtonColliders = GemCompose.transform.FindChild("Button").GetComponentsInChildren<BoxCollider>();
+        BoxCollider[] composeButtonColliders = foundComposeButtonColliders;
+        for (int l = 0; l < composeButtonColliders.Length; l++)
         {
-            BoxCollider boxCollider4 = array4[l];
-            boxCollider4.enabled = state;
+            BoxCollider composeButtonCollider = composeButtonColliders[l];
+            composeButtonCollider.enabled = state;
         }
     }
 
@@ -663,20 +663,20 @@ public class UIGameStrengthenHandle : MonoBehaviour
     /// </summary>
     private void SetGemOut()
     {
-        bool flag = false;
+        bool foundGem = false;
         for (int i = 0; i < 4; i++)
         {
-            UISprite componentInChildren = Inlay.transform.FindChild("InlayEquip/Hole/" + i).GetComponentInChildren<UISprite>();
+            UISprite holeSprite = Inlay.transform.FindChild("InlayEquip/Hole/" + i).GetComponentInChildren<UISprite>();
             // Any sprite other than blank, lock or freeze is taken as a set gem.
-            if (componentInChildren.spriteName != "icon_blank" && componentInChildren.spriteName != "icon_lock" && componentInChildren.spriteName != "icon_freeze")
+            if (holeSprite.spriteName != "icon_blank" && holeSprite.spriteName != "icon_lock" && holeSprite.spriteName != "icon_freeze")
             {
                 Strengthen_InlayGemChange_Event(i);
                 m_nEquipGemChange = i;
-                flag = true;
+                foundGem = true;
                 break;
             }
         }
-        if (!flag)
+        if (!foundGem)
         {
             Debug.Log("不包含宝石");
             Inlay.transform.FindChild("InlayEquip/Hole/GemOut").localPosition = new Vector3(0f, 2000f, 0f);
@@ -808,10 +808,10 @@ public class UIGameStrengthenHandle : MonoBehaviour
     {
         RoleInfoNode roleInfoNode = m_GameSocket.m_roleMessage.m_roleInfoNode;
         bool result = false;
-        int num = m_GameSocket.m_itemMessage.m_moneyInfoNode.moneyMap[MoneyType.MT_COIN];
-        int num2 = this.returnStrengthenCost(index, rank);
+        int allCoins = m_GameSocket.m_itemMessage.m_moneyInfoNode.moneyMap[MoneyType.MT_COIN];
+        int costCoins = this.returnStrengthenCost(index, rank);
         // The cost must be strictly less than the coins held, matching SetStrengthenBtn.
-        if (rank < roleInfoNode.sLevel && num2 < num)
+        if (rank < roleInfoNode.sLevel && costCoins < allCoins)
         {
             result = true;
         }
@@ -827,22 +827,22 @@ public class UIGameStrengthenHandle : MonoBehaviour
         RoleInfoNode roleInfoNode = m_GameSocket.m_roleMessage.m_roleInfoNode;
         bool result = false;
         BagInfoNode bagInfoNode = m_GameSocket.m_itemMessage.m_bagInfoNode;
-        int num = 0;
-        int num2 = 0;
+        int oneOwned = 0;
+        int twoOwned = 0;
         // Stacks with the same template id are summed, so materials split across bag slots still
         // count.
         for (int i = 0; i < bagInfoNode.sItemNum; i++)
         {
             if (bagInfoNode.itemArr[i].nTemplateID == oneId)
             {
-                num += (int)bagInfoNode.itemArr[i].sNum;
+                oneOwned += (int)bagInfoNode.itemArr[i].sNum;
             }
             if (bagInfoNode.itemArr[i].nTemplateID == twoId)
             {
-                num2 += (int)bagInfoNode.itemArr[i].sNum;
+                twoOwned += (int)bagInfoNode.itemArr[i].sNum;
             }
         }
-        if (relv * 10 <= roleInfoNode.sLevel && twoNum <= num2 && oneNum <= num)
+        if (relv * 10 <= roleInfoNode.sLevel && twoNum <= twoOwned && oneNum <= oneOwned)
         {
             result = true;
         }
@@ -855,7 +855,7 @@ public class UIGameStrengthenHandle : MonoBehaviour
 
     public string[] caculateEquipAttribute(int index)
     {
-        string[] array = new string[3];
+        string[] attributes = new string[3];
         EquipInitNode equipInitNode = m_GameSocket.m_strengthenMessage.m_equipInitNode;
         int rank = 0;
         int relv = 0;
@@ -867,17 +867,17 @@ public class UIGameStrengthenHandle : MonoBehaviour
                 relv = equipInitNode.equipList[i].sRelv;
             }
         }
-        string[] array2 = this.Formula(index, relv, rank);
-        string str = " +" + this.ReturenAttribute(int.Parse(array2[0]), int.Parse(array2[1]), int.Parse(array2[2]), relv, rank).ToString();
-        string str2 = " +" + this.ReturenAttribute(int.Parse(array2[3]), int.Parse(array2[4]), int.Parse(array2[5]), relv, rank).ToString();
-        array[0] = "[-]" + this.AttributeHash[int.Parse(array2[0])] + GameColor.GetColorStr(str, GameColor.YELLOW);
-        array[1] = "[-]" + this.AttributeHash[int.Parse(array2[3])] + GameColor.GetColorStr(str2, GameColor.YELLOW);
-        return array;
+        string[] formulaFields = this.Formula(index, relv, rank);
+        string att1Value = " +" + this.ReturenAttribute(int.Parse(formulaFields[0]), int.Parse(formulaFields[1]), int.Parse(formulaFields[2]), relv, rank).ToString();
+        string att2Value = " +" + this.ReturenAttribute(int.Parse(formulaFields[3]), int.Parse(formulaFields[4]), int.Parse(formulaFields[5]), relv, rank).ToString();
+        attributes[0] = "[-]" + this.AttributeHash[int.Parse(formulaFields[0])] + GameColor.GetColorStr(att1Value, GameColor.YELLOW);
+        attributes[1] = "[-]" + this.AttributeHash[int.Parse(formulaFields[3])] + GameColor.GetColorStr(att2Value, GameColor.YELLOW);
+        return attributes;
     }
 
     public string[] caculateOtherEquipAttribute(EquipInfoNode otherEquip)
     {
-        string[] array = new string[3];
+        string[] attributes = new string[3];
         EquipInitNode equipInitNode = m_GameSocket.m_strengthenMessage.m_equipInitNode;
         int rank = 0;
         int relv = 0;
@@ -885,25 +885,25 @@ public class UIGameStrengthenHandle : MonoBehaviour
         {
             rank = otherEquip.sRank;
             relv = otherEquip.sRelv;
-            string[] array2 = this.FormulaOther(otherEquip, relv, rank);
-            string str = " +" + this.ReturenAttribute(int.Parse(array2[0]), int.Parse(array2[1]), int.Parse(array2[2]), relv, rank).ToString();
-            string str2 = " +" + this.ReturenAttribute(int.Parse(array2[3]), int.Parse(array2[4]), int.Parse(array2[5]), relv, rank).ToString();
-            array[0] = "[-]" + this.AttributeHash[int.Parse(array2[0])] + GameColor.GetColorStr(str, GameColor.YELLOW);
-            array[1] = "[-]" + this.AttributeHash[int.Parse(array2[3])] + GameColor.GetColorStr(str2, GameColor.YELLOW);
+            string[] formulaFields = this.FormulaOther(otherEquip, relv, rank);
+            string att1Value = " +" + this.ReturenAttribute(int.Parse(formulaFields[0]), int.Parse(formulaFields[1]), int.Parse(formulaFields[2]), relv, rank).ToString();
+            string att2Value = " +" + this.ReturenAttribute(int.Parse(formulaFields[3]), int.Parse(formulaFields[4]), int.Parse(formulaFields[5]), relv, rank).ToString();
+            attributes[0] = "[-]" + this.AttributeHash[int.Parse(formulaFields[0])] + GameColor.GetColorStr(att1Value, GameColor.YELLOW);
+            attributes[1] = "[-]" + this.AttributeHash[int.Parse(formulaFields[3])] + GameColor.GetColorStr(att2Value, GameColor.YELLOW);
         }
-        return array;
+        return attributes;
     }
 
     private string[] FormulaOther(EquipInfoNode otherEquip, int relv, int rank)
     {
         string[] result = new string[6];
         int sEquipId = otherEquip.sEquipId;
-        string text = m_DataBase.equipAttr[sEquipId].m_strAttribute;
-        text = text.Replace("[{", string.Empty);
-        text = text.Replace("}]", string.Empty);
-        text = text.Replace("}，{", "，");
-        Debug.Log("attribute 分解之后为：   " + text);
-        result = text.Split(new char[]
+        string attributeText = m_DataBase.equipAttr[sEquipId].m_strAttribute;
+        attributeText = attributeText.Replace("[{", string.Empty);
+        attributeText = attributeText.Replace("}]", string.Empty);
+        attributeText = attributeText.Replace("}，{", "，");
+        Debug.Log("attribute 分解之后为：   " + attributeText);
+        result = attributeText.Split(new char[]
         {
             '，'
         });
@@ -940,11 +940,11 @@ public class UIGameStrengthenHandle : MonoBehaviour
         }
         int refineId = int.Parse(id.ToString() + (relv - 1).ToString());
         string[] result = this.Formula(index, relv, rank);
-        ArrayList arrayList = new ArrayList();
-        arrayList.Add(gemOneId);
-        arrayList.Add(gemTwoId);
-        arrayList.Add(gemThreeId);
-        arrayList.Add(gemFourId);
+        ArrayList gemIds = new ArrayList();
+        gemIds.Add(gemOneId);
+        gemIds.Add(gemTwoId);
+        gemIds.Add(gemThreeId);
+        gemIds.Add(gemFourId);
         GameObject currentInlayEquip = Inlay.transform.FindChild("InlayEquip/CurrentInlayEquip").gameObject;
         currentInlayEquip.transform.FindChild("Icon").GetComponent<UISprite>().spriteName = m_DataBase.refine[refineId].m_strIcon;
         string level = (rank == 0) ? string.Empty : " [ffe600]+" + rank;
@@ -952,7 +952,7 @@ public class UIGameStrengthenHandle : MonoBehaviour
         currentInlayEquip.transform.FindChild("UseGradeValue").GetComponent<UILabel>().text = ((relv == 1) ? "[ffffff]使用等级: [ffe600]1" : ("[ffffff]使用等级: [ffe600]" + ((relv - 1) * 10).ToString()));
         currentInlayEquip.transform.FindChild("Attribute/att1").GetComponent<UILabel>().text = "[ffffff]" + AttributeHash[int.Parse(result[0])] + " [ffe600]+" + this.ReturenAttribute(int.Parse(result[0]), int.Parse(result[1]), int.Parse(result[2]), relv, rank);
         currentInlayEquip.transform.FindChild("Attribute/att2").GetComponent<UILabel>().text = "[ffffff]" + AttributeHash[int.Parse(result[3])] + " [ffe600]+" + this.ReturenAttribute(int.Parse(result[3]), int.Parse(result[4]), int.Parse(result[5]), relv, rank);
-        GameObject gameObject = Inlay.transform.FindChild("InlayEquip/Hole").gameObject;
+        GameObject holes = Inlay.transform.FindChild("InlayEquip/Hole").gameObject;
         Debug.Log("这件装备的开孔数量为：  " + holeCount);
         for (int i = 0; i < 4; i++)
         {
@@ -961,37 +961,37 @@ public class UIGameStrengthenHandle : MonoBehaviour
             // freeze, otherwise lock (click to punch).
             if (holeCount != 0 && i < holeCount)
             {
-                if ((int)arrayList[i] != 0)
+                if ((int)gemIds[i] != 0)
                 {
                     Debug.Log(string.Concat(new object[]
                     {
                         "第 ",
                         i,
                         " 个空的宝石id为   ：  ",
-                        (int)arrayList[i]
+                        (int)gemIds[i]
                     }));
-                    gameObject.transform.FindChild(i + "/icon").GetComponent<UISprite>().spriteName = m_DataBase.item[(int)arrayList[i]].m_strIcon;
-                    gameObject.transform.FindChild(i + "/Attribute").GetComponent<UILabel>().text = m_DataBase.item[(int)arrayList[i]].m_strTips1;
+                    holes.transform.FindChild(i + "/icon").GetComponent<UISprite>().spriteName = m_DataBase.item[(int)gemIds[i]].m_strIcon;
+                    holes.transform.FindChild(i + "/Attribute").GetComponent<UILabel>().text = m_DataBase.item[(int)gemIds[i]].m_strTips1;
                 }
                 else
                 {
-                    gameObject.transform.FindChild(i + "/icon").GetComponent<UISprite>().spriteName = "icon_blank";
-                    gameObject.transform.FindChild(i + "/Attribute").GetComponent<UILabel>().text = "可镶嵌";
+                    holes.transform.FindChild(i + "/icon").GetComponent<UISprite>().spriteName = "icon_blank";
+                    holes.transform.FindChild(i + "/Attribute").GetComponent<UILabel>().text = "可镶嵌";
                 }
             }
             else if (sLevel < (i + 1) * 10)
             {
-                gameObject.transform.FindChild(i + "/icon").GetComponent<UISprite>().spriteName = "icon_freeze";
-                gameObject.transform.FindChild(i + "/Attribute").GetComponent<UILabel>().text = (i + 1) * 10 + "级开放";
+                holes.transform.FindChild(i + "/icon").GetComponent<UISprite>().spriteName = "icon_freeze";
+                holes.transform.FindChild(i + "/Attribute").GetComponent<UILabel>().text = (i + 1) * 10 + "级开放";
             }
             else
             {
-                gameObject.transform.FindChild(i + "/icon").GetComponent<UISprite>().spriteName = "icon_lock";
-                gameObject.transform.FindChild(i + "/Attribute").GetComponent<UILabel>().text = "单击打孔";
+                holes.transform.FindChild(i + "/icon").GetComponent<UISprite>().spriteName = "icon_lock";
+                holes.transform.FindChild(i + "/Attribute").GetComponent<UILabel>().text = "单击打孔";
             }
         }
-        GameObject gameObject2 = Inlay.transform.FindChild("GemMove").gameObject;
-        SetGemList(90, gameObject2);
+        GameObject inlayGemMove = Inlay.transform.FindChild("GemMove").gameObject;
+        SetGemList(90, inlayGemMove);
     }
 
     /// <summary>
@@ -1009,7 +1009,7 @@ public class UIGameStrengthenHandle : MonoBehaviour
         BagInfoNode bagInfoNode = m_GameSocket.m_itemMessage.m_bagInfoNode;
         List<ItemInfoNode> gemList = bagInfoNode.GetGemList();
         gemList.Sort(new ItemInfoNode());
-        int num = 0;
+        int slotLimit = 0;
         this.gemHash = new Hashtable();
         for (int i = 0; i < gemList.Count; i++)
         {
@@ -1023,45 +1023,45 @@ public class UIGameStrengthenHandle : MonoBehaviour
                 this.gemHash[gemList[i].nTemplateID] = (short)((short)this.gemHash[gemList[i].nTemplateID] + gemList[i].sNum);
             }
         }
-        ArrayList arrayList = new ArrayList(this.gemHash.Keys);
-        arrayList.Sort();
+        ArrayList gemIds = new ArrayList(this.gemHash.Keys);
+        gemIds.Sort();
         if (length <= this.gemHash.Count)
         {
-            num = length;
+            slotLimit = length;
         }
         else
         {
-            num = this.gemHash.Count;
+            slotLimit = this.gemHash.Count;
         }
-        Debug.Log("初始化宝石列表    列表长度为   ： " + num);
-        int num2 = 0;
-        int num3 = 0;
-        foreach (int key in arrayList)
+        Debug.Log("初始化宝石列表    列表长度为   ： " + slotLimit);
+        int typeIndex = 0;
+        int emptyTypes = 0;
+        foreach (int key in gemIds)
         {
-            // Types whose total is zero take no slot. num3 counts them so later gems shift left
+            // Types whose total is zero take no slot. emptyTypes counts them so later gems shift left
             // and stay contiguous.
             if ((short)this.gemHash[key] == 0)
             {
-                num3++;
+                emptyTypes++;
             }
             else
             {
                 // Filling stops at the slot limit; the coin label below is then not refreshed.
-                if (num2 > num - 1)
+                if (typeIndex > slotLimit - 1)
                 {
                     return;
                 }
-                gemMove.transform.FindChild("Item" + (num2 - num3) + "/icon").GetComponent<UISprite>().spriteName = this.m_DataBase.item[key].m_strIcon;
-                gemMove.transform.FindChild("Item" + (num2 - num3) + "/count").GetComponent<UILabel>().text = this.gemHash[key].ToString();
-                gemMove.transform.FindChild("Item" + (num2 - num3) + "/name").GetComponent<UILabel>().text = this.m_DataBase.item[key].m_strName;
+                gemMove.transform.FindChild("Item" + (typeIndex - emptyTypes) + "/icon").GetComponent<UISprite>().spriteName = this.m_DataBase.item[key].m_strIcon;
+                gemMove.transform.FindChild("Item" + (typeIndex - emptyTypes) + "/count").GetComponent<UILabel>().text = this.gemHash[key].ToString();
+                gemMove.transform.FindChild("Item" + (typeIndex - emptyTypes) + "/name").GetComponent<UILabel>().text = this.m_DataBase.item[key].m_strName;
                 // The slot index is replaced by the gem template id, which click and drag handlers
                 // receive.
-                gemMove.transform.FindChild("Item" + (num2 - num3)).GetComponent<UIGameButtonMessage>().index = key;
+                gemMove.transform.FindChild("Item" + (typeIndex - emptyTypes)).GetComponent<UIGameButtonMessage>().index = key;
             }
-            num2++;
+            typeIndex++;
         }
-        int num4 = m_GameSocket.m_itemMessage.m_moneyInfoNode.moneyMap[MoneyType.MT_COIN];
-        ChangeButton.transform.FindChild("Bg/SilverCount").GetComponent<UILabel>().text = MainScript.GetAnchor.GetComponent<UIGameMainInterfaceHandle>().RegularizationValue(num4);
+        int allCoins = m_GameSocket.m_itemMessage.m_moneyInfoNode.moneyMap[MoneyType.MT_COIN];
+        ChangeButton.transform.FindChild("Bg/SilverCount").GetComponent<UILabel>().text = MainScript.GetAnchor.GetComponent<UIGameMainInterfaceHandle>().RegularizationValue(allCoins);
 
     }
 
@@ -1102,24 +1102,24 @@ public class UIGameStrengthenHandle : MonoBehaviour
     private GameObject LoadEffect(string effectName, string fatherObj)
     {
         // Returns null when the prefab is missing; PlayEffect ignores null.
-        GameObject gameObject = Resources.Load("Effects/suyg/" + effectName) as GameObject;
-        if (null == gameObject)
+        GameObject effectPrefab = Resources.Load("Effects/suyg/" + effectName) as GameObject;
+        if (null == effectPrefab)
         {
             Debug.LogError("特效加载失败: " + effectName);
             return null;
         }
-        GameObject gameObject2 = UnityEngine.Object.Instantiate(gameObject) as GameObject;
+        GameObject effect = UnityEngine.Object.Instantiate(effectPrefab) as GameObject;
         // Throws if no object with that name exists in the scene.
-        gameObject2.transform.parent = GameObject.Find(fatherObj).transform;
+        effect.transform.parent = GameObject.Find(fatherObj).transform;
         // z = -20 draws the effect in front of the panel.
-        gameObject2.transform.localPosition = new Vector3(0f, 0f, -20f);
-        gameObject2.transform.localScale = new Vector3(1f, 1f, 1f);
-        gameObject2.layer = LayerMask.NameToLayer("UI");
-        for (int i = 0; i < gameObject2.transform.childCount; i++)
+        effect.transform.localPosition = new Vector3(0f, 0f, -20f);
+        effect.transform.localScale = new Vector3(1f, 1f, 1f);
+        effect.layer = LayerMask.NameToLayer("UI");
+        for (int i = 0; i < effect.transform.childCount; i++)
         {
-            gameObject2.transform.GetChild(i).gameObject.layer = LayerMask.NameToLayer("UI");
+            effect.transform.GetChild(i).gameObject.layer = LayerMask.NameToLayer("UI");
         }
-        return gameObject2;
+        return effect;
     }
 
     public void PlayEffect(GameObject effectObj)
@@ -1140,18 +1140,18 @@ public class UIGameStrengthenHandle : MonoBehaviour
         RoleInfoNode roleInfoNode = m_GameSocket.m_roleMessage.m_roleInfoNode;
         int sLevel = roleInfoNode.sLevel;
         EquipInitNode equipInitNode = m_GameSocket.m_strengthenMessage.m_equipInitNode;
-        int num = 0;
+        int rank = 0;
         for (int i = 0; i < equipInitNode.sLen; i++)
         {
             if (equipInitNode.equipList[i].sEquipIndex == m_nStrengthenEquipIndex)
             {
-                num = equipInitNode.equipList[i].sRank;
+                rank = equipInitNode.equipList[i].sRank;
             }
         }
-        Debug.LogWarning("角色等级： " + sLevel + "  强化等级 ： " + num);
+        Debug.LogWarning("角色等级： " + sLevel + "  强化等级 ： " + rank);
         // The request is sent while rank <= level, but the button is enabled only for rank <
         // level.
-        if (num <= sLevel)
+        if (rank <= sLevel)
         {
             Strengthen.transform.FindChild("Strengthen/StrengthenButton").GetComponent<BoxCollider>().enabled = false;
             Strengthen.transform.FindChild("Refine/RefineButton").GetComponent<BoxCollider>().enabled = false;
@@ -1251,17 +1251,17 @@ public class UIGameStrengthenHandle : MonoBehaviour
         RoleInfoNode roleInfoNode = m_GameSocket.m_roleMessage.m_roleInfoNode;
         int sLevel = roleInfoNode.sLevel;
         EquipInitNode equipInitNode = m_GameSocket.m_strengthenMessage.m_equipInitNode;
-        int num = 0;
+        int relv = 0;
         for (int i = 0; i < equipInitNode.sLen; i++)
         {
             if (equipInitNode.equipList[i].sEquipIndex == m_nStrengthenEquipIndex)
             {
-                num = equipInitNode.equipList[i].sRelv;
+                relv = equipInitNode.equipList[i].sRelv;
             }
         }
         // The level check happens after buttons are locked. If it fails, nothing is sent and no
         // reply will unlock them.
-        if (num * 10 <= sLevel)
+        if (relv * 10 <= sLevel)
         {
             m_GameSocket.m_SendCache.BeginWrite(m_GameSocket.GetByteLenght(1, 1, new object[0]), REQUEST_LIST.EQUIP, SEND_LIST.refine);
             m_GameSocket.m_SendCache.WriteInt(this.findId(m_nStrengthenEquipIndex));
@@ -1319,10 +1319,10 @@ public class UIGameStrengthenHandle : MonoBehaviour
         {
             yield break;
         }
-        GameObject obj = Strengthen.transform.FindChild("Refine/CurrentRefineEquip/Clone").gameObject;
-        obj.SetActive(false);
+        GameObject refineClone = Strengthen.transform.FindChild("Refine/CurrentRefineEquip/Clone").gameObject;
+        refineClone.SetActive(false);
         // Restores the clone position saved before the animation.
-        obj.transform.localPosition = equipRifinePso;
+        refineClone.transform.localPosition = equipRifinePso;
         Debug.Log("精练成功刷新面板");
         for (int i = 0; i < equipInitNode.sLen; i++)
         {
@@ -1354,14 +1354,14 @@ public class UIGameStrengthenHandle : MonoBehaviour
         }
         PlayEffect(m_RefineEffect1);
         MainScript.GetAnchor.GetComponent<MusicManager>().PlayEffect("sound_50009", false, 1f);
-        GameObject obj = Strengthen.transform.FindChild("Refine/CurrentRefineEquip/Clone").gameObject;
-        obj.SetActive(true);
+        GameObject refineClone = Strengthen.transform.FindChild("Refine/CurrentRefineEquip/Clone").gameObject;
+        refineClone.SetActive(true);
         // Saved so Refine_Sucess can put the clone back.
-        equipRifinePso = obj.transform.localPosition;
+        equipRifinePso = refineClone.transform.localPosition;
         Vector3 targetPos = new Vector3(0f, -37f, 0f);
         targetPos = base.transform.TransformPoint(targetPos);
         // Scales by 1.4 here; RefineEffectContinue scales by 0.7143 ≈ 1/1.4 to restore the size.
-        iTween.ScaleBy(obj, iTween.Hash(new object[]
+        iTween.ScaleBy(refineClone, iTween.Hash(new object[]
         {
             "x",
             1.4,
@@ -1370,7 +1370,7 @@ public class UIGameStrengthenHandle : MonoBehaviour
             "time",
             0.4
         }));
-        iTween.MoveTo(obj, iTween.Hash(new object[]
+        iTween.MoveTo(refineClone, iTween.Hash(new object[]
         {
             "position",
             targetPos,
@@ -1391,10 +1391,10 @@ public class UIGameStrengthenHandle : MonoBehaviour
             this.m_RefineEffect2 = this.LoadEffect("effect_40020", "RefineEffect2");
         }
         PlayEffect(m_RefineEffect2);
-        GameObject obj = Strengthen.transform.FindChild("Refine/CurrentRefineEquip/Clone").gameObject;
+        GameObject refineClone = Strengthen.transform.FindChild("Refine/CurrentRefineEquip/Clone").gameObject;
         Vector3 targetPos = new Vector3(-85f, 58f, 0f);
         targetPos = base.transform.TransformPoint(targetPos);
-        iTween.ScaleBy(obj, iTween.Hash(new object[]
+        iTween.ScaleBy(refineClone, iTween.Hash(new object[]
         {
             "x",
             0.7143,
@@ -1407,7 +1407,7 @@ public class UIGameStrengthenHandle : MonoBehaviour
         }));
         // The 1 s delay lets the second effect play before the icon returns and the panel
         // refreshes.
-        iTween.MoveTo(obj, iTween.Hash(new object[]
+        iTween.MoveTo(refineClone, iTween.Hash(new object[]
         {
             "position",
             targetPos,
@@ -1424,16 +1424,16 @@ public class UIGameStrengthenHandle : MonoBehaviour
 
     public void Strengthen_InlayGemChange_Event(int index)
     {
-        UISprite componentInChildren = Inlay.transform.FindChild("InlayEquip/Hole/" + index).GetComponentInChildren<UISprite>();
-        if (componentInChildren.spriteName != "icon_blank" && componentInChildren.spriteName != "icon_lock" && componentInChildren.spriteName != "icon_freeze")
+        UISprite holeSprite = Inlay.transform.FindChild("InlayEquip/Hole/" + index).GetComponentInChildren<UISprite>();
+        if (holeSprite.spriteName != "icon_blank" && holeSprite.spriteName != "icon_lock" && holeSprite.spriteName != "icon_freeze")
         {
-            GameObject gameObject = Inlay.transform.FindChild("InlayEquip/Hole/GemOut").gameObject;
+            GameObject gemOut = Inlay.transform.FindChild("InlayEquip/Hole/GemOut").gameObject;
             // Holes are 74 units apart vertically, starting at y = 122 for hole 0.
-            gameObject.transform.localPosition = new Vector3(323f, 122f - 74 * index, 0f);
+            gemOut.transform.localPosition = new Vector3(323f, 122f - 74 * index, 0f);
             Inlay.transform.FindChild("InlayEquip/Hole/GemChange").localPosition = new Vector3(94f, 122f - 74 * index, 0f);
             m_nEquipGemChange = index;
         }
-        else if (componentInChildren.spriteName == "icon_lock")
+        else if (holeSprite.spriteName == "icon_lock")
         {
             Strengthen_GemOpen_Event(index);
         }
@@ -1448,9 +1448,9 @@ public class UIGameStrengthenHandle : MonoBehaviour
         {
             Debug.Log("拖动宝石的index为   ： " + m_nGemListIndex);
             Debug.Log("触发镶嵌宝石事件");
-            int num = m_nGemListId;
-            Debug.Log("拖动宝石的id为  ： " + num);
-            this.GemInlay_Request(int.Parse(UICamera.lastHit.collider.gameObject.transform.parent.name), num);
+            int gemId = m_nGemListId;
+            Debug.Log("拖动宝石的id为  ： " + gemId);
+            this.GemInlay_Request(int.Parse(UICamera.lastHit.collider.gameObject.transform.parent.name), gemId);
             m_nEquipGemChange = int.Parse(UICamera.lastHit.collider.gameObject.transform.parent.name);
         }
         UICursor.Clear();
@@ -1460,22 +1460,22 @@ public class UIGameStrengthenHandle : MonoBehaviour
     {
         Debug.Log("当前点击的宝石的id为 ： " + id);
         Debug.Log("当前装备的index为 ： " + m_nStrengthenEquipIndex);
-        GameObject gameObject = Inlay.transform.FindChild("InlayEquip/Hole").gameObject;
-        int num = -1;
+        GameObject holes = Inlay.transform.FindChild("InlayEquip/Hole").gameObject;
+        int emptyHole = -1;
         // Picks the first empty punched hole; locked and frozen holes are skipped.
         for (int i = 0; i < 4; i++)
         {
-            GameObject gameObject2 = gameObject.transform.FindChild(i + "/icon").gameObject;
-            if (gameObject2.GetComponent<UISprite>().spriteName == "icon_blank")
+            GameObject holeIcon = holes.transform.FindChild(i + "/icon").gameObject;
+            if (holeIcon.GetComponent<UISprite>().spriteName == "icon_blank")
             {
-                num = i;
+                emptyHole = i;
                 break;
             }
         }
-        if (num != -1)
+        if (emptyHole != -1)
         {
-            GemInlay_Request(num, id);
-            m_nEquipGemChange = num;
+            GemInlay_Request(emptyHole, id);
+            m_nEquipGemChange = emptyHole;
         }
         else
         {
@@ -1511,7 +1511,7 @@ public class UIGameStrengthenHandle : MonoBehaviour
         RoleInfoNode roleInfoNode = m_GameSocket.m_roleMessage.m_roleInfoNode;
         int sLevel = roleInfoNode.sLevel;
         EquipInitNode equipInitNode = m_GameSocket.m_strengthenMessage.m_equipInitNode;
-        int num = 0;
+        int holeCount = 0;
         if (equipInitNode.sLen == 0)
         {
             return;
@@ -1522,21 +1522,21 @@ public class UIGameStrengthenHandle : MonoBehaviour
             {
                 Debug.Log("当先选中装备的index为：  " + m_nStrengthenEquipIndex);
                 Debug.Log("列表中装备的index为：  " + equipInitNode.equipList[i].sEquipIndex);
-                num = equipInitNode.equipList[i].sGemNum;
-                Debug.Log("循环中   宝石数量为：" + num);
+                holeCount = equipInitNode.equipList[i].sGemNum;
+                Debug.Log("循环中   宝石数量为：" + holeCount);
                 Debug.Log("装备的id   ： " + equipInitNode.equipList[i].sEquipId);
             }
         }
-        Debug.Log("index  is  : " +index+ "   holeNum is  :  " +num);
+        Debug.Log("index  is  : " +index+ "   holeNum is  :  " +holeCount);
         // Punching needs a clicked lock sprite and level (hole + 1) * 10, or the novice guide
         // bypasses both.
         if (UICamera.lastHit.transform.GetComponent<UISprite>().spriteName == "icon_lock" && (index + 1) * 10 <= sLevel || UIGameNoviceGuide.isInNoviceGuide)
         {
             // Punching always targets the next hole, the current punched count; for example 2
             // punched holes means hole 2.
-            m_nEquipGemChange = num;
+            m_nEquipGemChange = holeCount;
             // The price shown is punched count + 1; 2 punched holes shows 3.
-            MainScript.GetAnchor.GetComponent<UIGamePromptHandle>().ShowChooseTipWindow("打孔需要消耗 ： " + (num + 1).ToString() + " 个金刚钻！", "GemPunch_Request", false);
+            MainScript.GetAnchor.GetComponent<UIGamePromptHandle>().ShowChooseTipWindow("打孔需要消耗 ： " + (holeCount + 1).ToString() + " 个金刚钻！", "GemPunch_Request", false);
         }
     }
     //打孔
@@ -1561,11 +1561,11 @@ public class UIGameStrengthenHandle : MonoBehaviour
     public void Strengthen_GemOut_Event()
     {
         // Only a hole with a gem can be emptied; its gem id is taken from the equipment record.
-        UISprite componentInChildren = Inlay.transform.FindChild("InlayEquip/Hole/" + m_nEquipGemChange).GetComponentInChildren<UISprite>();
-        if (componentInChildren.spriteName != "icon_blank" && componentInChildren.spriteName != "icon_lock" && componentInChildren.spriteName != "icon_freeze")
+        UISprite holeSprite = Inlay.transform.FindChild("InlayEquip/Hole/" + m_nEquipGemChange).GetComponentInChildren<UISprite>();
+        if (holeSprite.spriteName != "icon_blank" && holeSprite.spriteName != "icon_lock" && holeSprite.spriteName != "icon_freeze")
         {
             EquipInitNode equipInitNode = m_GameSocket.m_strengthenMessage.m_equipInitNode;
-            int num = 0;
+            int gemId = 0;
             Debug.Log("装备信息节点   长度为   ：  " + equipInitNode.sLen);
             for (int i = 0; i < equipInitNode.sLen; i++)
             {
@@ -1574,23 +1574,23 @@ public class UIGameStrengthenHandle : MonoBehaviour
                     switch (m_nEquipGemChange)
                     {
                         case 0:
-                            num = equipInitNode.equipList[i].sGemOneId;
+                            gemId = equipInitNode.equipList[i].sGemOneId;
                             break;
                         case 1:
-                            num = equipInitNode.equipList[i].sGemTwoId;
+                            gemId = equipInitNode.equipList[i].sGemTwoId;
                             break;
                         case 2:
-                            num = equipInitNode.equipList[i].sGemThreeId;
+                            gemId = equipInitNode.equipList[i].sGemThreeId;
                             break;
                         case 3:
-                            num = equipInitNode.equipList[i].sGemFourId;
+                            gemId = equipInitNode.equipList[i].sGemFourId;
                             break;
                     }
                 }
             }
-            Debug.Log("挖出的宝石id为  ：  " + num);
+            Debug.Log("挖出的宝石id为  ：  " + gemId);
             Debug.Log("挖出宝石的位置  ：  " + m_nEquipGemChange);
-            this.Gemdig_Request(m_nEquipGemChange, num);
+            this.Gemdig_Request(m_nEquipGemChange, gemId);
         }
     }
 
@@ -1756,11 +1756,11 @@ public class UIGameStrengthenHandle : MonoBehaviour
     {
         Vector3 targetPos = new Vector3(205f, 167f - 74 * m_nEquipGemChange, 0f);
         targetPos = base.transform.TransformPoint(targetPos);
-        GameObject gameObject = Inlay.transform.FindChild("InlayEquip/Hole/GemOut").gameObject;
-        gameObject.GetComponent<BoxCollider>().enabled = false;
+        GameObject gemOut = Inlay.transform.FindChild("InlayEquip/Hole/GemOut").gameObject;
+        gemOut.GetComponent<BoxCollider>().enabled = false;
         // Saved so the button can return after sliding to x = 0.
-        gemOutPos = gameObject.transform.localPosition;
-        iTween.MoveTo(gameObject, iTween.Hash(new object[]
+        gemOutPos = gemOut.transform.localPosition;
+        iTween.MoveTo(gemOut, iTween.Hash(new object[]
         {
             "x",
             0,
@@ -1783,8 +1783,8 @@ public class UIGameStrengthenHandle : MonoBehaviour
         }
         PlayEffect(this.m_GemOutEffect);
         MainScript.GetAnchor.GetComponent<MusicManager>().PlayEffect("sound_500172", false, 1f);
-        GameObject gameObject = Inlay.transform.FindChild("InlayEquip/Hole/GemOut").gameObject;
-        gameObject.transform.localPosition = gemOutPos;
+        GameObject gemOut = Inlay.transform.FindChild("InlayEquip/Hole/GemOut").gameObject;
+        gemOut.transform.localPosition = gemOutPos;
         EquipInitNode equipInitNode = m_GameSocket.m_strengthenMessage.m_equipInitNode;
         EquipInlayNode equipInlayNode = m_GameSocket.m_strengthenMessage.m_equipInlayNode;
         if (equipInitNode == null || equipInlayNode == null)
@@ -1815,12 +1815,12 @@ public class UIGameStrengthenHandle : MonoBehaviour
         }
         this.SetInlayPanel(m_nStrengthenEquipIndex);
         // After removal the next hole is selected if it holds a gem.
-        Transform transform = Inlay.transform.FindChild("InlayEquip/Hole/" + (m_nEquipGemChange + 1));
-        if (transform != null && transform.GetComponentInChildren<UISprite>().spriteName != "icon_blank" && transform.GetComponentInChildren<UISprite>().spriteName != "icon_lock")
+        Transform nextHole = Inlay.transform.FindChild("InlayEquip/Hole/" + (m_nEquipGemChange + 1));
+        if (nextHole != null && nextHole.GetComponentInChildren<UISprite>().spriteName != "icon_blank" && nextHole.GetComponentInChildren<UISprite>().spriteName != "icon_lock")
         {
             this.Strengthen_InlayGemChange_Event(this.m_nEquipGemChange + 1);
         }
-        gameObject.GetComponent<BoxCollider>().enabled = true;
+        gemOut.GetComponent<BoxCollider>().enabled = true;
         this.SetGemOut();
         this.SetAllButtonState(true);
         this.SetAllGemState(true);
@@ -1857,14 +1857,14 @@ public class UIGameStrengthenHandle : MonoBehaviour
     {
         GameObject currentTrans = GemTrans.transform.FindChild("CurrentTransGem").gameObject;
         GameObject finalTrans = GemTrans.transform.FindChild("FinishConvertGem").gameObject;
-        int id2 = id;
-        currentTrans.transform.FindChild("Icon").GetComponent<UISprite>().spriteName = m_DataBase.item[id2].m_strIcon;
-        currentTrans.transform.FindChild("Attribute").GetComponent<UILabel>().text = m_DataBase.item[id2].m_strTips1;
-        currentTrans.transform.FindChild("Name").GetComponent<UILabel>().text = m_DataBase.item[id2].m_strName;
+        int gemId = id;
+        currentTrans.transform.FindChild("Icon").GetComponent<UISprite>().spriteName = m_DataBase.item[gemId].m_strIcon;
+        currentTrans.transform.FindChild("Attribute").GetComponent<UILabel>().text = m_DataBase.item[gemId].m_strTips1;
+        currentTrans.transform.FindChild("Name").GetComponent<UILabel>().text = m_DataBase.item[gemId].m_strName;
         finalTrans.transform.FindChild("Icon").GetComponent<UISprite>().spriteName = "icon_1";
-        m_nCurrentGemId = id2;
+        m_nCurrentGemId = gemId;
         // The convert cost is 300 + 100 * (gem level - 1); a level 3 gem costs 500.
-        GemTrans.transform.FindChild("cost").GetComponent<UILabel>().text = (300 + 100 * (m_DataBase.item[id2].m_nValueLv - 1)).ToString();
+        GemTrans.transform.FindChild("cost").GetComponent<UILabel>().text = (300 + 100 * (m_DataBase.item[gemId].m_nValueLv - 1)).ToString();
         GemTrans.transform.FindChild("FinishConvertGem/Icon").GetComponent<UISprite>().spriteName = "icon_blank";
         GemTrans.transform.FindChild("FinishConvertGem/Name").GetComponent<UILabel>().text = string.Empty;
         GemTrans.transform.FindChild("FinishConvertGem/Attribute").GetComponent<UILabel>().text = string.Empty;
@@ -1946,15 +1946,15 @@ public class UIGameStrengthenHandle : MonoBehaviour
         }
         PlayEffect(m_GemConvertEffect1);
         MainScript.GetAnchor.GetComponent<MusicManager>().PlayEffect("sound_50020", false, 1f);
-        GameObject gameObject = GemTrans.transform.FindChild("FinishConvertGem/Icon").gameObject;
+        GameObject finishIcon = GemTrans.transform.FindChild("FinishConvertGem/Icon").gameObject;
         // Starts at 100 scale; ScaleBy 0.6 ends at 60.
-        gameObject.transform.localScale = new Vector3(100f, 100f, 1f);
+        finishIcon.transform.localScale = new Vector3(100f, 100f, 1f);
         if (null == this.m_GemConvertEffect2)
         {
             this.m_GemConvertEffect2 = this.LoadEffect("BaoShiZhuangHuang_02", "GemConvertEffect2");
         }
         PlayEffect(this.m_GemConvertEffect2);
-        iTween.ScaleBy(gameObject, iTween.Hash(new object[]
+        iTween.ScaleBy(finishIcon, iTween.Hash(new object[]
         {
             "x",
             0.6d,
@@ -2008,26 +2008,26 @@ public class UIGameStrengthenHandle : MonoBehaviour
 
     public void Gem_Compose_Set(int id)
     {
-        int num = m_DataBase.item[id].m_nValueLv;
+        int gemLevel = m_DataBase.item[id].m_nValueLv;
         // Level 10 is the cap, so those gems cannot be composed.
-        if (num >= 10)
+        if (gemLevel >= 10)
         {
             MainScript.GetAnchor.GetComponent<UIGamePromptHandle>().ShowFloatingTipWindow("10级宝石为满级宝石，不能继续合成！", new Vector3(0f, 0f, -0.1f));
             return;
         }
-        GameObject gameObject = GemCompose.transform.FindChild("ComproseFrame").gameObject;
+        GameObject composeFrame = GemCompose.transform.FindChild("ComproseFrame").gameObject;
         GameObject gemComposeLabel = GemCompose.transform.FindChild("GemComposeLabel").gameObject;
         for (int i = 0; i < 5; i++)
         {
-            gameObject.transform.FindChild("Item" + i + "/icon").GetComponent<UISprite>().spriteName = "icon_blank";
+            composeFrame.transform.FindChild("Item" + i + "/icon").GetComponent<UISprite>().spriteName = "icon_blank";
             m_nGemCount = 0;
         }
         // Up to five of the chosen gem go in the frame; at least two are needed.
-        int num2 = (short)this.gemHash[id];
-        int num3 = id;
-        m_nCurrentGemId = num3;
-        int num4 = 0;
-        if (num2 < 2)
+        int gemTotal = (short)this.gemHash[id];
+        int gemId = id;
+        m_nCurrentGemId = gemId;
+        int frameCount = 0;
+        if (gemTotal < 2)
         {
             Debug.Log("要合成的宝石数量不足");
             MainScript.GetAnchor.GetComponent<UIGamePromptHandle>().ShowFloatingTipWindow("至少要两个宝石才能合成！", new Vector3(0f, 0f, -0.1f));
@@ -2035,26 +2035,26 @@ public class UIGameStrengthenHandle : MonoBehaviour
             m_nGemComposeCount = 0;
             return;
         }
-        if (num2 < 5)
+        if (gemTotal < 5)
         {
-            num4 = num2;
+            frameCount = gemTotal;
         }
         else
         {
-            num4 = 5;
+            frameCount = 5;
         }
-        m_nGemCount = num4;
+        m_nGemCount = frameCount;
         GemCompose.transform.FindChild("CurrentGem/Icon").GetComponent<UISprite>().spriteName = m_DataBase.item[m_nCurrentGemId].m_strIcon;
         GemCompose.transform.FindChild("CurrentGem/name").GetComponent<UILabel>().text = m_DataBase.item[m_nCurrentGemId].m_strName;
         GemCompose.transform.FindChild("CurrentGem/des").GetComponent<UILabel>().text = m_DataBase.item[m_nCurrentGemId].m_strTips1;
-        for (int j = 0; j < num4; j++)
+        for (int j = 0; j < frameCount; j++)
         {
-            gameObject.transform.FindChild("Item" + j + "/icon").GetComponent<UISprite>().spriteName = m_DataBase.item[num3].m_strIcon;
+            composeFrame.transform.FindChild("Item" + j + "/icon").GetComponent<UISprite>().spriteName = m_DataBase.item[gemId].m_strIcon;
         }
         gemComposeLabel.transform.FindChild("GemComposeCountValue").GetComponent<UILabel>().text = "1";
         m_nGemComposeCount = 1;
-        this.caculateProbability(num4, num);
-        m_nCurrentGemId = num3;
+        this.caculateProbability(frameCount, gemLevel);
+        m_nCurrentGemId = gemId;
     }
 
     /// <summary>
@@ -2063,62 +2063,62 @@ public class UIGameStrengthenHandle : MonoBehaviour
     /// </summary>
     public void caculateProbability(int count, int level)
     {
-        GameObject gameObject = GemCompose.transform.FindChild("Probability").gameObject;
-        UILabel component = gameObject.transform.FindChild("Add1Probability").GetComponent<UILabel>();
-        UILabel component2 = gameObject.transform.FindChild("Add2Probability").GetComponent<UILabel>();
+        GameObject probability = GemCompose.transform.FindChild("Probability").gameObject;
+        UILabel add1Label = probability.transform.FindChild("Add1Probability").GetComponent<UILabel>();
+        UILabel add2Label = probability.transform.FindChild("Add2Probability").GetComponent<UILabel>();
         switch (count)
         {
             case 0:
-                component.text = string.Empty;
-                component2.text = string.Empty;
+                add1Label.text = string.Empty;
+                add2Label.text = string.Empty;
                 break;
             case 2:
                 if (level < 9)
                 {
-                    component.text = "[ffffff]合成至 " + (level + 1) + " 几率: [-]50%";
-                    component2.text = "[ffffff]合成至 " + (level + 2) + " 几率: [-]0%";
+                    add1Label.text = "[ffffff]合成至 " + (level + 1) + " 几率: [-]50%";
+                    add2Label.text = "[ffffff]合成至 " + (level + 2) + " 几率: [-]0%";
                 }
                 else if (level == 9)
                 {
-                    GameObject expr_69 = GemCompose.transform.FindChild("Probability/Add1Probability").gameObject;
-                    expr_69.GetComponent<UILabel>().text = "[ffffff]合成至 " + (level + 1) + " 几率: [-]50%";
-                    component2.text = string.Empty;
+                    GameObject add1Probability = GemCompose.transform.FindChild("Probability/Add1Probability").gameObject;
+                    add1Probability.GetComponent<UILabel>().text = "[ffffff]合成至 " + (level + 1) + " 几率: [-]50%";
+                    add2Label.text = string.Empty;
                 }
                 break;
             case 3:
                 if (level < 9)
                 {
-                    component.text = "[ffffff]合成至 " + (level + 1) + " 几率: [-]75%";
-                    component2.text = "[ffffff]合成至 " + (level + 2) + " 几率: [-]0%";
+                    add1Label.text = "[ffffff]合成至 " + (level + 1) + " 几率: [-]75%";
+                    add2Label.text = "[ffffff]合成至 " + (level + 2) + " 几率: [-]0%";
                 }
                 else if (level == 9)
                 {
-                    component.text = "[ffffff]合成至 " + (level + 1) + " 几率: [-]75%";
-                    component2.text = string.Empty;
+                    add1Label.text = "[ffffff]合成至 " + (level + 1) + " 几率: [-]75%";
+                    add2Label.text = string.Empty;
                 }
                 break;
             case 4:
                 if (level < 9)
                 {
-                    component.text = "[ffffff]合成至 " + (level + 1) + " 几率: [-]100%";
-                    component2.text = "[ffffff]合成至 " + (level + 2) + " 几率: [-]0%";
+                    add1Label.text = "[ffffff]合成至 " + (level + 1) + " 几率: [-]100%";
+                    add2Label.text = "[ffffff]合成至 " + (level + 2) + " 几率: [-]0%";
                 }
                 else if (level == 9)
                 {
-                    component.text = "[ffffff]合成至 " + (level + 1) + " 几率: [-]100%";
-                    component2.text = string.Empty;
+                    add1Label.text = "[ffffff]合成至 " + (level + 1) + " 几率: [-]100%";
+                    add2Label.text = string.Empty;
                 }
                 break;
             case 5:
                 if (level < 9)
                 {
-                    component.text = "[ffffff]合成至 " + (level + 1) + " 几率: [-]90%";
-                    component2.text = "[ffffff]合成至 " + (level + 2) + " 几率: [-]10%";
+                    add1Label.text = "[ffffff]合成至 " + (level + 1) + " 几率: [-]90%";
+                    add2Label.text = "[ffffff]合成至 " + (level + 2) + " 几率: [-]10%";
                 }
                 else if (level == 9)
                 {
-                    component.text = "[ffffff]合成至 " + (level + 1) + " 几率: [-]100%";
-                    component2.text = string.Empty;
+                    add1Label.text = "[ffffff]合成至 " + (level + 1) + " 几率: [-]100%";
+                    add2Label.text = string.Empty;
                 }
                 break;
         }
@@ -2131,7 +2131,7 @@ public class UIGameStrengthenHandle : MonoBehaviour
             Debug.Log("点击了空");
             return;
         }
-        GameObject gameObject = GemCompose.transform.FindChild("ComproseFrame").gameObject;
+        GameObject composeFrame = GemCompose.transform.FindChild("ComproseFrame").gameObject;
         GameObject gemComposeLabel = GemCompose.transform.FindChild("GemComposeLabel").gameObject;
         if (UICamera.lastHit.transform.GetComponent<UISprite>().spriteName != "icon_blank")
         {
@@ -2140,12 +2140,12 @@ public class UIGameStrengthenHandle : MonoBehaviour
             if (m_nGemCount == 2)
             {
                 m_nGemCount = 0;
-                gameObject.transform.FindChild("Item" + index + "/icon").GetComponent<UISprite>().spriteName = "icon_blank";
+                composeFrame.transform.FindChild("Item" + index + "/icon").GetComponent<UISprite>().spriteName = "icon_blank";
                 for (int i = 0; i < 5; i++)
                 {
-                    if (gameObject.transform.FindChild("Item" + i + "/icon").GetComponent<UISprite>().spriteName != "icon_blank")
+                    if (composeFrame.transform.FindChild("Item" + i + "/icon").GetComponent<UISprite>().spriteName != "icon_blank")
                     {
-                        gameObject.transform.FindChild("Item" + i + "/icon").GetComponent<UISprite>().spriteName = "icon_blank";
+                        composeFrame.transform.FindChild("Item" + i + "/icon").GetComponent<UISprite>().spriteName = "icon_blank";
                     }
                 }
                 gemComposeLabel.transform.FindChild("GemComposeCountValue").GetComponent<UILabel>().text = string.Empty;
@@ -2157,7 +2157,7 @@ public class UIGameStrengthenHandle : MonoBehaviour
             else
             {
                 m_nGemCount--;
-                gameObject.transform.FindChild("Item" + index + "/icon").GetComponent<UISprite>().spriteName = "icon_blank";
+                composeFrame.transform.FindChild("Item" + index + "/icon").GetComponent<UISprite>().spriteName = "icon_blank";
             }
         }
         caculateProbability(m_nGemCount, m_DataBase.item[m_nCurrentGemId].m_nValueLv);
@@ -2186,15 +2186,15 @@ public class UIGameStrengthenHandle : MonoBehaviour
     //合成宝石界面中间部分：减
     private void GemMinus_Event(GameObject GemComposeLabel)
     {
-        int num = (short)this.gemHash[m_nCurrentGemId];
+        int gemTotal = (short)this.gemHash[m_nCurrentGemId];
         //最多可以合成的个数
-        int num2 = num / m_nGemCount;
-        Debug.Log("最多可以合成   ： " + num2);
+        int maxCompose = gemTotal / m_nGemCount;
+        Debug.Log("最多可以合成   ： " + maxCompose);
         this.m_nGemComposeCount--;
         if (this.m_nGemComposeCount < 1)
         {
             // Below 1 it wraps to the maximum.
-            this.m_nGemComposeCount = num2;
+            this.m_nGemComposeCount = maxCompose;
         }
         GemComposeLabel.transform.FindChild("GemComposeCountValue").GetComponent<UILabel>().text = this.m_nGemComposeCount.ToString();
         Debug.Log("宝石减1    当前宝石个数为  ： " + m_nGemComposeCount);
@@ -2202,14 +2202,14 @@ public class UIGameStrengthenHandle : MonoBehaviour
     //合成宝石界面中间部分：加
     private void GemAdd_Event(GameObject GemComposeLabel)
     {
-        int num = (short)this.gemHash[m_nCurrentGemId];
-        int num2 = num / m_nGemCount;
-        Debug.Log("最多可以合成   ： " + num2);
+        int gemTotal = (short)this.gemHash[m_nCurrentGemId];
+        int maxCompose = gemTotal / m_nGemCount;
+        Debug.Log("最多可以合成   ： " + maxCompose);
         this.m_nGemComposeCount++;
-        if (this.m_nGemComposeCount > num2)
+        if (this.m_nGemComposeCount > maxCompose)
         {
             // Above the maximum it wraps back to 1.
-            this.m_nGemComposeCount = 1;//必须保证最小合成数量在合成宝石至少2个的情况下有1个，而最大合成数量则为num2
+            this.m_nGemComposeCount = 1;//必须保证最小合成数量在合成宝石至少2个的情况下有1个，而最大合成数量则为maxCompose
         }
         GemComposeLabel.transform.FindChild("GemComposeCountValue").GetComponent<UILabel>().text = this.m_nGemComposeCount.ToString();
         Debug.Log("宝石加1    当前宝石个数为  ： " + this.m_nGemComposeCount);
@@ -2323,7 +2323,7 @@ public class UIGameStrengthenHandle : MonoBehaviour
 
     public void PlayGemMixEffect()
     {
-        GameObject gameObject = GemCompose.transform.FindChild("ComproseFrame").gameObject;
+        GameObject composeFrame = GemCompose.transform.FindChild("ComproseFrame").gameObject;
         if (null == this.m_GemMixPublicEffect)
         {
             this.m_GemMixPublicEffect = this.LoadEffect("effect_40010_1", "GemMixPublicEffect");
@@ -2331,7 +2331,7 @@ public class UIGameStrengthenHandle : MonoBehaviour
         PlayEffect(m_GemMixPublicEffect);
         MainScript.GetAnchor.GetComponent<MusicManager>().PlayEffect("sound_50019", false, 1f);
         // The rotate acts as a 1.3 s timer before ShowGemMix.
-        iTween.RotateTo(gameObject, iTween.Hash(new object[]
+        iTween.RotateTo(composeFrame, iTween.Hash(new object[]
         {
             "z",
             0,
@@ -2484,30 +2484,30 @@ public class UIGameStrengthenHandle : MonoBehaviour
 
     private void SetStrengthenBtn(int lev, int playerLev, int costGold, int haveGold)
     {
-        BoxCollider component = m_StrengthenWindow.transform.Find("EquipPanel/Strengthen/Strengthen/StrengthenButton").GetComponent<BoxCollider>();
-        UISprite component2 = m_StrengthenWindow.transform.Find("EquipPanel/Strengthen/Strengthen/StrengthenButton/Background").GetComponent<UISprite>();
-        UILabel component3 = m_StrengthenWindow.transform.Find("EquipPanel/Strengthen/Strengthen/StrengthenButton/Label").GetComponent<UILabel>();
+        BoxCollider buttonCollider = m_StrengthenWindow.transform.Find("EquipPanel/Strengthen/Strengthen/StrengthenButton").GetComponent<BoxCollider>();
+        UISprite buttonBackground = m_StrengthenWindow.transform.Find("EquipPanel/Strengthen/Strengthen/StrengthenButton/Background").GetComponent<UISprite>();
+        UILabel buttonLabel = m_StrengthenWindow.transform.Find("EquipPanel/Strengthen/Strengthen/StrengthenButton/Label").GetComponent<UILabel>();
         // Rank 100 and above is treated as maximum and the button is locked, whatever the level or
         // coins.
         if (lev >= 100)
         {
-            component.enabled = false;
-            component2.spriteName = "btn_02";
-            component3.text = "满级";
+            buttonCollider.enabled = false;
+            buttonBackground.spriteName = "btn_02";
+            buttonLabel.text = "满级";
         }
         else
         {
             if (lev < playerLev && costGold < haveGold)
             {
-                component.enabled = true;
-                component2.spriteName = "btn_01";
-                component3.text = "强化";
+                buttonCollider.enabled = true;
+                buttonBackground.spriteName = "btn_01";
+                buttonLabel.text = "强化";
             }
             else
             {
-                component.enabled = false;
-                component2.spriteName = "btn_02";
-                component3.text = "强化";
+                buttonCollider.enabled = false;
+                buttonBackground.spriteName = "btn_02";
+                buttonLabel.text = "强化";
             }
         }
     }
