@@ -382,25 +382,25 @@ public class GameRoleInfoHandle : MonoBehaviour
         }
         // When a role is created, the weapon goes in the hands. Both hand sockets must exist or
         // nothing is attached.
-        Transform transform = parent.transform.FindChild(m_weaponHandSocket1);
-        Transform transform2 = parent.transform.FindChild(m_weaponHandSocket2);
-        if (transform == null || transform2 == null)
+        Transform rightHandSocket = parent.transform.FindChild(m_weaponHandSocket1);
+        Transform leftHandSocket = parent.transform.FindChild(m_weaponHandSocket2);
+        if (rightHandSocket == null || leftHandSocket == null)
         {
             Debug.LogError("找不到socket:" + m_weaponHandSocket1 + "或者" + m_weaponHandSocket2);
             return;
         }
         // Only the right-hand socket is cleared before loading.
-        ClearSocket(transform);
+        ClearSocket(rightHandSocket);
         BaseRefineTemplate refine = MainScript.GetDataBase.refine[weaponID];
         if (!string.IsNullOrEmpty(refine.m_strModel))
         {
-            LoadResources.GetResourceObject("Weapon/" + refine.m_strModel, transform, Vector3.zero, Vector3.one, Vector3.zero);
+            LoadResources.GetResourceObject("Weapon/" + refine.m_strModel, rightHandSocket, Vector3.zero, Vector3.one, Vector3.zero);
         }
         if (!string.IsNullOrEmpty(refine.m_strModel2))
         {
-            LoadResources.GetResourceObject("Weapon/" + refine.m_strModel2, transform2, Vector3.zero, Vector3.one, Vector3.zero);
+            LoadResources.GetResourceObject("Weapon/" + refine.m_strModel2, leftHandSocket, Vector3.zero, Vector3.one, Vector3.zero);
         }
-        StaticTool.SetLayerRecursively(transform.gameObject, LayerMask.NameToLayer("Player"));
+        StaticTool.SetLayerRecursively(rightHandSocket.gameObject, LayerMask.NameToLayer("Player"));
     }
 
     public void AttachWeapon(int job, int weaponID, GameObject parent)
@@ -416,33 +416,33 @@ public class GameRoleInfoHandle : MonoBehaviour
             return;
         }
         // Same job - 1 indexing as LoadWeapon: only jobs 1 to 4 are valid here.
-        string text = backsocket[job - 1];
+        string socketPath = backsocket[job - 1];
         BaseRefineTemplate refine = MainScript.GetDataBase.refine[weaponID];
         if (!string.IsNullOrEmpty(refine.m_strModel))
         {
             // Each model part is attached only if it is named. If the first socket is missing, the
             // method returns before the second part is tried.
-            Transform transform = parent.transform.FindChild(text);
-            if (transform == null)
+            Transform modelSocket = parent.transform.FindChild(socketPath);
+            if (modelSocket == null)
             {
                 Debug.LogError("找不到socket:" + m_weaponBackSocket);
                 return;
             }
-            ClearSocket(transform);
-            LoadResources.GetResourceObject("Weapon/" + refine.m_strModel, transform, Vector3.zero, Vector3.one, Vector3.zero);
-            StaticTool.SetLayerRecursively(transform.gameObject, LayerMask.NameToLayer("Player"));
+            ClearSocket(modelSocket);
+            LoadResources.GetResourceObject("Weapon/" + refine.m_strModel, modelSocket, Vector3.zero, Vector3.one, Vector3.zero);
+            StaticTool.SetLayerRecursively(modelSocket.gameObject, LayerMask.NameToLayer("Player"));
         }
         if (!string.IsNullOrEmpty(refine.m_strModel2))
         {
-            Transform transform2 = parent.transform.FindChild(text + "01");
-            if (transform2 == null)
+            Transform model2Socket = parent.transform.FindChild(socketPath + "01");
+            if (model2Socket == null)
             {
                 Debug.LogError("找不到socket:" + m_weaponBackSocket);
                 return;
             }
-            ClearSocket(transform2);
-            LoadResources.GetResourceObject("Weapon/" + refine.m_strModel2, transform2, Vector3.zero, Vector3.one, Vector3.zero);
-            StaticTool.SetLayerRecursively(transform2.gameObject, LayerMask.NameToLayer("Player"));
+            ClearSocket(model2Socket);
+            LoadResources.GetResourceObject("Weapon/" + refine.m_strModel2, model2Socket, Vector3.zero, Vector3.one, Vector3.zero);
+            StaticTool.SetLayerRecursively(model2Socket.gameObject, LayerMask.NameToLayer("Player"));
         }
     }
 
@@ -1088,73 +1088,73 @@ public class GameRoleInfoHandle : MonoBehaviour
 
     public GameObject SetRoleShadow(GameObject obj, bool isPlant, string name = null)
     {
-        GameObject gameObject = new GameObject();
+        GameObject roleRoot = new GameObject();
         if (name != null)
         {
-            gameObject.name = name;
+            roleRoot.name = name;
         }
         else
         {
-            gameObject.name = obj.name;
+            roleRoot.name = obj.name;
         }
         Transform parent = MainScript.GetAnchor.GetComponent<GameSceneHandle>().SceneRoot;
-        gameObject.transform.parent = parent;
-        gameObject.transform.localPosition = obj.transform.localPosition;
-        gameObject.transform.localRotation = obj.transform.localRotation;
+        roleRoot.transform.parent = parent;
+        roleRoot.transform.localPosition = obj.transform.localPosition;
+        roleRoot.transform.localRotation = obj.transform.localRotation;
         // The model is renamed "Role" because callers find the animation and the model by that
         // child name.
         obj.name = "Role";
-        obj.transform.parent = gameObject.transform;
+        obj.transform.parent = roleRoot.transform;
         obj.transform.localPosition = Vector3.zero;
         obj.transform.localEulerAngles = Vector3.zero;
-        GameObject gameObject2 = LoadResources.GetResourceObject("Prefab/HeadName", gameObject.transform);
+        GameObject headName = LoadResources.GetResourceObject("Prefab/HeadName", roleRoot.transform);
         if (isPlant)
         {
-            gameObject2.transform.FindChild("name").localPosition = new Vector3(0f, 80f, 0f);
+            headName.transform.FindChild("name").localPosition = new Vector3(0f, 80f, 0f);
         }
-        gameObject2.transform.localScale = Vector3.one;
-        return gameObject;
+        headName.transform.localScale = Vector3.one;
+        return roleRoot;
     }
 
     public GameObject SetRoleShadow(GameObject obj, bool isPlant, GameObject parent)
     {
-        GameObject gameObject = new GameObject();
+        GameObject roleRoot = new GameObject();
         // Unlike the other overloads, the wrapper is parented to the given scene object and zeroed
         // locally, so the NPC keeps that object's placement.
-        gameObject.name = obj.name;
-        gameObject.transform.parent = parent.transform;
-        gameObject.transform.localPosition = Vector3.zero;
-        gameObject.transform.localEulerAngles = Vector3.zero;
+        roleRoot.name = obj.name;
+        roleRoot.transform.parent = parent.transform;
+        roleRoot.transform.localPosition = Vector3.zero;
+        roleRoot.transform.localEulerAngles = Vector3.zero;
         obj.name = "Role";
-        obj.transform.parent = gameObject.transform;
+        obj.transform.parent = roleRoot.transform;
         obj.transform.localPosition = Vector3.zero;
         obj.transform.localEulerAngles = Vector3.zero;
-        GameObject gameObject2 = LoadResources.GetResourceObject("Prefab/HeadName", gameObject.transform);
+        GameObject headName = LoadResources.GetResourceObject("Prefab/HeadName", roleRoot.transform);
         if (isPlant)
         {
-            gameObject2.transform.FindChild("name").localPosition = new Vector3(0f, 80f, 0f);
+            headName.transform.FindChild("name").localPosition = new Vector3(0f, 80f, 0f);
         }
         // The name tag created for an NPC is shrunk to almost zero scale here. AddNpc sets it back
         // to Vector3.one afterwards.
-        gameObject2.transform.localScale = new Vector3(1E-05f, 1E-05f, 1E-05f);
-        return gameObject;
+        headName.transform.localScale = new Vector3(1E-05f, 1E-05f, 1E-05f);
+        return roleRoot;
     }
 
     private GameObject SetRoleShadow(GameObject obj, int height)
     {
-        GameObject gameObject = new GameObject();
-        gameObject.name = obj.name;
+        GameObject roleRoot = new GameObject();
+        roleRoot.name = obj.name;
         obj.transform.localPosition = Vector3.zero;
         obj.transform.localEulerAngles = Vector3.zero;
         Transform parent = MainScript.GetAnchor.GetComponent<GameSceneHandle>().SceneRoot;
-        gameObject.transform.parent = parent;
+        roleRoot.transform.parent = parent;
         obj.name = "Role";
-        obj.transform.parent = gameObject.transform;
+        obj.transform.parent = roleRoot.transform;
         obj.transform.localPosition = Vector3.zero;
         obj.transform.localEulerAngles = Vector3.zero;
-        GameObject gameObject2 = LoadResources.GetResourceObject("Prefab/HeadName", gameObject.transform);
-        gameObject2.transform.FindChild("name").localPosition = new Vector3(0f, height, 0f);
-        return gameObject;
+        GameObject headName = LoadResources.GetResourceObject("Prefab/HeadName", roleRoot.transform);
+        headName.transform.FindChild("name").localPosition = new Vector3(0f, height, 0f);
+        return roleRoot;
     }
 
     public void RemoveNPCList()
@@ -1270,17 +1270,17 @@ public class GameRoleInfoHandle : MonoBehaviour
             Color32 refineColor = GameColor.GetRefineColor(baseTitleTemplate.m_nValueLevel);
             if (role != null)
             {
-                UILabel component = role.transform.FindChild("HeadName(Clone)/achivement").GetComponent<UILabel>();
+                UILabel titleLabel = role.transform.FindChild("HeadName(Clone)/achivement").GetComponent<UILabel>();
                 // A text title whose name contains "0" turns off the label and shows nothing. The
                 // texture object is left as it was.
                 if (baseTitleTemplate.m_strName.Contains("0"))
                 {
-                    component.enabled = false;
+                    titleLabel.enabled = false;
                     return;
                 }
                 role.transform.FindChild("HeadName(Clone)/achivement").gameObject.SetActive(value: true);
-                component.enabled = true;
-                component.text = GameColor.GetColorStr("<" + baseTitleTemplate.m_strName + ">", refineColor);
+                titleLabel.enabled = true;
+                titleLabel.text = GameColor.GetColorStr("<" + baseTitleTemplate.m_strName + ">", refineColor);
                 if (role.transform.FindChild("HeadName(Clone)/Texture") != null)
                 {
                     role.transform.FindChild("HeadName(Clone)/Texture").gameObject.SetActive(value: false);
@@ -1292,9 +1292,9 @@ public class GameRoleInfoHandle : MonoBehaviour
         if (role != null)
         {
             role.transform.FindChild("HeadName(Clone)/Texture").gameObject.SetActive(value: true);
-            UITexture component2 = role.transform.FindChild("HeadName(Clone)/Texture").GetComponent<UITexture>();
-            component2.enabled = true;
-            component2.mainTexture = texture2D;
+            UITexture titleTexture = role.transform.FindChild("HeadName(Clone)/Texture").GetComponent<UITexture>();
+            titleTexture.enabled = true;
+            titleTexture.mainTexture = texture2D;
             if (role.transform.FindChild("HeadName(Clone)/achivement") != null)
             {
                 role.transform.FindChild("HeadName(Clone)/achivement").gameObject.SetActive(value: false);
