@@ -1983,9 +1983,9 @@ public class RolePropertyHandle : MonoBehaviour
 		{
 			Transform child = panel.FindChild("JewelPanel" + i);
 			
-			// num can only be i here, because the loop limit and the fallback are both 8.
-			int num = i < MAX_GEM_ADD ? i : 8;
-			child.FindChild("gem").GetComponent<UISprite>().spriteName = "role_gem_0" + num;
+			// gemSpriteIndex can only be i here, because the loop limit and the fallback are both 8.
+			int gemSpriteIndex = i < MAX_GEM_ADD ? i : 8;
+			child.FindChild("gem").GetComponent<UISprite>().spriteName = "role_gem_0" + gemSpriteIndex;
 			string text = STR_GEM_LEVEL[i - 1] + "宝石";
 			child.FindChild("LabelInfo").GetComponent<UILabel>().text = text;
 
@@ -2058,12 +2058,12 @@ public class RolePropertyHandle : MonoBehaviour
 					plus = UIMagic.BATTLE_PROPERTY[attribute[j * 2]].Substring(0, 2);
 				}
 				
-				string num2 = " +" + attribute[j * 2 + 1];
+				string valueText = " +" + attribute[j * 2 + 1];
 				
 				GC = isActiveGem ? GameColor.YELLOW : GameColor.BTN_DARK;
-				num2 = GameColor.GetColorStr(num2, GC);
+				valueText = GameColor.GetColorStr(valueText, GC);
 				
-				label.text = plus + num2;
+				label.text = plus + valueText;
 			}
 			child.FindChild("stamp").gameObject.SetActive(isActiveGem);
 		}
