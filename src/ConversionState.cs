@@ -134,9 +134,9 @@ public class ConversionState
             // Loaded once from Resources "badword", split on '、' and sorted longest first. The
             // last 7 entries, the shortest, are then removed.
             TextAsset textFile = (TextAsset)Resources.Load("badword", typeof(TextAsset));
-            string str1 = textFile.text;
-            string[] str2 = str1.Split('、');
-            s_badWordList.AddRange(str2);
+            string badWordText = textFile.text;
+            string[] badWords = badWordText.Split('、');
+            s_badWordList.AddRange(badWords);
             s_badWordList.Sort(compStrLen);
             s_badWordList.RemoveRange(s_badWordList.Count - 7, 7);
             // This is a UTF-8 byte count, yet below it caps a substring length counted in
