@@ -17,8 +17,8 @@ public class TaskHandle : MonoBehaviour
 
     public string stringHandle(string str)
     {
-        string str4 = str.Replace("[", string.Empty).Replace("]", string.Empty);
-        return str4;
+        string withoutBrackets = str.Replace("[", string.Empty).Replace("]", string.Empty);
+        return withoutBrackets;
     }
 
     public void SendTaskInfo()
@@ -548,7 +548,7 @@ public class TaskHandle : MonoBehaviour
 
     private void ThuggeryQuestModelManage(TaskManageNode thuggeryQuestNode)
     {
-        BaseNpcTemplate npck = MainScript.GetDataBase.npc[thuggeryQuestNode.baseTask.m_nParone];
+        BaseNpcTemplate npcTemplate = MainScript.GetDataBase.npc[thuggeryQuestNode.baseTask.m_nParone];
         AddAndDeleteNPC(thuggeryQuestNode.nState, thuggeryQuestNode.baseTask.m_nParone, 0);
 
     }
