@@ -359,12 +359,12 @@ public class InstanceUI : MonoBehaviour
 	{
 		int _havebuySpirit = _gameSocket.m_shopMessage.m_buySpiritCount;
 		int _vipLevel = _gameSocket.m_roleMessage.m_roleInfoNode.sVipLevel;
-		BaseVipTemplate bcvt = MainScript.GetDataBase.vip [_vipLevel];
+		BaseVipTemplate vipTemplate = MainScript.GetDataBase.vip [_vipLevel];
 		Debug.LogError(_havebuySpirit);
 		
 		#region 是否购买超过
 		// The daily purchase count is capped by the VIP level's stamina allowance.
-		if(_havebuySpirit >= bcvt.m_spirit)
+		if(_havebuySpirit >= vipTemplate.m_spirit)
 		{
 			MainScript.GetAnchor.GetComponent<UIGamePromptHandle>().ShowPromptWindow("今日购买次数已用完，更多购买次数请升级VIP","充值",OpenVip);
 			return;
