@@ -1030,38 +1030,38 @@ public class UIGamePartnerHandle : MonoBehaviour
                 heartThree.color = Color.white;
             }
 
-            GameObject ptbutton = GameObject.Find("PartnerClose/StartButton");
-            UISprite ptsprite = GameObject.Find("PartnerClose/StartButton/Background").GetComponent<UISprite>();
-            UILabel ptlabel = GameObject.Find("PartnerClose/StartButton/Label").GetComponent<UILabel>();
+            GameObject button = GameObject.Find("PartnerClose/StartButton");
+            UISprite buttonSprite = GameObject.Find("PartnerClose/StartButton/Background").GetComponent<UISprite>();
+            UILabel buttonLabel = GameObject.Find("PartnerClose/StartButton/Label").GetComponent<UILabel>();
             // Both upgrade buttons lock once the total reaches 60, the same limit
             // Partner_CloseStarUpgrade_Event checks before sending.
             if (eatDan >= MAX_DAN)
             {
-                ptbutton.GetComponent<BoxCollider>().enabled = false;
-                ptsprite.spriteName = "btn_02";
-                ptlabel.text = "[b3b3b3]开始升级[-]";
+                button.GetComponent<BoxCollider>().enabled = false;
+                buttonSprite.spriteName = "btn_02";
+                buttonLabel.text = "[b3b3b3]开始升级[-]";
             }
             else
             {
-                ptbutton.GetComponent<BoxCollider>().enabled = true;
-                ptsprite.spriteName = "btn_01";
-                ptlabel.text = "[e0be61]开始升级[-]";
+                button.GetComponent<BoxCollider>().enabled = true;
+                buttonSprite.spriteName = "btn_01";
+                buttonLabel.text = "[e0be61]开始升级[-]";
             }
 
-            ptbutton = GameObject.Find("PartnerClose/UpdateButton");
-            ptsprite = GameObject.Find("PartnerClose/UpdateButton/Background").GetComponent<UISprite>();
-            ptlabel = GameObject.Find("PartnerClose/UpdateButton/Label").GetComponent<UILabel>();
+            button = GameObject.Find("PartnerClose/UpdateButton");
+            buttonSprite = GameObject.Find("PartnerClose/UpdateButton/Background").GetComponent<UISprite>();
+            buttonLabel = GameObject.Find("PartnerClose/UpdateButton/Label").GetComponent<UILabel>();
             if (eatDan >= MAX_DAN)
             {
-                ptbutton.GetComponent<BoxCollider>().enabled = false;
-                ptsprite.spriteName = "btn_02";
-                ptlabel.text = "[b3b3b3]一键升级[-]";
+                button.GetComponent<BoxCollider>().enabled = false;
+                buttonSprite.spriteName = "btn_02";
+                buttonLabel.text = "[b3b3b3]一键升级[-]";
             }
             else
             {
-                ptbutton.GetComponent<BoxCollider>().enabled = true;
-                ptsprite.spriteName = "btn_01";
-                ptlabel.text = "[e0be61]一键升级[-]";
+                button.GetComponent<BoxCollider>().enabled = true;
+                buttonSprite.spriteName = "btn_01";
+                buttonLabel.text = "[e0be61]一键升级[-]";
             }
         }
 
@@ -1264,38 +1264,38 @@ public class UIGamePartnerHandle : MonoBehaviour
         int maxValue = MAX_TRAIN_VALUE * 5;
 
         maxTrainValue = maxTrainValue > maxValue ? maxValue : maxTrainValue;
-        GameObject ptbutton = GameObject.Find("TrianButton");
-        UISprite ptsprite = GameObject.Find("TrianButton/Background").GetComponent<UISprite>();
-        UILabel ptlabel = GameObject.Find("TrianButton/Label").GetComponent<UILabel>();
+        GameObject button = GameObject.Find("TrianButton");
+        UISprite buttonSprite = GameObject.Find("TrianButton/Background").GetComponent<UISprite>();
+        UILabel buttonLabel = GameObject.Find("TrianButton/Label").GetComponent<UILabel>();
 
         if (maxTrainValue >= maxValue)
         {
-            ptbutton.GetComponent<BoxCollider>().enabled = false;
-            ptsprite.spriteName = "btn_02";
-            ptlabel.text = "[b3b3b3]培养[-]";
+            button.GetComponent<BoxCollider>().enabled = false;
+            buttonSprite.spriteName = "btn_02";
+            buttonLabel.text = "[b3b3b3]培养[-]";
         }
         else
         {
-            ptbutton.GetComponent<BoxCollider>().enabled = true;
-            ptsprite.spriteName = "btn_01";
-            ptlabel.text = "[e0be61]培养[-]";
+            button.GetComponent<BoxCollider>().enabled = true;
+            buttonSprite.spriteName = "btn_01";
+            buttonLabel.text = "[e0be61]培养[-]";
         }
 
-        ptbutton = GameObject.Find("TrianSaveButton");
-        ptsprite = GameObject.Find("TrianSaveButton/Background").GetComponent<UISprite>();
-        ptlabel = GameObject.Find("TrianSaveButton/Label").GetComponent<UILabel>();
+        button = GameObject.Find("TrianSaveButton");
+        buttonSprite = GameObject.Find("TrianSaveButton/Background").GetComponent<UISprite>();
+        buttonLabel = GameObject.Find("TrianSaveButton/Label").GetComponent<UILabel>();
 
         if (maxTrainValue >= maxValue)
         {
-            ptbutton.GetComponent<BoxCollider>().enabled = false;
-            ptsprite.spriteName = "btn_02";
-            ptlabel.text = "[b3b3b3]保存[-]";
+            button.GetComponent<BoxCollider>().enabled = false;
+            buttonSprite.spriteName = "btn_02";
+            buttonLabel.text = "[b3b3b3]保存[-]";
         }
         else
         {
-            ptbutton.GetComponent<BoxCollider>().enabled = true;
-            ptsprite.spriteName = "btn_01";
-            ptlabel.text = "[e0be61]保存[-]";
+            button.GetComponent<BoxCollider>().enabled = true;
+            buttonSprite.spriteName = "btn_01";
+            buttonLabel.text = "[e0be61]保存[-]";
         }
     }
 
@@ -1579,21 +1579,21 @@ public class UIGamePartnerHandle : MonoBehaviour
     public void PartInheritEffect()
     {
 
-        string ptabout = string.Empty;
-        GameObject ptprabout = GameObject.Find("PartnerInherit/InheritButton");
-        ptabout = "effect_40015";
-        GameObject ptabouts = (GameObject)Resources.Load("Effects/suyg/" + ptabout);
+        string inheritEffectName = string.Empty;
+        GameObject inheritEffectParent = GameObject.Find("PartnerInherit/InheritButton");
+        inheritEffectName = "effect_40015";
+        GameObject inheritEffectPrefab = (GameObject)Resources.Load("Effects/suyg/" + inheritEffectName);
 
         // Alternate calls create the effect and then schedule its removal three seconds later.
         if (PartnerInhFlash == null)
         {
-            PartnerInhFlash = Instantiate(ptabouts) as GameObject;
+            PartnerInhFlash = Instantiate(inheritEffectPrefab) as GameObject;
             PartnerInhFlash.layer = LayerMask.NameToLayer("UI");
             for (int inx = 0; inx < PartnerInhFlash.transform.childCount; inx++)
             {
                 PartnerInhFlash.transform.GetChild(inx).gameObject.layer = LayerMask.NameToLayer("UI");
             }
-            PartnerInhFlash.transform.parent = ptprabout.transform;
+            PartnerInhFlash.transform.parent = inheritEffectParent.transform;
             PartnerInhFlash.transform.localPosition = new Vector3(0f, 0f, -1f);
             PartnerInhFlash.transform.localScale = new Vector3(1f, 1f, 1f);
         }
@@ -1638,39 +1638,39 @@ public class UIGamePartnerHandle : MonoBehaviour
 
     public void PartHeartEffect()
     {
-        string pthtabout = string.Empty;
-        GameObject pthtprabout = PartnerClose.transform.FindChild("HeartEffect").gameObject;
-        pthtabout = "effect_40029";
-        GameObject pthtabouts = (GameObject)Resources.Load("Effects/" + pthtabout);
+        string heartEffectName = string.Empty;
+        GameObject heartEffectParent = PartnerClose.transform.FindChild("HeartEffect").gameObject;
+        heartEffectName = "effect_40029";
+        GameObject heartEffectPrefab = (GameObject)Resources.Load("Effects/" + heartEffectName);
 
         if (PartnerCloseHea == null)
         {
-            PartnerCloseHea = Instantiate(pthtabouts) as GameObject;
+            PartnerCloseHea = Instantiate(heartEffectPrefab) as GameObject;
             PartnerCloseHea.layer = LayerMask.NameToLayer("UI");
             for (int inx = 0; inx < PartnerCloseHea.transform.childCount; inx++)
             {
                 PartnerCloseHea.transform.GetChild(inx).gameObject.layer = LayerMask.NameToLayer("UI");
             }
-            PartnerCloseHea.transform.parent = pthtprabout.transform;
+            PartnerCloseHea.transform.parent = heartEffectParent.transform;
             PartnerCloseHea.transform.localPosition = new Vector3(0f, -75f, -5f);
             PartnerCloseHea.transform.localScale = new Vector3(1f, 1f, 1f);
         }
 
         //播放PartnerClose身体特效
-        string ptcbabout = string.Empty;
-        GameObject ptcbprabout = GameObject.Find("PartnerClose/Body");
-        ptcbabout = "effect_40030";
-        GameObject ptcbabouts = (GameObject)Resources.Load("Effects/suyg/" + ptcbabout);
+        string bodyEffectName = string.Empty;
+        GameObject bodyEffectParent = GameObject.Find("PartnerClose/Body");
+        bodyEffectName = "effect_40030";
+        GameObject bodyEffectPrefab = (GameObject)Resources.Load("Effects/suyg/" + bodyEffectName);
 
         if (PartnerCloseBod == null)
         {
-            PartnerCloseBod = Instantiate(ptcbabouts) as GameObject;
+            PartnerCloseBod = Instantiate(bodyEffectPrefab) as GameObject;
             PartnerCloseBod.layer = LayerMask.NameToLayer("UI");
             for (int inx = 0; inx < PartnerCloseBod.transform.childCount; inx++)
             {
                 PartnerCloseBod.transform.GetChild(inx).gameObject.layer = LayerMask.NameToLayer("UI");
             }
-            PartnerCloseBod.transform.parent = ptcbprabout.transform;
+            PartnerCloseBod.transform.parent = bodyEffectParent.transform;
             PartnerCloseBod.transform.localPosition = new Vector3(40f, 0f, -500f);
             PartnerCloseBod.transform.localScale = new Vector3(1f, 1f, 1f);
         }
@@ -2074,21 +2074,21 @@ public class UIGamePartnerHandle : MonoBehaviour
     public void Partner_TrianWay_Event(int index)
     {
         trainType = (short)index;
-        UISprite ptprimaryButton = m_partnerUI.m_spPrimaryBtn;
-        UISprite pththeButton = m_partnerUI.m_spHighBtn;
+        UISprite primaryButtonSprite = m_partnerUI.m_spPrimaryBtn;
+        UISprite highButtonSprite = m_partnerUI.m_spHighBtn;
         int vipLevel = m_GameSocket.m_roleMessage.m_roleInfoNode.sVipLevel;//vip权限
         // Index 2 or 3 sets the mode, but the selection sprites change only for 2, or for 3 when
         // the VIP level meets the foster requirement.
         if (index == 2)
         {
-            ptprimaryButton.spriteName = "sl_yes";
-            pththeButton.spriteName = "sl_not";
+            primaryButtonSprite.spriteName = "sl_yes";
+            highButtonSprite.spriteName = "sl_not";
         }
         else if (index == 3 && vipLevel >= MainScript.GetDataBase.partnerFoster[3].m_needVip)
         {
             Debug.Log("vip:" + vipLevel);
-            ptprimaryButton.spriteName = "sl_not";
-            pththeButton.spriteName = "sl_yes";
+            primaryButtonSprite.spriteName = "sl_not";
+            highButtonSprite.spriteName = "sl_yes";
         }
     }
 
@@ -2468,9 +2468,9 @@ public class UIGamePartnerHandle : MonoBehaviour
             int nLevel = ptNode.sSkillLevel;
             PartnerMove.transform.FindChild("PartnerMoveLv").GetComponent<UILabel>().text = "Lv." + nLevel;
             Debug.Log("招式等级:" + nLevel);
-            GameObject ptmlbutton = PartnerMove.transform.FindChild("PartnerMoveButton").gameObject;
-            UISprite ptmlsprite = ptmlbutton.transform.FindChild("Background").GetComponent<UISprite>();
-            UILabel ptmllabel = ptmlbutton.transform.FindChild("Label").GetComponent<UILabel>();
+            GameObject upgradeButton = PartnerMove.transform.FindChild("PartnerMoveButton").gameObject;
+            UISprite upgradeButtonSprite = upgradeButton.transform.FindChild("Background").GetComponent<UISprite>();
+            UILabel upgradeButtonLabel = upgradeButton.transform.FindChild("Label").GetComponent<UILabel>();
 
 
             UISprite spMoveSkill = PartnerMove.transform.FindChild("PartnerMove/icnso_01").GetComponent<UISprite>();
@@ -2479,9 +2479,9 @@ public class UIGamePartnerHandle : MonoBehaviour
             {
                 PartMoveAllEffect();
                 ptmovelkv.text = "已满级";
-                ptmlbutton.GetComponent<BoxCollider>().enabled = false;
-                ptmlsprite.spriteName = "btn_02";
-                ptmllabel.text = "[b3b3b3]升级[-]";
+                upgradeButton.GetComponent<BoxCollider>().enabled = false;
+                upgradeButtonSprite.spriteName = "btn_02";
+                upgradeButtonLabel.text = "[b3b3b3]升级[-]";
             }
             else
             {
@@ -2494,9 +2494,9 @@ public class UIGamePartnerHandle : MonoBehaviour
                 // the skill group, not from CalcSkillExp.
                 int skillGroupActiveID = ConversionState.StringToConIntGround(ptBasePartnerMove.m_strSkillGroup)[ptNode.sSkillLevel];
                 ptmovelkv.text = MainScript.GetDataBase.skill[skillGroupActiveID].m_nExperience.ToString();
-                ptmlbutton.GetComponent<BoxCollider>().enabled = true;
-                ptmlsprite.spriteName = "btn_01";
-                ptmllabel.text = "[e0be61]升级[-]";
+                upgradeButton.GetComponent<BoxCollider>().enabled = true;
+                upgradeButtonSprite.spriteName = "btn_01";
+                upgradeButtonLabel.text = "[e0be61]升级[-]";
 
                 // Leaving max level removes the max-level effect that PartMoveAllEffect placed.
                 if (PartnerMovBoth != null)
@@ -2524,20 +2524,20 @@ public class UIGamePartnerHandle : MonoBehaviour
     public void PartMoveAllEffect()
     {
 
-        string pmaheaabout = string.Empty;
-        GameObject pmaheaprabout = PartnerMove.transform.FindChild("PartnerMove").gameObject;
-        pmaheaabout = "effect_40032";
-        GameObject pmaheaabouts = (GameObject)Resources.Load("Effects/suyg/" + pmaheaabout);
+        string maxLevelEffectName = string.Empty;
+        GameObject maxLevelEffectParent = PartnerMove.transform.FindChild("PartnerMove").gameObject;
+        maxLevelEffectName = "effect_40032";
+        GameObject maxLevelEffectPrefab = (GameObject)Resources.Load("Effects/suyg/" + maxLevelEffectName);
 
         if (PartnerMovBoth == null)
         {
-            PartnerMovBoth = Instantiate(pmaheaabouts) as GameObject;
+            PartnerMovBoth = Instantiate(maxLevelEffectPrefab) as GameObject;
             PartnerMovBoth.layer = LayerMask.NameToLayer("UI");
             for (int inx = 0; inx < PartnerMovBoth.transform.childCount; inx++)
             {
                 PartnerMovBoth.transform.GetChild(inx).gameObject.layer = LayerMask.NameToLayer("UI");
             }
-            PartnerMovBoth.transform.parent = pmaheaprabout.transform;
+            PartnerMovBoth.transform.parent = maxLevelEffectParent.transform;
             PartnerMovBoth.transform.localPosition = new Vector3(0f, 0f, -5f);
             PartnerMovBoth.transform.localScale = new Vector3(1f, 1f, 1f);
         }
@@ -2642,22 +2642,22 @@ public class UIGamePartnerHandle : MonoBehaviour
                 return;
 
             }
-            string pmseabout = string.Empty;
-            GameObject pmseprabout = PartnerMove.transform.FindChild("MoveSkillLevelup").gameObject;
-            pmseabout = "effect_40015";
+            string skillLevelUpEffectName = string.Empty;
+            GameObject skillLevelUpEffectParent = PartnerMove.transform.FindChild("MoveSkillLevelup").gameObject;
+            skillLevelUpEffectName = "effect_40015";
 
             Debug.Log("pos :" + pos);
-            GameObject pmseabouts = (GameObject)Resources.Load("Effects/suyg/" + pmseabout);
+            GameObject skillLevelUpEffectPrefab = (GameObject)Resources.Load("Effects/suyg/" + skillLevelUpEffectName);
 
             if (PartnerSkillLevelup == null)
             {
-                PartnerSkillLevelup = Instantiate(pmseabouts) as GameObject;
+                PartnerSkillLevelup = Instantiate(skillLevelUpEffectPrefab) as GameObject;
                 PartnerSkillLevelup.layer = LayerMask.NameToLayer("UI");
                 for (int inx = 0; inx < PartnerSkillLevelup.transform.childCount; inx++)
                 {
                     PartnerSkillLevelup.transform.GetChild(inx).gameObject.layer = LayerMask.NameToLayer("UI");
                 }
-                PartnerSkillLevelup.transform.parent = pmseprabout.transform;
+                PartnerSkillLevelup.transform.parent = skillLevelUpEffectParent.transform;
                 PartnerSkillLevelup.transform.localPosition = new Vector3(pos.x, pos.y, -1f);
                 PartnerSkillLevelup.transform.localScale = new Vector3(1f, 1f, 1f);
             }
