@@ -198,24 +198,24 @@ public class UIMagic : MonoBehaviour
 			this.m_MagicUIMove = this.MagicMove.GetComponent<UIMove>();
 		}
 		this.m_MagicUIMove.m_nPageCount = 12;
-		int num = magicInfo.m_nCittaLevel;
+		int cittaLevel = magicInfo.m_nCittaLevel;
 		// While a stage is running, the server level already counts the stage in progress, so one
 		// is taken off to place the page on the stage being studied. Example: level 9 with time
 		// left is treated as 8, giving page 1.
 		if (this.xinFaTime > 0 && magicInfo.m_nCittaLevel > 0)
 		{
-			num--;
+			cittaLevel--;
 		}
 		// From level 96 up, the page is one lower than level / 8, so level 96 still shows page 11
 		// rather than a thirteenth page: (96 / 8) - 1 = 11, which matches the twelve pages set
 		// just above.
-		if (num >= 96)
+		if (cittaLevel >= 96)
 		{
-			this.m_nMagicCurrentCitta = num / 8 - 1;
+			this.m_nMagicCurrentCitta = cittaLevel / 8 - 1;
 		}
 		else
 		{
-			this.m_nMagicCurrentCitta = num / 8;
+			this.m_nMagicCurrentCitta = cittaLevel / 8;
 		}
 		UnityEngine.Debug.Log("m_nMagicCurrentCitta:" + this.m_nMagicCurrentCitta);
 		// Page 0 keeps the scroller's default layout; frame positions, clip range and current
@@ -364,14 +364,14 @@ public class UIMagic : MonoBehaviour
 		Transform tran = this.MagicMove.Find("MagicPanel_AllFrame/MagicPanel_Frame" + index + "/MagicPanel_UISprite");
 		// Takes one off while a stage is running, for the same reason as in InitializeMagicDate,
 		// so the running stage is drawn as current rather than done.
-		int num = magicInfo.m_nCittaLevel;
+		int cittaLevel = magicInfo.m_nCittaLevel;
 		if (this.xinFaTime > 0)
 		{
-			num--;
+			cittaLevel--;
 		}
 		for (int i = 0; i < 8; i++)
 		{
-			if (book * 8 + i == num)
+			if (book * 8 + i == cittaLevel)
 			{
 				if (i > 0)
 				{
@@ -397,7 +397,7 @@ public class UIMagic : MonoBehaviour
 				})).GetComponent<UISprite>().spriteName = "cir_01";
 				this.ShowXinFaAttribute(flag, index, i, book, tran);
 			}
-			else if (book * 8 + i < num)
+			else if (book * 8 + i < cittaLevel)
 			{
 				this.ShowXinFaAttribute(flag, index, i, book, tran);
 				tran.Find(string.Concat(new object[]
@@ -454,34 +454,34 @@ public class UIMagic : MonoBehaviour
 		// its first stage.
 		BaseMeridianTemplate baseMeridianTemplate = MainScript.GetDataBase.meridian[book * 8 + 1];
 		tran.Find("CurrentXinFaIcon").GetComponent<UISprite>().spriteName = this.GetXinFaBook(book);
-		string text = string.Empty;
+		string bookName = string.Empty;
 		for (int j = 0; j < baseMeridianTemplate.m_nName.Length; j++)
 		{
 			if (j == 0)
 			{
-				text = baseMeridianTemplate.m_nName[j].ToString();
+				bookName = baseMeridianTemplate.m_nName[j].ToString();
 			}
 			else
 			{
-				text = text + "\n" + baseMeridianTemplate.m_nName[j];
+				bookName = bookName + "\n" + baseMeridianTemplate.m_nName[j];
 			}
 		}
-		tran.Find("CurrentXinFaName").GetComponent<UILabel>().text = text;
+		tran.Find("CurrentXinFaName").GetComponent<UILabel>().text = bookName;
 	}
 	private void ShowXinFaAttribute(int flag, int index, int i, int book, Transform tran)
 	{
 		// The bonus multiplier is indexed by the book's spirit level. HUIGENSHUXING has 11
 		// entries, so the level must stay between 0 and 10. Example: level 2 with a base of 50
 		// adds round(50 * 0.27) = 14.
-		int num = (int)this.m_GameSocket.m_MagicMessage.magicInfo.m_nSpiritLevel[book];
+		int spiritLevel = (int)this.m_GameSocket.m_MagicMessage.magicInfo.m_nSpiritLevel[book];
 		BaseMeridianTemplate baseMeridianTemplate = MainScript.GetDataBase.meridian[book * 8 + i + 1];
 		if (baseMeridianTemplate == null)
 		{
 			UnityEngine.Debug.LogError("心法错误: " + (book * 8 + i + 1));
 			return;
 		}
-		UnityEngine.Debug.LogWarning("huiGenGrade" + num);
-		float num2 = (float)baseMeridianTemplate.m_nNumber * UIMagic.HUIGENSHUXING[num];
+		UnityEngine.Debug.LogWarning("huiGenGrade" + spiritLevel);
+		float bonus = (float)baseMeridianTemplate.m_nNumber * UIMagic.HUIGENSHUXING[spiritLevel];
 		// Flag 1 (stage view) shows one summed value; otherwise the base and the bonus are shown
 		// apart in two colours.
 		if (flag == 1)
@@ -492,7 +492,7 @@ public class UIMagic : MonoBehaviour
 				index,
 				"Item",
 				i + 1
-			})).GetComponentInChildren<UILabel>().text = "[eff600] " + UIMagic.BATTLE_PROPERTY[baseMeridianTemplate.m_nAttribute].Substring(0, 2) + "+" + ((float)baseMeridianTemplate.m_nNumber + Mathf.Round(num2));
+			})).GetComponentInChildren<UILabel>().text = "[eff600] " + UIMagic.BATTLE_PROPERTY[baseMeridianTemplate.m_nAttribute].Substring(0, 2) + "+" + ((float)baseMeridianTemplate.m_nNumber + Mathf.Round(bonus));
 		}
 		else
 		{
@@ -509,7 +509,7 @@ public class UIMagic : MonoBehaviour
 				"+",
 				baseMeridianTemplate.m_nNumber,
 				"[-][32b432]+",
-				Mathf.Round(num2)
+				Mathf.Round(bonus)
 			});
 		}
 	}
@@ -519,16 +519,16 @@ public class UIMagic : MonoBehaviour
 	/// </summary>
 	private string GetXinFaBook(int index)
 	{
-		string result = string.Empty;
-		foreach (KeyValuePair<int, BaseMeridianTemplate> current in MainScript.GetDataBase.meridian)
+		string icon = string.Empty;
+		foreach (KeyValuePair<int, BaseMeridianTemplate> entry in MainScript.GetDataBase.meridian)
 		{
-			if (current.Value.m_nType == index + 1)
+			if (entry.Value.m_nType == index + 1)
 			{
-				result = current.Value.m_nIcon;
+				icon = entry.Value.m_nIcon;
 				break;
 			}
 		}
-		return result;
+		return icon;
 	}
 	private void Magic_TrainingBt_Event(int index)
 	{
@@ -565,37 +565,37 @@ public class UIMagic : MonoBehaviour
 	{
 		MagicType magicInfo = this.m_GameSocket.m_MagicMessage.magicInfo;
 		UnityEngine.Debug.Log(" xinFa " + this.xinFaTime);
-		BaseMeridianTemplate baseMeridianTemplate = MainScript.GetDataBase.meridian[this.m_nMagicCurrentCitta * 8 + 1];
-		int num = magicInfo.m_nCittaLevel;
+		BaseMeridianTemplate stage = MainScript.GetDataBase.meridian[this.m_nMagicCurrentCitta * 8 + 1];
+		int cittaLevel = magicInfo.m_nCittaLevel;
 		if (this.xinFaTime > 0)
 		{
-			num--;
+			cittaLevel--;
 		}
 		// Three cases: this page is the stage in progress, an earlier finished page, or a later
 		// page not yet reached. Only the first shows the start or finish button.
-		if (this.m_nMagicCurrentCitta == num / 8)
+		if (this.m_nMagicCurrentCitta == cittaLevel / 8)
 		{
 			this.XinFaPanel.localPosition = Vector3.zero;
 			this.XinFaPanel.Find("XinFaPanelLabel/icon_clture").gameObject.SetActive(true);
-			baseMeridianTemplate = MainScript.GetDataBase.meridian[num + 1];
+			stage = MainScript.GetDataBase.meridian[cittaLevel + 1];
 			// A red cost means the balance is too low; the server still makes the final check when
 			// the player starts a stage.
-			if (this.m_GameSocket.m_itemMessage.m_moneyInfoNode.moneyMap[MoneyType.MT_CULTURE] >= baseMeridianTemplate.m_nCost)
+			if (this.m_GameSocket.m_itemMessage.m_moneyInfoNode.moneyMap[MoneyType.MT_CULTURE] >= stage.m_nCost)
 			{
-				this.XinFaPanel.Find("XinFaPanelLabel/ConsumeCount").GetComponent<UILabel>().text = "消耗魔素:        [ffe600]" + baseMeridianTemplate.m_nCost;
+				this.XinFaPanel.Find("XinFaPanelLabel/ConsumeCount").GetComponent<UILabel>().text = "消耗魔素:        [ffe600]" + stage.m_nCost;
 			}
 			else
 			{
-				this.XinFaPanel.Find("XinFaPanelLabel/ConsumeCount").GetComponent<UILabel>().text = "消耗魔素:        [ff3232]" + baseMeridianTemplate.m_nCost;
+				this.XinFaPanel.Find("XinFaPanelLabel/ConsumeCount").GetComponent<UILabel>().text = "消耗魔素:        [ff3232]" + stage.m_nCost;
 			}
 			// Seconds are split into hh:mm:ss. Example: 3725 shows 01:02:05.
-			string text = string.Format("{0:00}:{1:00}:{2:00}", baseMeridianTemplate.m_nTime / 3600, baseMeridianTemplate.m_nTime % 3600 / 60, baseMeridianTemplate.m_nTime % 3600 % 60);
+			string stageTime = string.Format("{0:00}:{1:00}:{2:00}", stage.m_nTime / 3600, stage.m_nTime % 3600 / 60, stage.m_nTime % 3600 % 60);
 			this.XinFaPanel.Find("XinFaPanel_TrainingButton").transform.localPosition = new Vector3(-157f, -194f, 0f);
 			this.XinFaPanel.Find("vipLabel").localPosition = new Vector3(-153f, -244f, 0f);
 			if (this.xinFaTime == 0)
 			{
 				this.XinFaPanel.Find("XinFaPanel_TrainingButton").GetComponentInChildren<UILabel>().text = "开始占星";
-				this.ConsumeTime.text = "占星时间: " + text;
+				this.ConsumeTime.text = "占星时间: " + stageTime;
 				this.BarLength.fillAmount = 1f;
 			}
 			else
@@ -607,14 +607,14 @@ public class UIMagic : MonoBehaviour
 				this.BarLength.fillAmount = (float)this.xinFaTime / (float)MainScript.GetDataBase.meridian[this.m_nMagicCurrentCitta * 8 + 1].m_nTime;
 				this.PlayXinFaEffect(2);
 			}
-			BaseMeridianTemplate baseMeridianTemplate2 = MainScript.GetDataBase.meridian[num + 1];
-			if (baseMeridianTemplate2 != null)
+			BaseMeridianTemplate nextStage = MainScript.GetDataBase.meridian[cittaLevel + 1];
+			if (nextStage != null)
 			{
-				this.XinFaPanel.Find("XinFaPanelLabel/XinAttribute").GetComponent<UILabel>().text = UIMagic.BATTLE_PROPERTY[baseMeridianTemplate2.m_nAttribute].Substring(0, 2) + "+" + baseMeridianTemplate2.m_nNumber;
+				this.XinFaPanel.Find("XinFaPanelLabel/XinAttribute").GetComponent<UILabel>().text = UIMagic.BATTLE_PROPERTY[nextStage.m_nAttribute].Substring(0, 2) + "+" + nextStage.m_nNumber;
 			}
 			this.XinFaPanel.Find("Variable/XinFaPrompt").GetComponent<UILabel>().text = string.Empty;
 		}
-		else if (this.m_nMagicCurrentCitta < num / 8)
+		else if (this.m_nMagicCurrentCitta < cittaLevel / 8)
 		{
 			this.XinFaPanel.Find("XinFaPanelLabel/icon_clture").gameObject.SetActive(false);
 			this.XinFaPanel.Find("XinFaPanelLabel/ConsumeCount").GetComponent<UILabel>().text = "[-]占星完成";
@@ -634,8 +634,8 @@ public class UIMagic : MonoBehaviour
 			{
 				this.m_CittaingEffect.SetActive(false);
 			}
-			this.XinFaPanel.Find("XinFaPanelLabel/ConsumeCount").GetComponent<UILabel>().text = "消耗魔素:        [ffe600]" + baseMeridianTemplate.m_nCost;
-			this.XinFaPanel.Find("XinFaPanelLabel/XinAttribute").GetComponent<UILabel>().text = UIMagic.BATTLE_PROPERTY[baseMeridianTemplate.m_nAttribute].Substring(0, 2) + "+" + baseMeridianTemplate.m_nNumber;
+			this.XinFaPanel.Find("XinFaPanelLabel/ConsumeCount").GetComponent<UILabel>().text = "消耗魔素:        [ffe600]" + stage.m_nCost;
+			this.XinFaPanel.Find("XinFaPanelLabel/XinAttribute").GetComponent<UILabel>().text = UIMagic.BATTLE_PROPERTY[stage.m_nAttribute].Substring(0, 2) + "+" + stage.m_nNumber;
 			this.XinFaPanel.localPosition = Vector3.zero;
 			this.ConsumeTime.text = string.Empty;
 			this.XinFaPanel.Find("XinFaPanel_TrainingButton").localPosition = new Vector3(0f, 2000f, 0f);
@@ -661,12 +661,12 @@ public class UIMagic : MonoBehaviour
 			this.m_CittaEffect.transform.localEulerAngles = Vector3.zero;
 			return;
 		}
-		string text = "占星时间: " + string.Format("{0:00}:{1:00}:{2:00}", this.xinFaTime / 3600, this.xinFaTime % 3600 / 60, this.xinFaTime % 3600 % 60);
+		string timeText = "占星时间: " + string.Format("{0:00}:{1:00}:{2:00}", this.xinFaTime / 3600, this.xinFaTime % 3600 / 60, this.xinFaTime % 3600 % 60);
 		// The label is updated only when the page on view holds the running stage, which is (level
 		// - 1) / 8 because the server level already includes it.
 		if (this.m_nMagicCurrentCitta == (this.m_GameSocket.m_MagicMessage.magicInfo.m_nCittaLevel - 1) / 8)
 		{
-			this.ConsumeTime.text = text;
+			this.ConsumeTime.text = timeText;
 		}
 		// The fill is remaining time over the time of the page's first stage, so stages of other
 		// lengths can start below or above a full bar.
@@ -714,8 +714,8 @@ public class UIMagic : MonoBehaviour
 	/// </summary>
 	private GameObject LoadEffect(string effectName, Transform fatherTran)
 	{
-		GameObject gameObject = Resources.Load("Effects/suyg/" + effectName) as GameObject;
-		if (null == gameObject)
+		GameObject prefab = Resources.Load("Effects/suyg/" + effectName) as GameObject;
+		if (null == prefab)
 		{
 			UnityEngine.Debug.LogError("特效加载失败: " + effectName);
 			return null;
@@ -724,16 +724,16 @@ public class UIMagic : MonoBehaviour
 		{
 			return null;
 		}
-		GameObject gameObject2 = UnityEngine.Object.Instantiate(gameObject) as GameObject;
-		gameObject2.transform.parent = fatherTran;
-		gameObject2.transform.localPosition = new Vector3(0f, 0f, -20f);
-		gameObject2.transform.localScale = new Vector3(1f, 1f, 1f);
-		gameObject2.layer = LayerMask.NameToLayer("UI");
-		for (int i = 0; i < gameObject2.transform.childCount; i++)
+		GameObject effect = UnityEngine.Object.Instantiate(prefab) as GameObject;
+		effect.transform.parent = fatherTran;
+		effect.transform.localPosition = new Vector3(0f, 0f, -20f);
+		effect.transform.localScale = new Vector3(1f, 1f, 1f);
+		effect.layer = LayerMask.NameToLayer("UI");
+		for (int i = 0; i < effect.transform.childCount; i++)
 		{
-			gameObject2.transform.GetChild(i).gameObject.layer = LayerMask.NameToLayer("UI");
+			effect.transform.GetChild(i).gameObject.layer = LayerMask.NameToLayer("UI");
 		}
-		return gameObject2;
+		return effect;
 	}
 	private void PlayEffect(GameObject effectObj, bool resetFlag = false)
 	{
@@ -750,9 +750,9 @@ public class UIMagic : MonoBehaviour
 		this.HuiGenVariabel = this.HuiGenPanel.Find("HuiGenPanel_Variabel");
 		MagicType magicInfo = this.m_GameSocket.m_MagicMessage.magicInfo;
 		BaseMeridianTemplate baseMeridianTemplate = MainScript.GetDataBase.meridian[this.m_nMagicCurrentCitta * 8 + 1];
-		int num = (int)magicInfo.m_nSpiritLevel[this.m_nMagicCurrentCitta];
+		int spiritLevel = (int)magicInfo.m_nSpiritLevel[this.m_nMagicCurrentCitta];
 		this.HuiGenVariabel.Find("ConsumeAmulet").GetComponent<UILabel>().text = "0";
-		this.HuiGenVariabel.Find("CurrentGrade").GetComponent<UILabel>().text = "(Lv" + num + ")";
+		this.HuiGenVariabel.Find("CurrentGrade").GetComponent<UILabel>().text = "(Lv" + spiritLevel + ")";
 		if (this.m_nMagicCurrentCitta + 1 < 10)
 		{
 			this.HuiGenVariabel.Find("CurrentHuiGenIcon").GetComponent<UISprite>().spriteName = "icn_wdm_0" + (this.m_nMagicCurrentCitta + 1);
@@ -763,26 +763,26 @@ public class UIMagic : MonoBehaviour
 		}
 		// Huigen keys are book*10 + next level, where the next level is 1 to 10. If the key is
 		// missing, the cost shown is 0.
-		int num2 = this.m_nMagicCurrentCitta * 10 + num + 1;
-		int num3 = 0;
-		if (MainScript.GetDataBase.huigen.ContainsKey(num2))
+		int huigenKey = this.m_nMagicCurrentCitta * 10 + spiritLevel + 1;
+		int costSilver = 0;
+		if (MainScript.GetDataBase.huigen.ContainsKey(huigenKey))
 		{
-			BaseHuigenTemplate baseHuigenTemplate = MainScript.GetDataBase.huigen[num2];
-			num3 = baseHuigenTemplate.m_nCostSilver;
+			BaseHuigenTemplate baseHuigenTemplate = MainScript.GetDataBase.huigen[huigenKey];
+			costSilver = baseHuigenTemplate.m_nCostSilver;
 		}
-		if (num == 0)
+		if (spiritLevel == 0)
 		{
 			this.HuiGenVariabel.Find("NextHuiGenAttribute").GetComponent<UILabel>().text = "下级效果  [32b432]+" + (float)UIMagic.HUIGENSHUXING[(int)(magicInfo.m_nSpiritLevel[this.m_nMagicCurrentCitta] + 1)] * 100f + "%  ↑";
 			this.HuiGenVariabel.Find("CurrentHuiGenAttribute").GetComponent<UILabel>().text = "未开始占星";
-			int num4 = magicInfo.m_nCittaLevel;
+			int cittaLevel = magicInfo.m_nCittaLevel;
 			if (this.xinFaTime > 0)
 			{
-				num4--;
+				cittaLevel--;
 			}
 			// A book's spirit can only be raised once all eight of its stages are done, which
 			// means the effective level has to pass (book + 1) * 8 - 1. Example: book 0 needs
 			// level 8.
-			if (num4 <= (this.m_nMagicCurrentCitta + 1) * 8 - 1)
+			if (cittaLevel <= (this.m_nMagicCurrentCitta + 1) * 8 - 1)
 			{
 				this.HuiGenVariabel.Find("SpendSivler").GetComponent<UILabel>().text = "[ff3232]请先学完" + baseMeridianTemplate.m_nName;
 				this.SetMagicHuiGenBoxCollider(false);
@@ -791,21 +791,21 @@ public class UIMagic : MonoBehaviour
 			{
 				UnityEngine.Debug.LogWarning("---------------------------");
 				this.SetMagicHuiGenBoxCollider(true);
-				if (this.m_GameSocket.m_itemMessage.m_moneyInfoNode.moneyMap[MoneyType.MT_COIN] >= num3)
+				if (this.m_GameSocket.m_itemMessage.m_moneyInfoNode.moneyMap[MoneyType.MT_COIN] >= costSilver)
 				{
-					this.HuiGenVariabel.Find("SpendSivler").GetComponent<UILabel>().text = "[32b432]花费金币: " + num3;
+					this.HuiGenVariabel.Find("SpendSivler").GetComponent<UILabel>().text = "[32b432]花费金币: " + costSilver;
 				}
 				else
 				{
-					this.HuiGenVariabel.Find("SpendSivler").GetComponent<UILabel>().text = "[ff3232]花费金币: " + num3;
+					this.HuiGenVariabel.Find("SpendSivler").GetComponent<UILabel>().text = "[ff3232]花费金币: " + costSilver;
 				}
 				// huiGenCon keeps the last cost shown. The upgrade handler checks coins against
 				// it, so this panel has to be drawn before that button is pressed.
-				this.huiGenCon = num3;
+				this.huiGenCon = costSilver;
 			}
 			this.ShowHuiGenUpProbability();
 		}
-		else if (num == 10)
+		else if (spiritLevel == 10)
 		{
 			this.HuiGenVariabel.Find("NextHuiGenAttribute").GetComponent<UILabel>().text = "已满级";
 			this.HuiGenVariabel.Find("CurrentHuiGenAttribute").GetComponent<UILabel>().text = baseMeridianTemplate.m_nName + "+" + (float)UIMagic.HUIGENSHUXING[(int)magicInfo.m_nSpiritLevel[this.m_nMagicCurrentCitta]] * 100f + "%";
@@ -818,15 +818,15 @@ public class UIMagic : MonoBehaviour
 			UnityEngine.Debug.Log("m_nMagicCurrentCitta" + this.m_nMagicCurrentCitta);
 			this.HuiGenVariabel.Find("NextHuiGenAttribute").GetComponent<UILabel>().text = "下级效果  [008000]+" + (float)UIMagic.HUIGENSHUXING[(int)(magicInfo.m_nSpiritLevel[this.m_nMagicCurrentCitta] + 1)] * 100f + "%  ↑";
 			this.HuiGenVariabel.Find("CurrentHuiGenAttribute").GetComponent<UILabel>().text = baseMeridianTemplate.m_nName + "+" + (float)UIMagic.HUIGENSHUXING[(int)magicInfo.m_nSpiritLevel[this.m_nMagicCurrentCitta]] * 100f + "%";
-			if (this.m_GameSocket.m_itemMessage.m_moneyInfoNode.moneyMap[MoneyType.MT_COIN] >= num3)
+			if (this.m_GameSocket.m_itemMessage.m_moneyInfoNode.moneyMap[MoneyType.MT_COIN] >= costSilver)
 			{
-				this.HuiGenVariabel.Find("SpendSivler").GetComponent<UILabel>().text = "[008000]花费金币: " + num3;
+				this.HuiGenVariabel.Find("SpendSivler").GetComponent<UILabel>().text = "[008000]花费金币: " + costSilver;
 			}
 			else
 			{
-				this.HuiGenVariabel.Find("SpendSivler").GetComponent<UILabel>().text = "[ff3232]花费金币: " + num3;
+				this.HuiGenVariabel.Find("SpendSivler").GetComponent<UILabel>().text = "[ff3232]花费金币: " + costSilver;
 			}
-			this.huiGenCon = num3;
+			this.huiGenCon = costSilver;
 			this.SetMagicHuiGenBoxCollider(true);
 			this.ShowHuiGenUpProbability();
 		}
@@ -861,7 +861,7 @@ public class UIMagic : MonoBehaviour
 	}
 	private void ShowHuiGenUpProbability()
 	{
-		int num = int.Parse(this.HuiGenVariabel.Find("ConsumeAmulet").GetComponent<UILabel>().text);
+		int scrollCount = int.Parse(this.HuiGenVariabel.Find("ConsumeAmulet").GetComponent<UILabel>().text);
 		// The base chance drops 10 points per level, from 100% at level 0 down to 10% at level 9,
 		// and is shown in red at 50% or lower. Each scroll adds 5 points.
 		if (100 - (int)this.m_GameSocket.m_MagicMessage.magicInfo.m_nSpiritLevel[this.m_nMagicCurrentCitta] * 10 <= 50)
@@ -872,7 +872,7 @@ public class UIMagic : MonoBehaviour
 		{
 			this.HuiGenVariabel.Find("SuccessProbability1").GetComponent<UILabel>().text = "提升成功率:" + (100 - (int)this.m_GameSocket.m_MagicMessage.magicInfo.m_nSpiritLevel[this.m_nMagicCurrentCitta] * 10) + "%";
 		}
-		this.HuiGenVariabel.Find("SuccessProbability2").GetComponent<UILabel>().text = "+" + num * 5 + "%(智慧秘卷)";
+		this.HuiGenVariabel.Find("SuccessProbability2").GetComponent<UILabel>().text = "+" + scrollCount * 5 + "%(智慧秘卷)";
 	}
 	public void ShowPhysiquePanel()
 	{
@@ -885,62 +885,62 @@ public class UIMagic : MonoBehaviour
 		// prompt instead.
 		if (this.m_nMagicCurrentPhysique < 5)
 		{
-			Transform transform = this.TrainingPanel.Find("TrainingPanel_Under/TrainingPanel_Full");
-			Transform transform2 = this.TrainingPanel.Find("TrainingPanel_Under/TrainingPanel_Label");
+			Transform fullPanel = this.TrainingPanel.Find("TrainingPanel_Under/TrainingPanel_Full");
+			Transform labelPanel = this.TrainingPanel.Find("TrainingPanel_Under/TrainingPanel_Label");
 			// Physique key = slot * 10 + next level. At level 10 or above no next entry is read,
 			// and the cost area is hidden.
-			int num = (int)this.m_GameSocket.m_MagicMessage.magicInfo.m_nPhysiqueLevel[this.m_nMagicCurrentPhysique];
-			int num2 = this.m_nMagicCurrentPhysique * 10 + num + 1;
-			UnityEngine.Debug.Log("nPhysiqueNid:" + num2);
-			if (num >= 10)
+			int physiqueLevel = (int)this.m_GameSocket.m_MagicMessage.magicInfo.m_nPhysiqueLevel[this.m_nMagicCurrentPhysique];
+			int trainBodyKey = this.m_nMagicCurrentPhysique * 10 + physiqueLevel + 1;
+			UnityEngine.Debug.Log("nPhysiqueNid:" + trainBodyKey);
+			if (physiqueLevel >= 10)
 			{
-				transform2.Find("NextTrainAttribute").GetComponent<UILabel>().text = "已满级";
-				transform.localPosition = new Vector3(0f, 2000f, 0f);
+				labelPanel.Find("NextTrainAttribute").GetComponent<UILabel>().text = "已满级";
+				fullPanel.localPosition = new Vector3(0f, 2000f, 0f);
 			}
 			else
 			{
-				BaseTrainbodyTemplate baseTrainbodyTemplate = MainScript.GetDataBase.trainBody[num2];
-				transform.localPosition = new Vector3(0f, 0f, 0f);
-				transform2.Find("NextTrainAttribute").GetComponent<UILabel>().text = "[ffffff]下层[-]  " + this.GetTrainingAttribute(baseTrainbodyTemplate);
-				if (this.m_GameSocket.m_itemMessage.m_moneyInfoNode.moneyMap[MoneyType.MT_CULTURE] >= baseTrainbodyTemplate.m_nExpand)
+				BaseTrainbodyTemplate nextTrainBody = MainScript.GetDataBase.trainBody[trainBodyKey];
+				fullPanel.localPosition = new Vector3(0f, 0f, 0f);
+				labelPanel.Find("NextTrainAttribute").GetComponent<UILabel>().text = "[ffffff]下层[-]  " + this.GetTrainingAttribute(nextTrainBody);
+				if (this.m_GameSocket.m_itemMessage.m_moneyInfoNode.moneyMap[MoneyType.MT_CULTURE] >= nextTrainBody.m_nExpand)
 				{
-					transform.Find("ConsumeCount").GetComponent<UILabel>().text = baseTrainbodyTemplate.m_nExpand.ToString();
+					fullPanel.Find("ConsumeCount").GetComponent<UILabel>().text = nextTrainBody.m_nExpand.ToString();
 				}
 				else
 				{
-					transform.Find("ConsumeCount").GetComponent<UILabel>().text = "[ff3232]" + baseTrainbodyTemplate.m_nExpand;
+					fullPanel.Find("ConsumeCount").GetComponent<UILabel>().text = "[ff3232]" + nextTrainBody.m_nExpand;
 				}
-				if (this.m_GameSocket.m_itemMessage.m_moneyInfoNode.moneyMap[MoneyType.MT_COIN] >= baseTrainbodyTemplate.m_nCost)
+				if (this.m_GameSocket.m_itemMessage.m_moneyInfoNode.moneyMap[MoneyType.MT_COIN] >= nextTrainBody.m_nCost)
 				{
-					transform.Find("ConsumeSilver").GetComponent<UILabel>().text = "[ffe600]" + baseTrainbodyTemplate.m_nCost;
+					fullPanel.Find("ConsumeSilver").GetComponent<UILabel>().text = "[ffe600]" + nextTrainBody.m_nCost;
 				}
 				else
 				{
-					transform.Find("ConsumeSilver").GetComponent<UILabel>().text = "[ff3232]" + baseTrainbodyTemplate.m_nCost;
+					fullPanel.Find("ConsumeSilver").GetComponent<UILabel>().text = "[ff3232]" + nextTrainBody.m_nCost;
 				}
 			}
 			// This steps back to the entry for the current level. At level 0 there is no such
 			// entry, so the first entry is used to show the name and the unlock level.
-			num2--;
-			if (num == 0)
+			trainBodyKey--;
+			if (physiqueLevel == 0)
 			{
-				num2++;
+				trainBodyKey++;
 			}
-			BaseTrainbodyTemplate baseTrainbodyTemplate2 = MainScript.GetDataBase.trainBody[num2];
-			if (baseTrainbodyTemplate2.m_nOpen > this.m_GameSocket.m_roleMessage.m_roleInfoNode.sLevel)
+			BaseTrainbodyTemplate currentTrainBody = MainScript.GetDataBase.trainBody[trainBodyKey];
+			if (currentTrainBody.m_nOpen > this.m_GameSocket.m_roleMessage.m_roleInfoNode.sLevel)
 			{
-				transform2.Find("CurrentTrainAttribute").GetComponent<UILabel>().text = "[ff3232]" + baseTrainbodyTemplate2.m_nOpen + "级可开始修炼";
+				labelPanel.Find("CurrentTrainAttribute").GetComponent<UILabel>().text = "[ff3232]" + currentTrainBody.m_nOpen + "级可开始修炼";
 			}
-			else if (num == 0)
+			else if (physiqueLevel == 0)
 			{
-				transform2.Find("CurrentTrainAttribute").GetComponent<UILabel>().text = "未没开始占星";
+				labelPanel.Find("CurrentTrainAttribute").GetComponent<UILabel>().text = "未没开始占星";
 			}
 			else
 			{
-				transform2.Find("CurrentTrainAttribute").GetComponent<UILabel>().text = this.GetTrainingAttribute(baseTrainbodyTemplate2);
+				labelPanel.Find("CurrentTrainAttribute").GetComponent<UILabel>().text = this.GetTrainingAttribute(currentTrainBody);
 			}
-			transform2.Find("TrainingName").GetComponent<UILabel>().text = baseTrainbodyTemplate2.m_strName;
-			transform2.Find("CurrentTrainCount").GetComponent<UILabel>().text = "(第" + num + "级)";
+			labelPanel.Find("TrainingName").GetComponent<UILabel>().text = currentTrainBody.m_strName;
+			labelPanel.Find("CurrentTrainCount").GetComponent<UILabel>().text = "(第" + physiqueLevel + "级)";
 			this.TrainingPanel.Find("Prompt").localPosition = new Vector3(0f, 2000f, 0f);
 			this.TrainingPanel.Find("TrainingPanel_Under").transform.localPosition = new Vector3(0f, 0f, 0f);
 		}
@@ -953,18 +953,18 @@ public class UIMagic : MonoBehaviour
 	private void sortFirstBook()
 	{
 		// Turns the ring left once for each maxed book at the front, so the first book not yet at
-		// level 10 comes to the front. If all are maxed, num stays 0 and the ring does not move.
-		int num = 0;
+		// level 10 comes to the front. If all are maxed, firstBook stays 0 and the ring does not move.
+		int firstBook = 0;
 		short[] nPhysiqueLevel = this.m_GameSocket.m_MagicMessage.magicInfo.m_nPhysiqueLevel;
 		for (int i = 0; i < nPhysiqueLevel.Length; i++)
 		{
 			if (nPhysiqueLevel[i] < 10)
 			{
-				num = i;
+				firstBook = i;
 				break;
 			}
 		}
-		for (int j = 0; j < num; j++)
+		for (int j = 0; j < firstBook; j++)
 		{
 			this.MoveBookToLeft();
 		}
@@ -995,56 +995,56 @@ public class UIMagic : MonoBehaviour
 	}
 	private void ShowMagicSilverAndCulure()
 	{
-		Transform transform = this.m_MagicWindow.transform.Find("MagicPanelBg");
-		int num = (int)this.m_GameSocket.m_itemMessage.m_moneyInfoNode.moneyMap[MoneyType.MT_COIN];
+		Transform panelBg = this.m_MagicWindow.transform.Find("MagicPanelBg");
+		int coin = (int)this.m_GameSocket.m_itemMessage.m_moneyInfoNode.moneyMap[MoneyType.MT_COIN];
 		// Large coin balances are abbreviated by the main interface helper; gold and culture are
 		// shown as whole units of 10,000, so 123456 shows as 12万.
-		if (num > 99999)
+		if (coin > 99999)
 		{
-			transform.Find("SilerCount").GetComponent<UILabel>().text = MainScript.GetAnchor.GetComponent<UIGameMainInterfaceHandle>().RegularizationValue(num);
+			panelBg.Find("SilerCount").GetComponent<UILabel>().text = MainScript.GetAnchor.GetComponent<UIGameMainInterfaceHandle>().RegularizationValue(coin);
 		}
 		else
 		{
-			transform.Find("SilerCount").GetComponent<UILabel>().text = num.ToString();
+			panelBg.Find("SilerCount").GetComponent<UILabel>().text = coin.ToString();
 		}
-		int num2 = (int)this.m_GameSocket.m_itemMessage.m_moneyInfoNode.moneyMap[MoneyType.MT_GOLD];
-		if (num2 > 99999)
+		int gold = (int)this.m_GameSocket.m_itemMessage.m_moneyInfoNode.moneyMap[MoneyType.MT_GOLD];
+		if (gold > 99999)
 		{
-			transform.Find("goldCount").GetComponent<UILabel>().text = (num2 / 10000).ToString() + "万";
-		}
-		else
-		{
-			transform.Find("goldCount").GetComponent<UILabel>().text = num2.ToString();
-		}
-		int num3 = (int)this.m_GameSocket.m_itemMessage.m_moneyInfoNode.moneyMap[MoneyType.MT_CULTURE];
-		if (num3 > 99999)
-		{
-			transform.Find("CultureCount").GetComponent<UILabel>().text = (num3 / 10000).ToString() + "万";
+			panelBg.Find("goldCount").GetComponent<UILabel>().text = (gold / 10000).ToString() + "万";
 		}
 		else
 		{
-			transform.Find("CultureCount").GetComponent<UILabel>().text = num3.ToString();
+			panelBg.Find("goldCount").GetComponent<UILabel>().text = gold.ToString();
+		}
+		int culture = (int)this.m_GameSocket.m_itemMessage.m_moneyInfoNode.moneyMap[MoneyType.MT_CULTURE];
+		if (culture > 99999)
+		{
+			panelBg.Find("CultureCount").GetComponent<UILabel>().text = (culture / 10000).ToString() + "万";
+		}
+		else
+		{
+			panelBg.Find("CultureCount").GetComponent<UILabel>().text = culture.ToString();
 		}
 	}
 	private void ShowMagicAllPage()
 	{
-		Transform transform = this.MagicMove.Find("PageCount");
+		Transform pageDots = this.MagicMove.Find("PageCount");
 		// Page dots for page numbers at or above the page count are moved out of view rather than
 		// disabled.
 		for (int i = 0; i < 12; i++)
 		{
-			Transform transform2 = transform.Find("MagicPanelPage" + i);
+			Transform pageDot = pageDots.Find("MagicPanelPage" + i);
 			if (this.m_nMagicCurrentCitta == i)
 			{
-				transform2.GetComponent<UISprite>().spriteName = "pio_01";
+				pageDot.GetComponent<UISprite>().spriteName = "pio_01";
 			}
 			else if (i < this.m_MagicUIMove.m_nPageCount)
 			{
-				transform2.GetComponent<UISprite>().spriteName = "pio_02";
+				pageDot.GetComponent<UISprite>().spriteName = "pio_02";
 			}
 			else
 			{
-				transform2.transform.localPosition = new Vector3(0f, 2000f, 0f);
+				pageDot.transform.localPosition = new Vector3(0f, 2000f, 0f);
 			}
 		}
 	}
@@ -1096,9 +1096,9 @@ public class UIMagic : MonoBehaviour
 		UnityEngine.Debug.Log("str");
 		// The first character picks the direction (0 for the next page, anything else for the
 		// previous one); the rest is the frame number to fill.
-		int num = int.Parse(str.Substring(0, 1));
+		int direction = int.Parse(str.Substring(0, 1));
 		int bookNum = int.Parse(str.Substring(1, str.Length - 1));
-		if (num == 0)
+		if (direction == 0)
 		{
 			if (this.XinFaPanel.transform.localPosition.y == 0f)
 			{
@@ -1134,24 +1134,24 @@ public class UIMagic : MonoBehaviour
 			}
 		}
 		UIGamePromptHandle.m_ChooseTipWindow_checked = false;
-		int num = this.xinFaTime;
-		if (num <= 0)
+		int goldCost = this.xinFaTime;
+		if (goldCost <= 0)
 		{
 			return;
 		}
 		// Cost is one gold per started minute, rounded up. Example: 61 seconds costs 2, 120
 		// seconds costs 2.
-		if (num % 60 != 0)
+		if (goldCost % 60 != 0)
 		{
-			num = num / 60 + 1;
+			goldCost = goldCost / 60 + 1;
 		}
 		else
 		{
-			num /= 60;
+			goldCost /= 60;
 		}
 		// VIP level 5 and above skips the gold check, which fits the zero-cost prompt shown to
 		// those players.
-		if (this.m_GameSocket.m_itemMessage.m_moneyInfoNode.moneyMap[MoneyType.MT_GOLD] >= num || this.m_GameSocket.m_roleMessage.m_roleInfoNode.sVipLevel >= 5)
+		if (this.m_GameSocket.m_itemMessage.m_moneyInfoNode.moneyMap[MoneyType.MT_GOLD] >= goldCost || this.m_GameSocket.m_roleMessage.m_roleInfoNode.sVipLevel >= 5)
 		{
 			MainScript.GetAnchor.GetComponent<MagicHandle>().SendXinfaHandle(1);
 			UnityEngine.Debug.Log("马上完成");
@@ -1166,22 +1166,22 @@ public class UIMagic : MonoBehaviour
 		MagicType magicInfo = this.m_GameSocket.m_MagicMessage.magicInfo;
 		if (this.xinFaTime > 0)
 		{
-			int num = this.xinFaTime;
-			UnityEngine.Debug.Log(num);
-			if (num <= 0)
+			int goldCost = this.xinFaTime;
+			UnityEngine.Debug.Log(goldCost);
+			if (goldCost <= 0)
 			{
 				return;
 			}
-			if (num % 60 != 0)
+			if (goldCost % 60 != 0)
 			{
-				num = num / 60 + 1;
+				goldCost = goldCost / 60 + 1;
 			}
 			else
 			{
-				num /= 60;
+				goldCost /= 60;
 			}
-			int num2 = (int)this.m_GameSocket.m_roleMessage.m_roleInfoNode.sVipLevel;
-			if (num2 >= 5)
+			int vipLevel = (int)this.m_GameSocket.m_roleMessage.m_roleInfoNode.sVipLevel;
+			if (vipLevel >= 5)
 			{
 				if (this.showTrainningAtOnceTip_vip5)
 				{
@@ -1195,7 +1195,7 @@ public class UIMagic : MonoBehaviour
 			}
 			else if (this.showTrainningAtOnceTip)
 			{
-				MainScript.GetAnchor.GetComponent<UIGamePromptHandle>().ShowChooseTipWindow("[-]是否花费[ffe600]" + num + "钻石[-]立即完成", "DeleteCittaTime", true);
+				MainScript.GetAnchor.GetComponent<UIGamePromptHandle>().ShowChooseTipWindow("[-]是否花费[ffe600]" + goldCost + "钻石[-]立即完成", "DeleteCittaTime", true);
 				this.currentTip = "normal";
 			}
 			else
@@ -1226,14 +1226,14 @@ public class UIMagic : MonoBehaviour
 			MainScript.GetAnchor.GetComponent<UIGamePromptHandle>().ShowPromptWindow("已经占星到最高级，无法继续占星[-]", null, null);
 			return;
 		}
-		int num = (int)this.m_GameSocket.m_itemMessage.m_moneyInfoNode.moneyMap[MoneyType.MT_COIN];
-		if (num < this.huiGenCon)
+		int coin = (int)this.m_GameSocket.m_itemMessage.m_moneyInfoNode.moneyMap[MoneyType.MT_COIN];
+		if (coin < this.huiGenCon)
 		{
 			MainScript.GetAnchor.GetComponent<UIGameDailyHandle>().LackTips("金币不足，提升失败", UIGameDailyHandle.LackType.SLIVER, this.m_MagicWindow.transform);
 			return;
 		}
 		// The scroll count is read back from the label, so the label has to hold a plain integer.
-		int num2 = int.Parse(this.HuiGenVariabel.Find("ConsumeAmulet").GetComponent<UILabel>().text);
+		int scrollCount = int.Parse(this.HuiGenVariabel.Find("ConsumeAmulet").GetComponent<UILabel>().text);
 		int whetherUseAmulet;
 		// Checkmark state is kept in the sprite alpha, 255 for on and 0 for off, and must be set
 		// only by the amulet toggle handlers so the exact compare holds.
@@ -1260,22 +1260,22 @@ public class UIMagic : MonoBehaviour
 			MainScript.GetAnchor.GetComponent<ChosePayHandle>().openPayChoseView();
 			return;
 		}
-		MainScript.GetAnchor.GetComponent<MagicHandle>().SendHuigenHandle((short)this.m_nMagicCurrentCitta, (short)num2, (short)whetherUseAmulet, (short)whetherBuy);
+		MainScript.GetAnchor.GetComponent<MagicHandle>().SendHuigenHandle((short)this.m_nMagicCurrentCitta, (short)scrollCount, (short)whetherUseAmulet, (short)whetherBuy);
 		UnityEngine.Debug.Log("whetherUseAmulet " + whetherUseAmulet + " whetherBuy " + whetherBuy);
 	}
 	private void Magic_TraingingBt_Event(int index)
 	{
-		int num = (int)this.m_GameSocket.m_itemMessage.m_moneyInfoNode.moneyMap[MoneyType.MT_COIN];
-		int num2 = (int)this.m_GameSocket.m_itemMessage.m_moneyInfoNode.moneyMap[MoneyType.MT_CULTURE];
+		int coin = (int)this.m_GameSocket.m_itemMessage.m_moneyInfoNode.moneyMap[MoneyType.MT_COIN];
+		int culture = (int)this.m_GameSocket.m_itemMessage.m_moneyInfoNode.moneyMap[MoneyType.MT_CULTURE];
 		BaseTrainbodyTemplate baseTrainbodyTemplate = MainScript.GetDataBase.trainBody[this.m_nMagicCurrentPhysique * 10 + 1 + (int)this.m_GameSocket.m_MagicMessage.magicInfo.m_nPhysiqueLevel[this.m_nMagicCurrentPhysique]];
 		if ((int)MainScript.m_GameSocket.m_roleMessage.m_roleInfoNode.sLevel < baseTrainbodyTemplate.m_nOpen)
 		{
 			MainScript.GetAnchor.GetComponent<UIGamePromptHandle>().ShowPromptWindow("等级不够[-]", null, null);
 			return;
 		}
-		if (num >= baseTrainbodyTemplate.m_nCost)
+		if (coin >= baseTrainbodyTemplate.m_nCost)
 		{
-			if (num2 >= baseTrainbodyTemplate.m_nExpand)
+			if (culture >= baseTrainbodyTemplate.m_nExpand)
 			{
 				// Slots 5 and 6 are not trainable, so no request is sent for them.
 				if (this.m_nMagicCurrentPhysique != 5 && this.m_nMagicCurrentPhysique != 6)
@@ -1327,22 +1327,22 @@ public class UIMagic : MonoBehaviour
 	}
 	private void MoveBookToLeft()
 	{
-		Transform transform = this.TrainingPanel.Find("TrainingPanel_Books");
+		Transform books = this.TrainingPanel.Find("TrainingPanel_Books");
 		this.TrainingPanelMoveLimit(false);
 		for (int i = 0; i < 7; i++)
 		{
-			GameObject gameObject = transform.Find("TrainingPanel" + i + "Item").gameObject;
+			GameObject book = books.Find("TrainingPanel" + i + "Item").gameObject;
 			// Each book moves one slot forward around the seven positions, wrapping from 6 back to
 			// 0. Slot 3 is the front and is scaled to full size; the book leaving it shrinks to
 			// 0.6.
-			int num = i + 1 + this.m_nMagicCurrentPhysique;
-			if (num > 6)
+			int slot = i + 1 + this.m_nMagicCurrentPhysique;
+			if (slot > 6)
 			{
-				num -= 7;
+				slot -= 7;
 			}
-			if (num == 4)
+			if (slot == 4)
 			{
-				iTween.ScaleTo(gameObject, iTween.Hash(new object[]
+				iTween.ScaleTo(book, iTween.Hash(new object[]
 				{
 					"x",
 					0.6,
@@ -1352,9 +1352,9 @@ public class UIMagic : MonoBehaviour
 					0.5f
 				}));
 			}
-			else if (num == 3)
+			else if (slot == 3)
 			{
-				iTween.ScaleTo(gameObject, iTween.Hash(new object[]
+				iTween.ScaleTo(book, iTween.Hash(new object[]
 				{
 					"x",
 					1,
@@ -1364,15 +1364,15 @@ public class UIMagic : MonoBehaviour
 					0.5f
 				}));
 			}
-			Vector3 a = base.transform.TransformPoint(UIMagic.TRAINING_POS[num]);
+			Vector3 targetPos = base.transform.TransformPoint(UIMagic.TRAINING_POS[slot]);
 			// Only the last tween turns the buttons back on, so they stay disabled until the whole
 			// ring stops moving.
 			if (i == 6)
 			{
-				iTween.MoveTo(gameObject, iTween.Hash(new object[]
+				iTween.MoveTo(book, iTween.Hash(new object[]
 				{
 					"position",
-					a,
+					targetPos,
 					"time",
 					0.5,
 					"onComplete",
@@ -1383,7 +1383,7 @@ public class UIMagic : MonoBehaviour
 			}
 			else
 			{
-				iTween.MoveTo(gameObject, a, 0.5f);
+				iTween.MoveTo(book, targetPos, 0.5f);
 			}
 		}
 		this.m_nMagicCurrentPhysique++;
@@ -1394,25 +1394,25 @@ public class UIMagic : MonoBehaviour
 	}
 	private void MoveBookToRight()
 	{
-		Transform transform = this.TrainingPanel.Find("TrainingPanel_Books");
+		Transform books = this.TrainingPanel.Find("TrainingPanel_Books");
 		this.TrainingPanelMoveLimit(false);
 		for (int i = 0; i < 7; i++)
 		{
-			GameObject gameObject = transform.Find("TrainingPanel" + i + "Item").gameObject;
+			GameObject book = books.Find("TrainingPanel" + i + "Item").gameObject;
 			// This is the mirror of MoveBookToLeft: each slot moves back one, with wrap-around in
 			// both directions.
-			int num = i - 1 + this.m_nMagicCurrentPhysique;
-			if (num < 0)
+			int slot = i - 1 + this.m_nMagicCurrentPhysique;
+			if (slot < 0)
 			{
-				num += 7;
+				slot += 7;
 			}
-			if (num > 6)
+			if (slot > 6)
 			{
-				num -= 7;
+				slot -= 7;
 			}
-			if (num == 2)
+			if (slot == 2)
 			{
-				iTween.ScaleTo(gameObject, iTween.Hash(new object[]
+				iTween.ScaleTo(book, iTween.Hash(new object[]
 				{
 					"x",
 					0.6,
@@ -1422,9 +1422,9 @@ public class UIMagic : MonoBehaviour
 					0.5f
 				}));
 			}
-			if (num == 3)
+			if (slot == 3)
 			{
-				iTween.ScaleTo(gameObject, iTween.Hash(new object[]
+				iTween.ScaleTo(book, iTween.Hash(new object[]
 				{
 					"x",
 					1,
@@ -1434,13 +1434,13 @@ public class UIMagic : MonoBehaviour
 					0.5f
 				}));
 			}
-			Vector3 a = base.transform.TransformPoint(UIMagic.TRAINING_POS[num]);
+			Vector3 targetPos = base.transform.TransformPoint(UIMagic.TRAINING_POS[slot]);
 			if (i == 6)
 			{
-				iTween.MoveTo(gameObject, iTween.Hash(new object[]
+				iTween.MoveTo(book, iTween.Hash(new object[]
 				{
 					"position",
-					a,
+					targetPos,
 					"time",
 					0.5f,
 					"onComplete",
@@ -1451,7 +1451,7 @@ public class UIMagic : MonoBehaviour
 			}
 			else
 			{
-				iTween.MoveTo(gameObject, a, 0.5f);
+				iTween.MoveTo(book, targetPos, 0.5f);
 			}
 		}
 		this.m_nMagicCurrentPhysique--;
@@ -1507,25 +1507,25 @@ public class UIMagic : MonoBehaviour
 	}
 	public void Magic_PlusAndMinusBt_Event(int index)
 	{
-		int itemNumByTid = this.m_GameSocket.m_itemMessage.m_bagInfoNode.GetItemNumByTid(50005);
-		UILabel component = this.HuiGenVariabel.Find("ConsumeAmulet").GetComponent<UILabel>();
-		int num = int.Parse(component.text);
+		int scrollsInBag = this.m_GameSocket.m_itemMessage.m_bagInfoNode.GetItemNumByTid(50005);
+		UILabel consumeLabel = this.HuiGenVariabel.Find("ConsumeAmulet").GetComponent<UILabel>();
+		int scrollCount = int.Parse(consumeLabel.text);
 		if (index == 0)
 		{
-			if (num > 0)
+			if (scrollCount > 0)
 			{
-				num--;
-				component.text = num.ToString();
+				scrollCount--;
+				consumeLabel.text = scrollCount.ToString();
 				this.ShowHuiGenUpProbability();
 			}
 		}
-		else if (itemNumByTid > num)
+		else if (scrollsInBag > scrollCount)
 		{
 			// At most five scrolls, and never more than the bag holds.
-			if (num < 5)
+			if (scrollCount < 5)
 			{
-				num++;
-				component.text = num.ToString();
+				scrollCount++;
+				consumeLabel.text = scrollCount.ToString();
 				this.ShowHuiGenUpProbability();
 			}
 		}
@@ -1536,15 +1536,15 @@ public class UIMagic : MonoBehaviour
 	}
 	public void Magic_Plus(bool isPress)
 	{
-		int itemNumByTid = this.m_GameSocket.m_itemMessage.m_bagInfoNode.GetItemNumByTid(50005);
-		UILabel component = this.HuiGenVariabel.Find("ConsumeAmulet").GetComponent<UILabel>();
-		int num = int.Parse(component.text);
-		if (itemNumByTid > num)
+		int scrollsInBag = this.m_GameSocket.m_itemMessage.m_bagInfoNode.GetItemNumByTid(50005);
+		UILabel consumeLabel = this.HuiGenVariabel.Find("ConsumeAmulet").GetComponent<UILabel>();
+		int scrollCount = int.Parse(consumeLabel.text);
+		if (scrollsInBag > scrollCount)
 		{
-			if (num < 5)
+			if (scrollCount < 5)
 			{
-				num++;
-				component.text = num.ToString();
+				scrollCount++;
+				consumeLabel.text = scrollCount.ToString();
 				this.ShowHuiGenUpProbability();
 			}
 		}
@@ -1555,12 +1555,12 @@ public class UIMagic : MonoBehaviour
 	}
 	public void Magic_Minus(bool isPress)
 	{
-		UILabel component = this.HuiGenVariabel.Find("ConsumeAmulet").GetComponent<UILabel>();
-		int num = int.Parse(component.text);
-		if (num > 0)
+		UILabel consumeLabel = this.HuiGenVariabel.Find("ConsumeAmulet").GetComponent<UILabel>();
+		int scrollCount = int.Parse(consumeLabel.text);
+		if (scrollCount > 0)
 		{
-			num--;
-			component.text = num.ToString();
+			scrollCount--;
+			consumeLabel.text = scrollCount.ToString();
 			this.ShowHuiGenUpProbability();
 		}
 	}
@@ -1569,10 +1569,10 @@ public class UIMagic : MonoBehaviour
 		// The use toggle is locked while buy is checked, because buying always sets use as well.
 		if (this.BuyCheckmark.color.a == 0f)
 		{
-			UISprite uISprite = this.UseCheckmark;
-			if (uISprite.color.a == 255f)
+			UISprite checkmark = this.UseCheckmark;
+			if (checkmark.color.a == 255f)
 			{
-				uISprite.color = new Color(255f, 255f, 255f, 0f);
+				checkmark.color = new Color(255f, 255f, 255f, 0f);
 			}
 			else if (this.m_GameSocket.m_itemMessage.m_bagInfoNode.GetItemNumByTid(50009) > 0)
 			{
@@ -1586,15 +1586,15 @@ public class UIMagic : MonoBehaviour
 	}
 	public void Magic_BuyAmulet_Event(int nidex)
 	{
-		UISprite uISprite = this.BuyCheckmark;
-		if (uISprite.color.a == 255f)
+		UISprite checkmark = this.BuyCheckmark;
+		if (checkmark.color.a == 255f)
 		{
-			uISprite.color = new Color(255f, 255f, 255f, 0f);
+			checkmark.color = new Color(255f, 255f, 255f, 0f);
 			this.UseCheckmark.color = new Color(255f, 255f, 255f, 0f);
 		}
 		else if (this.m_GameSocket.m_itemMessage.m_moneyInfoNode.moneyMap[MoneyType.MT_GOLD] >= 50)
 		{
-			uISprite.color = new Color(255f, 255f, 255f, 255f);
+			checkmark.color = new Color(255f, 255f, 255f, 255f);
 			this.UseCheckmark.color = new Color(255f, 255f, 255f, 255f);
 		}
 		else
