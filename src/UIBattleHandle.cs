@@ -175,12 +175,12 @@ public class UIBattleHandle : MonoBehaviour
 		m_BattleSkillName[0] = m_Transform.FindChild("Label1");
 		m_BattleSkillName[1] = m_Transform.FindChild("Label2");
 		m_BattlePartnerCD = new Transform[5];
-		Transform transform = m_Transform.FindChild("B_MiddleRight/Parnter");
+		Transform partners = m_Transform.FindChild("B_MiddleRight/Parnter");
 		for (int m = 0; m < 5; m++)
 		{
 			// CD overlays start hidden; ParnterInit shows one only after that partner has been
 			// deployed.
-			m_BattlePartnerCD[m] = transform.FindChild("PartnerItem" + m + "/ParnterCD" + m);
+			m_BattlePartnerCD[m] = partners.FindChild("PartnerItem" + m + "/ParnterCD" + m);
 			m_BattlePartnerCD[m].GetComponent<UISprite>().enabled = false;
 		}
 		InitUI();
@@ -216,13 +216,13 @@ public class UIBattleHandle : MonoBehaviour
 			}
 			else if (i > battleRequestNode.m_nRivalMoveID.Length - 1)
 			{
-				int num = i % battleRequestNode.m_nRivalMoveID.Length;
-				if (!MainScript.GetDataBase.skill.ContainsKey(battleRequestNode.m_nRivalMoveID[num]))
+				int rivalMoveIndex = i % battleRequestNode.m_nRivalMoveID.Length;
+				if (!MainScript.GetDataBase.skill.ContainsKey(battleRequestNode.m_nRivalMoveID[rivalMoveIndex]))
 				{
-					Debug.LogError("找不到该技能" + num);
+					Debug.LogError("找不到该技能" + rivalMoveIndex);
 					continue;
 				}
-				m_BattleLeftSkill[i].GetComponent<UISprite>().spriteName = MainScript.GetDataBase.skill[battleRequestNode.m_nRivalMoveID[num]].m_strIcon;
+				m_BattleLeftSkill[i].GetComponent<UISprite>().spriteName = MainScript.GetDataBase.skill[battleRequestNode.m_nRivalMoveID[rivalMoveIndex]].m_strIcon;
 			}
 			else
 			{
@@ -264,13 +264,13 @@ public class UIBattleHandle : MonoBehaviour
 			}
 			else if (j > battleRequestNode.m_nMoveID.Length - 1)
 			{
-				int num2 = j % battleRequestNode.m_nMoveID.Length;
-				if (!MainScript.GetDataBase.skill.ContainsKey(battleRequestNode.m_nMoveID[num2]))
+				int moveIndex = j % battleRequestNode.m_nMoveID.Length;
+				if (!MainScript.GetDataBase.skill.ContainsKey(battleRequestNode.m_nMoveID[moveIndex]))
 				{
 					Debug.LogError("找不到该技能");
 					continue;
 				}
-				m_BattleRightSkill[j].GetComponent<UISprite>().spriteName = MainScript.GetDataBase.skill[battleRequestNode.m_nMoveID[num2]].m_strIcon;
+				m_BattleRightSkill[j].GetComponent<UISprite>().spriteName = MainScript.GetDataBase.skill[battleRequestNode.m_nMoveID[moveIndex]].m_strIcon;
 			}
 			else
 			{
@@ -310,14 +310,14 @@ public class UIBattleHandle : MonoBehaviour
 	public void CreanBuffLogo()
 	{
 		Transform[] playBuff = m_PlayBuff;
-		foreach (Transform transform in playBuff)
+		foreach (Transform playBuffIcon in playBuff)
 		{
-			transform.gameObject.SetActive(false);
+			playBuffIcon.gameObject.SetActive(false);
 		}
 		Transform[] otherBuff = m_OtherBuff;
-		foreach (Transform transform2 in otherBuff)
+		foreach (Transform otherBuffIcon in otherBuff)
 		{
-			transform2.gameObject.SetActive(false);
+			otherBuffIcon.gameObject.SetActive(false);
 		}
 	}
 
@@ -459,27 +459,27 @@ public class UIBattleHandle : MonoBehaviour
 			hpMpChange.nCurOtherHpValue = nCurOtherHpValue;
 			hpMpChange.nCurOtherMpValue = nCurOtherMpValue;
 			hpMpChange.round = round;
-			HpMpChange hpMpChange2 = hpMpChange;
-			hpMpChangeQueue.Enqueue(hpMpChange2);
+			HpMpChange pendingChange = hpMpChange;
+			hpMpChangeQueue.Enqueue(pendingChange);
 			Debug.LogError("+++++++++++++++++++++++++++++++++++++++++正在掉血");
 			return;
 		}
 		HpMpChangeFlag = true;
 		if (!nCurOtherHpValue.Equals(-1f))
 		{
-			int num = m_BattlePanelBlood.Length;
-			Debug.LogError("bloodLen : " + num);
-			if (num == 1)
+			int bloodLen = m_BattlePanelBlood.Length;
+			Debug.LogError("bloodLen : " + bloodLen);
+			if (bloodLen == 1)
 			{
 				StartCoroutine(SetTextureEffet_Article(m_BattlePanelBlood[0].GetComponent<UIFilledSprite>(), nCurOtherHpValue, time, bFast));
 			}
-			else if (num > 1)
+			else if (bloodLen > 1)
 			{
 				// A multi-layer bar is only animated when the value differs from the last one
 				// shown. An equal value still counts as one completion so the four-count lock can
 				// close.
-				float[] floatPercent = GetFloatPercent(nCurOtherHpValue, num);
-				float percent = 1f / (float)num;
+				float[] floatPercent = GetFloatPercent(nCurOtherHpValue, bloodLen);
+				float percent = 1f / (float)bloodLen;
 				bool bAdd = false;
 				float eachTime = m_articleTime / (float)floatPercent.Length;
 				if (!m_preBlood.Equals(nCurOtherHpValue))
@@ -533,18 +533,18 @@ public class UIBattleHandle : MonoBehaviour
 	public void ClearHpEnd(bool isWin)
 	{
 		Debug.LogError("确保血量扣完");
-		UIFilledSprite component = m_Transform.transform.FindChild("B_TopRight/B_R_BattlePanelBlood").GetComponent<UIFilledSprite>();
+		UIFilledSprite playerHpBar = m_Transform.transform.FindChild("B_TopRight/B_R_BattlePanelBlood").GetComponent<UIFilledSprite>();
 		if (isWin)
 		{
 			for (int i = 0; i < m_BattlePanelBlood.Length; i++)
 			{
-				UIFilledSprite component2 = m_BattlePanelBlood[i].GetComponent<UIFilledSprite>();
-				component2.fillAmount = 0f;
+				UIFilledSprite enemyHpLayer = m_BattlePanelBlood[i].GetComponent<UIFilledSprite>();
+				enemyHpLayer.fillAmount = 0f;
 			}
 		}
 		else
 		{
-			component.fillAmount = 0f;
+			playerHpBar.fillAmount = 0f;
 		}
 	}
 
@@ -560,35 +560,35 @@ public class UIBattleHandle : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Splits a total fill across num equal layers, lowest layer last. Example: value 0.7, num 3,
+	/// Splits a total fill across layerCount equal layers, lowest layer last. Example: value 0.7, layerCount 3,
 	/// slice 1/3 gives [0.033, 0.333, 0.333]: only the first entry holds the partial slice. Values
 	/// at or below a layer's floor give 0 for it.
 	/// </summary>
-	private float[] GetFloatPercent(float value, int num, float all = 1f)
+	private float[] GetFloatPercent(float value, int layerCount, float all = 1f)
 	{
-		float[] array = new float[num];
-		if (num == 0)
+		float[] layers = new float[layerCount];
+		if (layerCount == 0)
 		{
-			return array;
+			return layers;
 		}
-		float num2 = all / (float)num;
-		for (int i = 0; i < num; i++)
+		float slice = all / (float)layerCount;
+		for (int i = 0; i < layerCount; i++)
 		{
-			float num3 = value - (float)(num - i - 1) * num2;
-			if (num3 <= 0f)
+			float layerShare = value - (float)(layerCount - i - 1) * slice;
+			if (layerShare <= 0f)
 			{
-				array[i] = 0f;
+				layers[i] = 0f;
 			}
-			else if (num3 > 0f && num3 < num2)
+			else if (layerShare > 0f && layerShare < slice)
 			{
-				array[i] = num3;
+				layers[i] = layerShare;
 			}
-			else if (num3 >= num2)
+			else if (layerShare >= slice)
 			{
-				array[i] = num2;
+				layers[i] = slice;
 			}
 		}
-		return array;
+		return layers;
 	}
 
 	/// <summary>
@@ -634,8 +634,8 @@ public class UIBattleHandle : MonoBehaviour
 					sprite.fillAmount = endValue;
 				}
 				yield return null;
-				int num = i + 1;
-				i = num;
+				int next = i + 1;
+				i = next;
 			}
 			MpHpCount();
 		}
@@ -811,13 +811,13 @@ public class UIBattleHandle : MonoBehaviour
 	/// </summary>
 	private Transform[] ConversionSequence(Transform[] nTransfrom)
 	{
-		Transform[] array = new Transform[nTransfrom.Length];
-		array[nTransfrom.Length - 1] = nTransfrom[0];
+		Transform[] rotated = new Transform[nTransfrom.Length];
+		rotated[nTransfrom.Length - 1] = nTransfrom[0];
 		for (int i = 0; i < nTransfrom.Length - 1; i++)
 		{
-			array[i] = nTransfrom[i + 1];
+			rotated[i] = nTransfrom[i + 1];
 		}
-		return array;
+		return rotated;
 	}
 
 	private IEnumerator InitTransformAlpha(TweenPosition tp, TweenAlpha ta, TweenScale ts, UnityEngine.Vector3[] pos)
@@ -886,19 +886,19 @@ public class UIBattleHandle : MonoBehaviour
 		{
 			return;
 		}
-		int num = 0;
+		int slot = 0;
 		BattleRequestNode battleRequestNode = MainScript.m_GameSocket.m_battleMessage.m_BattleRequestNode;
 		for (int i = 0; i < battleRequestNode.m_nPartnerID.Length; i++)
 		{
 			if (battleRequestNode.m_nPartnerID[i] == parnterID)
 			{
-				num = i;
-				UISprite component = m_BattlePartnerCD[num].GetComponent<UISprite>();
-				component.enabled = true;
-				component.fillAmount = 1f;
-				if (!m_parnterCD.Contains(num))
+				slot = i;
+				UISprite cdSprite = m_BattlePartnerCD[slot].GetComponent<UISprite>();
+				cdSprite.enabled = true;
+				cdSprite.fillAmount = 1f;
+				if (!m_parnterCD.Contains(slot))
 				{
-					m_parnterCD.Add(num);
+					m_parnterCD.Add(slot);
 				}
 				break;
 			}
@@ -924,18 +924,18 @@ public class UIBattleHandle : MonoBehaviour
 		for (int i = 0; i < m_parnterCD.Count; i++)
 		{
 			m_CParnterCDInfo[m_parnterCD[i]].curCD--;
-			UISprite component = m_BattlePartnerCD[m_parnterCD[i]].GetComponent<UISprite>();
-			component.fillAmount = (float)m_CParnterCDInfo[m_parnterCD[i]].curCD / (float)m_CParnterCDInfo[m_parnterCD[i]].roundcd;
+			UISprite cdSprite = m_BattlePartnerCD[m_parnterCD[i]].GetComponent<UISprite>();
+			cdSprite.fillAmount = (float)m_CParnterCDInfo[m_parnterCD[i]].curCD / (float)m_CParnterCDInfo[m_parnterCD[i]].roundcd;
 			if (m_CParnterCDInfo[m_parnterCD[i]].curCD <= 0)
 			{
-				component.enabled = false;
+				cdSprite.enabled = false;
 				m_CParnterCDInfo[m_parnterCD[i]].curCD = m_CParnterCDInfo[m_parnterCD[i]].roundcd;
 				m_parnterCD.Remove(m_parnterCD[i]);
 				i--;
 			}
 			else
 			{
-				component.enabled = true;
+				cdSprite.enabled = true;
 			}
 		}
 	}
@@ -979,12 +979,12 @@ public class UIBattleHandle : MonoBehaviour
 			MainScript.GetAnchor.GetComponent<UIGamePromptHandle>().ShowFloatingTipWindow("37级开放自动伙伴出击", new UnityEngine.Vector3(0f, 0f, -1f), Color.green);
 			return;
 		}
-		bool flag = MainScript.GetAnchor.GetComponent<BattleHandle>().partnerAutoFlag;
-		flag = !flag;
-		MainScript.GetAnchor.GetComponent<BattleHandle>().partnerAutoFlag = flag;
-		PartnerFlex(flag);
-		int num = ((!flag) ? 1 : 0);
-		MainScript.GetAnchor.GetComponent<BattleHandle>().PartnerAuto(num);
+		bool autoFlag = MainScript.GetAnchor.GetComponent<BattleHandle>().partnerAutoFlag;
+		autoFlag = !autoFlag;
+		MainScript.GetAnchor.GetComponent<BattleHandle>().partnerAutoFlag = autoFlag;
+		PartnerFlex(autoFlag);
+		int autoValue = ((!autoFlag) ? 1 : 0);
+		MainScript.GetAnchor.GetComponent<BattleHandle>().PartnerAuto(autoValue);
 		HideChooseParnterIcon();
 	}
 
@@ -992,15 +992,15 @@ public class UIBattleHandle : MonoBehaviour
 	{
 		string spriteName = ((!ifHide) ? "txt_02" : "txt_03");
 		base.transform.FindChild("B_TopRight/autoTipe").GetComponent<UISprite>().spriteName = spriteName;
-		TweenPosition[] componentsInChildren = base.transform.FindChild("B_MiddleRight/Parnter").GetComponentsInChildren<TweenPosition>();
-		for (int i = 0; i < componentsInChildren.Length; i++)
+		TweenPosition[] headTweens = base.transform.FindChild("B_MiddleRight/Parnter").GetComponentsInChildren<TweenPosition>();
+		for (int i = 0; i < headTweens.Length; i++)
 		{
-			componentsInChildren[i].method = UITweener.Method.EaseIn;
-			componentsInChildren[i].duration = 0.3f;
-			componentsInChildren[i].Play(ifHide);
+			headTweens[i].method = UITweener.Method.EaseIn;
+			headTweens[i].duration = 0.3f;
+			headTweens[i].Play(ifHide);
 		}
-		TweenRotation component = base.transform.FindChild("B_TopRight/partnerAuto").GetComponent<TweenRotation>();
-		component.Play(ifHide);
+		TweenRotation autoRotation = base.transform.FindChild("B_TopRight/partnerAuto").GetComponent<TweenRotation>();
+		autoRotation.Play(ifHide);
 	}
 
 	/// <summary>
@@ -1009,10 +1009,10 @@ public class UIBattleHandle : MonoBehaviour
 	/// </summary>
 	public void HidePartnerHead()
 	{
-		Transform transform = base.transform.FindChild("B_MiddleRight/Parnter");
+		Transform partners = base.transform.FindChild("B_MiddleRight/Parnter");
 		for (int i = 0; i < 5; i++)
 		{
-			transform.FindChild("PartnerItem" + i).localPosition = new UnityEngine.Vector3(0f, 278.5f, 0f);
+			partners.FindChild("PartnerItem" + i).localPosition = new UnityEngine.Vector3(0f, 278.5f, 0f);
 		}
 		base.transform.FindChild("B_TopRight/partnerAuto").localRotation = UnityEngine.Quaternion.Euler(new UnityEngine.Vector3(0f, 0f, 90f));
 		MainScript.GetAnchor.GetComponent<BattleHandle>().PartnerAuto(0);
@@ -1021,9 +1021,9 @@ public class UIBattleHandle : MonoBehaviour
 
 	public void HidePartnerAutoLabel()
 	{
-		Transform transform = base.transform.FindChild("B_TopRight");
-		transform.FindChild("autoTipe").gameObject.SetActive(false);
-		transform.FindChild("partnerAuto").gameObject.SetActive(false);
+		Transform topRight = base.transform.FindChild("B_TopRight");
+		topRight.FindChild("autoTipe").gameObject.SetActive(false);
+		topRight.FindChild("partnerAuto").gameObject.SetActive(false);
 	}
 
 	/// <summary>
@@ -1048,24 +1048,24 @@ public class UIBattleHandle : MonoBehaviour
 		BattleRequestNode battleRequestNode = MainScript.m_GameSocket.m_battleMessage.m_BattleRequestNode;
 		int[] nPartnerID = battleRequestNode.m_nPartnerID;
 		Debug.Log(nPartnerID.Length);
-		Transform transform = m_Transform.FindChild("B_MiddleRight/Parnter");
+		Transform partners = m_Transform.FindChild("B_MiddleRight/Parnter");
 		for (int i = 0; i < 5; i++)
 		{
-			Transform transform2 = transform.FindChild("PartnerItem" + i);
+			Transform partnerItem = partners.FindChild("PartnerItem" + i);
 			if (i < nPartnerID.Length)
 			{
-				BasePartnerTemplate basePartnerTemplate = MainScript.GetDataBase.partner[nPartnerID[i]];
-				transform2.FindChild("PartnerPartner" + i).GetComponent<UISprite>().enabled = true;
-				transform2.FindChild("PartnerPartner" + i).GetComponent<UISprite>().spriteName = basePartnerTemplate.m_strNormalID;
-				transform2.FindChild("PartnerPartner" + i).GetComponent<BoxCollider>().enabled = true;
-				transform2.FindChild("BGPartnerPartner" + i).GetComponent<UISprite>().enabled = true;
-				transform2.FindChild("PartnerPartner" + i).GetComponent<UISprite>().MakePixelPerfect();
+				BasePartnerTemplate partnerData = MainScript.GetDataBase.partner[nPartnerID[i]];
+				partnerItem.FindChild("PartnerPartner" + i).GetComponent<UISprite>().enabled = true;
+				partnerItem.FindChild("PartnerPartner" + i).GetComponent<UISprite>().spriteName = partnerData.m_strNormalID;
+				partnerItem.FindChild("PartnerPartner" + i).GetComponent<BoxCollider>().enabled = true;
+				partnerItem.FindChild("BGPartnerPartner" + i).GetComponent<UISprite>().enabled = true;
+				partnerItem.FindChild("PartnerPartner" + i).GetComponent<UISprite>().MakePixelPerfect();
 			}
 			else
 			{
-				transform2.FindChild("PartnerPartner" + i).GetComponent<UISprite>().enabled = false;
-				transform2.FindChild("PartnerPartner" + i).GetComponent<BoxCollider>().enabled = false;
-				transform2.FindChild("BGPartnerPartner" + i).GetComponent<UISprite>().enabled = false;
+				partnerItem.FindChild("PartnerPartner" + i).GetComponent<UISprite>().enabled = false;
+				partnerItem.FindChild("PartnerPartner" + i).GetComponent<BoxCollider>().enabled = false;
+				partnerItem.FindChild("BGPartnerPartner" + i).GetComponent<UISprite>().enabled = false;
 			}
 		}
 		m_CParnterCDInfo = new CParnterCDInfo[nPartnerID.Length];
@@ -1074,9 +1074,9 @@ public class UIBattleHandle : MonoBehaviour
 			m_CParnterCDInfo[j] = new CParnterCDInfo();
 			m_CParnterCDInfo[j].count = j;
 			m_CParnterCDInfo[j].id = nPartnerID[j];
-			BasePartnerTemplate basePartnerTemplate2 = MainScript.GetDataBase.partner[nPartnerID[j]];
-			m_CParnterCDInfo[j].roundcd = basePartnerTemplate2.m_nCD;
-			m_CParnterCDInfo[j].curCD = basePartnerTemplate2.m_nCD;
+			BasePartnerTemplate partnerData = MainScript.GetDataBase.partner[nPartnerID[j]];
+			m_CParnterCDInfo[j].roundcd = partnerData.m_nCD;
+			m_CParnterCDInfo[j].curCD = partnerData.m_nCD;
 		}
 	}
 
@@ -1087,28 +1087,28 @@ public class UIBattleHandle : MonoBehaviour
 	/// </summary>
 	private void SetSkillTexture(Transform[] tran, RightandLeft type, int round, int m_nUserSkill)
 	{
-		int num = 0;
+		int skillId = 0;
 		BattleRequestNode battleRequestNode = MainScript.m_GameSocket.m_battleMessage.m_BattleRequestNode;
 		switch (type)
 		{
 		case RightandLeft.left:
 			if (battleRequestNode.m_nRivalMoveID.Length > 0)
 			{
-				num = battleRequestNode.m_nRivalMoveID[(m_nBattleleftRoundCount + 5) % battleRequestNode.m_nRivalMoveID.Length];
+				skillId = battleRequestNode.m_nRivalMoveID[(m_nBattleleftRoundCount + 5) % battleRequestNode.m_nRivalMoveID.Length];
 				m_nBattleleftRoundCount++;
 			}
 			break;
 		case RightandLeft.right:
 			if (battleRequestNode.m_nMoveID.Length > 0)
 			{
-				num = battleRequestNode.m_nMoveID[(m_nBattlerightRoundCount + 5) % battleRequestNode.m_nMoveID.Length];
+				skillId = battleRequestNode.m_nMoveID[(m_nBattlerightRoundCount + 5) % battleRequestNode.m_nMoveID.Length];
 				m_nBattlerightRoundCount++;
 			}
 			break;
 		}
-		if (MainScript.GetDataBase.skill.ContainsKey(num))
+		if (MainScript.GetDataBase.skill.ContainsKey(skillId))
 		{
-			BaseSkillTemplate baseSkillTemplate = MainScript.GetDataBase.skill[num];
+			BaseSkillTemplate baseSkillTemplate = MainScript.GetDataBase.skill[skillId];
 			tran[4].GetComponent<UISprite>().spriteName = baseSkillTemplate.m_strIcon;
 		}
 		else
@@ -1129,47 +1129,47 @@ public class UIBattleHandle : MonoBehaviour
 			Debug.LogError("技能id:" + skillid);
 			return;
 		}
-		Transform transform = m_BattleSkillName[0];
+		Transform nameTran = m_BattleSkillName[0];
 		UnityEngine.Vector3 vector = UnityEngine.Vector3.zero;
 		switch (type)
 		{
 		case RightandLeft.left:
-			transform = m_BattleSkillName[0];
+			nameTran = m_BattleSkillName[0];
 			break;
 		case RightandLeft.right:
-			transform = m_BattleSkillName[1];
+			nameTran = m_BattleSkillName[1];
 			break;
 		}
-		if (transform == null)
+		if (nameTran == null)
 		{
 			Debug.LogError("tf is null");
 			return;
 		}
 		if (isParnter)
 		{
-			transform.localPosition = new UnityEngine.Vector3(0f, 0f, 0f);
+			nameTran.localPosition = new UnityEngine.Vector3(0f, 0f, 0f);
 		}
 		else
 		{
-			int num = 0;
+			int posIndex = 0;
 			if ((NumPos1 == 0 && NumPos2 == 1) || (NumPos1 == 1 && NumPos2 == 0))
 			{
-				num = 0;
+				posIndex = 0;
 			}
 			else if ((NumPos1 == 1 && NumPos2 == 2) || (NumPos1 == 2 && NumPos2 == 1))
 			{
-				num = 1;
+				posIndex = 1;
 			}
 			else if ((NumPos1 == 2 && NumPos2 == 3) || (NumPos1 == 3 && NumPos2 == 2))
 			{
-				num = 2;
+				posIndex = 2;
 			}
-			transform.localPosition = m_vSkillPos2[num];
+			nameTran.localPosition = m_vSkillPos2[posIndex];
 		}
-		UILabel component = transform.GetComponent<UILabel>();
-		component.enabled = true;
-		component.text = MainScript.GetDataBase.skill[skillid].m_strName;
-		StartCoroutine(SetSkillNameEffect_Scale(transform.GetComponent<TweenScale>(), 0.2f, 0.5f));
+		UILabel label = nameTran.GetComponent<UILabel>();
+		label.enabled = true;
+		label.text = MainScript.GetDataBase.skill[skillid].m_strName;
+		StartCoroutine(SetSkillNameEffect_Scale(nameTran.GetComponent<TweenScale>(), 0.2f, 0.5f));
 	}
 
 	private void ComSkillName()
