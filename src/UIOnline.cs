@@ -128,16 +128,7 @@ public class UIOnline : MonoBehaviour
         // A new tier choice resets the close request and the totals before the start request is
         // sent.
         ifCloseOnlinePlay = false;
-        for (int i = 0; i < rewItemList.Count; i++)
-        {
-            Destroy(rewItemList[i]);
-        }
-        rewItemList.Clear();
-        allExp = 0;
-        allCul = 0;
-        m_OnlinePlayWindow.transform.Find("OnlinePlayTitlePanel/OnlinePlayTitleCount").GetComponent<UILabel>().text = "0";
-        OnlinePlayRew.transform.Find("OnlinePlayRewCul").GetComponent<UILabel>().text = "0";
-        OnlinePlayRew.transform.Find("OnlinePlayRewExp").GetComponent<UILabel>().text = "0";
+        ClearHandle();
         UILabel onlineName = m_OnlinePlayWindow.transform.Find("OnlinePlayBg/OnlinePlayName").GetComponent<UILabel>();
 
         UILabel infoLabel = m_OnlinePlayWindow.transform.Find("OnlinePlayTitlePanel/OnlinePlayInfo").GetComponent<UILabel>();
