@@ -28,7 +28,6 @@ public class MonsterAI : MonoBehaviour
 	void Start()
 	{
 		m_DataBase	= MainScript.GetDataBase;
-		m_gPlayerMine=MainScript.GetAnchor.GetComponent<GameRoleInfoHandle>().PlayerMine;
 
 		StartCoroutine(setPlayer());
 	}  	
