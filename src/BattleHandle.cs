@@ -636,12 +636,6 @@ public class BattleHandle : MonoBehaviour
         BattleRequestNode battleRequest = MainScript.m_GameSocket.m_battleMessage.m_BattleRequestNode;
         RoleInfoNode roleinfo = MainScript.m_GameSocket.m_roleMessage.m_roleInfoNode;
 
-        if (battleRequest.m_nRivalID == 0)
-        {
-            Debug.LogError("挑战失败");
-            return;
-        }
-
         if (m_gBattleUI != null)
         {
             Debug.LogWarning("update blood bar");
