@@ -941,6 +941,7 @@ public class GameLoginHandle : MonoBehaviour {
 			string connectError = string.Empty;
 			switch(LoginSocket.m_loginErrorId)
 			{
+			default:
 			case 10051:
 					connectError = "网络连接失败";
 					break;
@@ -1067,6 +1068,8 @@ public class GameLoginHandle : MonoBehaviour {
         m_PlatformAccount = PlatformAccount;
         VerificationCode = key;
         m_lPlatformAccountID = PlatformAccountID;
+        transform.FindChild("LoginPanel/Login_Register/Acc_Input").GetComponent<UIInput>().text = PlatformAccount;
+        transform.FindChild("LoginPanel/Login_Register/Pass_Input").GetComponent<UIInput>().text = key;
 
         Debug.Log("m_PlatformAccount:" + m_PlatformAccount);
 

@@ -67,11 +67,11 @@ send 10 4 short:1", alone: true);
 	public void PlatformKitCallbacksLogIn()
 	{
 		Game.Start();
-		Game.Run("type ANCHOR/LoginPanel/Login_Register/Acc_Input erin", "type ANCHOR/LoginPanel/Login_Register/Pass_Input 777",
-			"send Main U3D_loginCallBack token", "wait 1");
+		Game.Run("type ANCHOR/LoginPanel/Login_Register/Acc_Input frank", "type ANCHOR/LoginPanel/Login_Register/Pass_Input 777",
+			"send Main U3D_loginCallBack 9", "wait 1");
 		Assert.Empty(Game.Sent(10, 20));
 		Game.Run("send Main U3D_currentUserName Erin", "wait 1");
-		Assert.Contains(Hex("erin"), Game.Sent(10, 20)[0]);
+		Assert.EndsWith(Hex("erin") + "-00-00-00-01-00-00-00-00-00-00-00-09", Game.Sent(10, 20)[0]);
 	}
 
 	[Fact]
