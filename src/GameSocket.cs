@@ -224,8 +224,14 @@ public class GameSocket
                 try
                 {
                     // The first 4 bytes are a big-endian total length that counts these 4 bytes
-                    // too. For example, a 12-byte header plus 8 payload bytes arrives as 20.
-                    recvSize = m_Socket.Receive(m_RecvCache.m_Buffer, 4, 0);
+                    // too. For example, a 12-byte header plus 8 payload bytes arrives as 20. They may
+                    // come in parts.
+                    do
+                    {
+                        recvSize = m_Socket.Receive(m_RecvCache.m_Buffer, recvSizeEnd, 4 - recvSizeEnd, 0);
+                        if (recvSize == 0) throw new SocketException((int)SocketError.ConnectionReset);
+                        recvSizeEnd += recvSize;
+                    } while (recvSizeEnd < 4);
                     nNetSize = BitConverter.ToInt32(m_RecvCache.m_Buffer, 0);
                     nNetSize = System.Net.IPAddress.NetworkToHostOrder(nNetSize);
                     // A length under 4 or larger than the free space is rejected before any body
@@ -235,7 +241,6 @@ public class GameSocket
                     {
                         throw new InvalidOperationException("包长度无效: " + nNetSize);
                     }
-                    recvSizeEnd += recvSize;
                     do
                     {
                         // Reads the rest of the packet in chunks of at most MSS bytes until

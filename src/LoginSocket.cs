@@ -51,13 +51,6 @@ public class LoginSocket
         catch (SocketException e)
         {
             Debug.LogError("Run连接失败: " + e.ErrorCode + e.Message);
-            // Only errors 10051, 10060 and 10061 raise OnConnectFailedEvent and set
-            // m_loginErrorId; any other connect error leaves the thread silently.
-            if (e.ErrorCode != 10051 && e.ErrorCode != 10060 && e.ErrorCode != 10061)
-            {
-                return;
-            }
-
             if (OnConnectFailedEvent != null)
             {
                 OnConnectFailedEvent();
@@ -92,8 +85,13 @@ public class LoginSocket
                 try
                 {
                     // The first 4 bytes are a big-endian total length that includes those 4 bytes;
-                    // for example 0x00000010 means 12 more bytes follow.
-                    nRes = m_Socket.Receive(m_RecvCache.m_Buffer, 4, SocketFlags.None);
+                    // for example 0x00000010 means 12 more bytes follow. They may come in parts.
+                    do
+                    {
+                        nRes = m_Socket.Receive(m_RecvCache.m_Buffer, nHeadCount, 4 - nHeadCount, SocketFlags.None);
+                        if (nRes == 0) throw new SocketException((int)SocketError.ConnectionReset);
+                        nHeadCount += nRes;
+                    } while (nHeadCount < 4);
                     nHeadLength = BitConverter.ToInt32(m_RecvCache.m_Buffer, 0);	// 数据长度
                     nHeadLength = IPAddress.NetworkToHostOrder(nHeadLength);
                     // Rejects lengths under 4 or larger than the free space or buffer, so the loop
@@ -102,7 +100,6 @@ public class LoginSocket
                     {
                         throw new IOException("Invalid packet length: " + nHeadLength);
                     }
-                    nHeadCount += nRes;
 
                     do
                     {
