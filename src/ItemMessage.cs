@@ -412,6 +412,7 @@ public class BagInfoNode
     public void Read(Cache cache)
     {
         sBagSize = cache.ReadShort();
+        ClearBag();
         ReadSortBag(cache);
     }
 	/// <summary>
@@ -709,9 +710,11 @@ public class MoneyInfoNode
             if (!isFirst)
             {
                 // On the first read moneyMap is filled with no notice, so login totals don't float
-                // as gains. Later, a type first seen after that read has no entry and this lookup
-                // throws KeyNotFoundException; e.g. stored 100, total 130 gives num 30.
-                num = total - moneyMap[(MoneyType)type];
+                // as gains. Later, a type first seen after that read counts from 0; e.g. stored
+                // 100, total 130 gives num 30.
+                int stored;
+                moneyMap.TryGetValue((MoneyType)type, out stored);
+                num = total - stored;
                 // Only increases float, and type 8 never does; resourceMap must hold every other
                 // type that can rise or the lookup throws.
                 if (num > 0 && type != 8)

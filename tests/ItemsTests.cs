@@ -33,6 +33,23 @@ public class ItemsTests
 		Assert.Equal("00-02-00-02", Game.Sent(15, 1)[0]);
 		Assert.Equal("icon_blank", Sprite("BagPage0/Item1"));
 		Assert.Equal("3/24", Game.Text(Bag + "Bag/BagInfo/BagCount"));
+		Game.Push("send 15 0 short:30 short:1 int:6 int:50006 byte:2 short:1 byte:3 int:0 string:\"Wanted Token\"");
+		Assert.Single(MainScript.m_GameSocket.m_itemMessage.m_bagInfoNode.itemArr);
+		Assert.Equal(50006, MainScript.m_GameSocket.m_itemMessage.m_bagInfoNode.GetItemInfoByPos(3).nTemplateID);
+	}
+
+	[Fact]
+	public void AMoneyTypeFirstSeenAfterTheFirstMoneyPacketFloatsAsAGain()
+	{
+		var money = new MoneyInfoNode();
+		var c = new Cache(256);
+		c.WriteShort(1); c.WriteShort(1); c.WriteInt(100);
+		money.Read(c);
+		UIGameBagHandle.FloatQueue.Clear();
+		c.WriteShort(2); c.WriteShort(1); c.WriteInt(130); c.WriteShort(3); c.WriteInt(40);
+		money.Read(c);
+		Assert.Equal(new object[] { "钻石 + 30", "魔素 + 40" }, UIGameBagHandle.FloatQueue.ToArray());
+		Assert.Equal(40, money.moneyMap[MoneyType.MT_CULTURE]);
 	}
 
 	[Fact]
