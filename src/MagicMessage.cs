@@ -86,8 +86,7 @@ public class MagicMessage {
         short zhen_nIndex = m_GameSocket.m_RecvCache.ReadShort();   //慧根索引
         short zhen_huigenLevel = m_GameSocket.m_RecvCache.ReadShort();  //慧根等级
         Debug.Log("result:" + result + "nIndex:" + zhen_nIndex + "huigenLevel:" + zhen_huigenLevel);
-        // Results 0 and 2 both update; other results also skip the state signal, unlike the other
-        // handlers.
+        // Results 0 and 2 both update; every result is signalled, as in the other handlers.
         if (result == 0 || result == 2)
         {
             // Out-of-range indexes are skipped so the 12-entry array is not overrun.
@@ -95,9 +94,9 @@ public class MagicMessage {
             {
                 magicInfo.m_nSpiritLevel[zhen_nIndex] = zhen_huigenLevel;
             }
-            UIMagic.HUIGENHANDLE_flag = result;           
-			ReceiveTest.LockMsgMethod(ReceiveState.HuigenHandle);
         }
+        UIMagic.HUIGENHANDLE_flag = result;
+		ReceiveTest.LockMsgMethod(ReceiveState.HuigenHandle);
 	}
 	//12 0030 2 操作结果CMDRetID ；练体索引
 	private void LiantiHandle_Event(){

@@ -156,7 +156,7 @@ public class UITask : MonoBehaviour {
             {
                 m_nCollectFlag = 0;
                 // The window closes before the completion is sent. The completion uses
-                // m_nTaskFindNode, not the quest that started the gather.
+                // m_nTaskFindNode, which gatherItemHandle set to the quest that started the gather.
                 CloseCollectWindow();
                 MainScript.GetAnchor.GetComponent<TaskHandle>().SendComplete(m_nTaskFindNode, clickNpcId);
             }
@@ -1820,6 +1820,7 @@ public class UITask : MonoBehaviour {
             {
                 Debug.Log("捡取物品");
                 gatherType = taskNode.nType;
+                m_nTaskFindNode = taskNode;
                 OpenCollectWindow();
 
                 m_nCollectFlag = 1;
@@ -1837,6 +1838,7 @@ public class UITask : MonoBehaviour {
             {
                 Debug.Log("捡取物品");
                 gatherType = temp.nType;
+                m_nTaskFindNode = temp;
                 OpenCollectWindow();
 
                 m_nCollectFlag = 1;

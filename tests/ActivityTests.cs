@@ -76,6 +76,16 @@ public class ActivityTests
 	}
 
 	[Fact]
+	public void AGatherPointReachedWithoutRoutingCompletesItsQuest()
+	{
+		Game.EnterGame("J32-tasks");
+		Game.Push("send 30 0 short:1 int:100005 short:1 short:2 byte:0 byte:0 int:0 int:0 short:0");
+		Game.Handle<UITask>().ClickMapNpc(1001004);
+		Game.Run("wait 3");
+		Assert.Equal("00-01-86-A5-00-0F-46-2C", Game.Sent(30, 8)[0]);
+	}
+
+	[Fact]
 	public void DailyWindowOpensFromTheLimitedTimeButtonShowsTheListAndOpensABox()
 	{
 		Game.EnterGame("J33-daily");
@@ -277,5 +287,7 @@ public class ActivityTests
 		Assert.Equal("00-00-00-00-00-00-00-00", Game.Sent(39, 4)[0]);
 		Assert.Equal("(Lv3)", Game.Text(Spirit + "CurrentGrade"));
 		Assert.Equal("[008000]花费金币: 4000", Game.Text(Spirit + "SpendSivler"));
+		Game.Push("send 39 4 byte:3 short:0 short:3");
+		Assert.NotNull(Game.Find(Magic + "SuccesEffect/effect_40013(Clone)"));
 	}
 }
