@@ -1059,7 +1059,7 @@ public class UIDailyKnifeHandle : MonoBehaviour {
 		}
 		else
 		{
-			for(int i=1; i<=node.sLen1; i++)
+			for(int i=1; i<=node.sLen2; i++)
 			{
 				GameObject obj = KnifeRankPanel.transform.FindChild("sliver"+i).gameObject;
 				obj.transform.FindChild("rank").GetComponent<UILabel>().text = i.ToString();
@@ -1067,7 +1067,7 @@ public class UIDailyKnifeHandle : MonoBehaviour {
 				obj.transform.FindChild("level").GetComponent<UILabel>().text = node.m_List2[i - 1].sLevel.ToString();
 				obj.transform.FindChild("value").GetComponent<UILabel>().text = node.m_List2[i - 1].nNum.ToString();
 			}
-			for(int i=1; i<=node.sLen2; i++)
+			for(int i=1; i<=node.sLen1; i++)
 			{
 				GameObject obj = KnifeRankPanel.transform.FindChild("exp"+i).gameObject;
 				obj.transform.FindChild("rank").GetComponent<UILabel>().text = i.ToString();

@@ -214,6 +214,11 @@ public class ChallengeTests
 		Assert.Single(Game.Sent(38, 3));
 		Assert.Null(Game.Find(Knife + "KnifeReceiveReward"));
 		Assert.True(Game.Find(Knife + "KnifeStartGame").activeSelf);
+		// A rank list with the experience board first and a longer silver board second.
+		Game.Push("send 38 6 byte:2 short:1 string:Ann short:5 int:70 byte:1 short:2 string:Ben short:6 int:900 string:Cy short:4 int:800", 0.5f);
+		Game.Run("send ANCHOR ShowKnifeRank");
+		Assert.Equal("Cy", Game.Text(Knife + "KnifeRankPanel/sliver2/name"));
+		Assert.Equal("Ann", Game.Text(Knife + "KnifeRankPanel/exp1/name"));
 	}
 
 	[Fact]
