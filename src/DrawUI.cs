@@ -619,8 +619,7 @@ public class DrawUI : MonoBehaviour
         ts.enabled = false;
         tr.enabled = false;
         kaPai.transform.localPosition = Vector3.zero;
-        // This is an all-zero quaternion, not Quaternion.identity.
-        kaPai.transform.localRotation = new Quaternion(0, 0, 0, 0);
+        kaPai.transform.localRotation = Quaternion.identity;
         //提示玩家点击继续
         m_drawUIInfo.m_clickGetNewPartner.enabled = true;
         while (_isClickNewPartner == false)

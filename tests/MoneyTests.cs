@@ -157,6 +157,7 @@ public class MoneyTests
 		Game.EnterGame("J18-draw");
 		Game.Run("send ANCHOR OpenDrawUI", "wait 1", "click " + Draw + "ZhaoHuan05/DrawBtn", "wait 3");
 		Assert.Equal("Partner 1070002", Game.Text(Draw + "Hero/KaPai/Name"));
+		Assert.Equal(Quaternion.identity, Game.Find(Draw + "Hero/KaPai").transform.localRotation);
 		Game.Run("click " + Draw + "Hero/Click", "wait 1");
 		Assert.Equal("已拥有此英雄，2星卡牌转化为灵魂石5个", Game.Text(Draw + "Hero/NotNewPartner/Des"));
 		Game.Run("click " + Draw + "Hero/Click", "wait 1");
