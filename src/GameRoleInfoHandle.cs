@@ -890,9 +890,7 @@ public class GameRoleInfoHandle : MonoBehaviour
             m_otherList.Add(playerInfoNode.nPlayerID, component);
             m_otherRoleList.Add(playerInfoNode);
             SetPlayRoleTitle(playerInfoNode.nTitleID, component);
-            // The grounded spawn position given to the loader is replaced here by the grounded
-            // result of the origin.
-            Vector3 v = CheckInFloor(Vector3.zero);
+            Vector3 v = position;
             component.transform.position = v;
             component.AddAgent();
             bool flag = MainScript.GetAnchor.GetComponent<UISchoolFightHandle>().IsSchoolFightEnemy(playerInfoNode);
