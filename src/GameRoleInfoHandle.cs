@@ -890,8 +890,7 @@ public class GameRoleInfoHandle : MonoBehaviour
             m_otherList.Add(playerInfoNode.nPlayerID, component);
             m_otherRoleList.Add(playerInfoNode);
             SetPlayRoleTitle(playerInfoNode.nTitleID, component);
-            Vector3 v = position;
-            component.transform.position = v;
+            component.transform.position = position;
             component.AddAgent();
             bool flag = MainScript.GetAnchor.GetComponent<UISchoolFightHandle>().IsSchoolFightEnemy(playerInfoNode);
             component.m_sName = "[00ff00]" + playerInfoNode.strName + "[-]";
